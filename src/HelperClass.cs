@@ -1,0 +1,9 @@
+using UnityEngine;
+using SimpleJSON;
+
+using System.Xml.Serialization;
+
+public partial class HelperClass:MonoBehaviour
+{
+    
+}
