@@ -829,9 +829,9 @@ public class Calbevia : MonoBehaviour
             }
         }
         
-        foreach (JSONNode res in jsonMeGame){
+        foreach (JSONNode resGame in jsonMeGame){
             GnUserGame game = new GnUserGame();
-            game.init(res);
+            game.init(resGame);
 
             this.userGames.Add(game);
             

@@ -241,11 +241,11 @@ public class GachaResultMenu : Menu {
 			// happen either way.
 			if(_ac.requireKey==AchievementRequireKey.GACHA && GameState.instance.me.getGachaUnlockedCount()>=_ac.requireValue){
 				if(!GameState.instance.me.hasAchievement(_acId)){
-					GameState.instance.me.setAchievement(_acId);
+					GameState.instance.me.setAchievement(_acId, false);
 					if (GameState.instance.me.hasLoginToGoogle && GooglePlayConnection.state == GPConnectionState.STATE_CONNECTED){
 						GooglePlayManager.instance.UnlockAchievementById(_ac.achievementKey);
 					}
-					GameState.instance.saveDataToServer();
+					GameState.instance.saveDataToServer(0, true);
 				}
 			}
 		}
@@ -260,8 +260,8 @@ public class GachaResultMenu : Menu {
 			AchievementConfig _ac=AchievementCollection.achievementConfigs[_acId];
 			if(_ac.requireKey==AchievementRequireKey.GACHA && AchievementCollection.canClaimOnThisPlatform(_acId) && GameState.instance.me.getGachaUnlockedCount()>=_ac.requireValue){
 				if(!GameState.instance.me.hasAchievement(_acId)){
-					GameState.instance.me.setAchievement(_acId);
-					GameState.instance.saveDataToServer();
+					GameState.instance.me.setAchievement(_acId, false);
+					GameState.instance.saveDataToServer(0, true);
 					_isForceToUpdateUI=true;
 				}
 			}

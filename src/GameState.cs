@@ -51,7 +51,7 @@ public class GameState : MonoBehaviour {
 	public delegate void UpdateDiamondAmountDisplay();
 	public delegate void OnBannerAdLoaded();
 	public enum RetrieveAnnouncementEnum {None, Retrieving, Retrieved}
-	public enum RetrieveVersionEnum {None, Retrieving, Retrieved}
+	public enum RetrieveVersionEnum {None, Retrieving, Retrieved, Failed}
 
 	public const int SHOW_REWARD_MSG_FOR_RATING = 1;
 	public const int SHOW_REWARD_MSG_FOR_FEEDBACK = 2;
@@ -377,6 +377,7 @@ public class GameState : MonoBehaviour {
 	}
 	
 	void RetrieveVersionDataError () {
+		retrieveVersionEnum = RetrieveVersionEnum.Failed;
 		instance.askUpdateEnum = AskUpdateEnum.None;
 	}
 

@@ -306,7 +306,7 @@ public class MenuManager : MonoBehaviour {
 			GameState.instance.initGameExitBannerData();
 		}
 
-		if (GameState.instance.retrieveVersionEnum == RetrieveVersionEnum.Failed) {
+		if (GameState.instance.retrieveVersionEnum == GameState.RetrieveVersionEnum.Failed) {
 			GameState.instance.RetrieveVersionData();
 		}
 

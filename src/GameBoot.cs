@@ -1,0 +1,311 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Does what the game's Unity scenes did: creates the game's objects and connects them. Each
+/// public field of an engine type gets a blank child named after it when its component is added,
+/// so only the fields that must point at particular objects are set here. Everything is built
+/// inactive, then the roots are activated in order: the collections and the singletons wake
+/// before GameState, whose Start (init) runs on the first frame.
+/// </summary>
+public class GameBoot {
+	static List<GameObject> roots;
+	static GameObject prefabs;
+
+	public static void boot() {
+		roots = new List<GameObject>();
+		// Prefabs stay under a holder that is never activated, so they act only through their copies.
+		prefabs = new GameObject("Prefabs");
+		prefabs.SetActive(false);
+
+		GameObject collections = root("Collections");
+		collections.AddComponent<AbilityCollection>();
+		collections.AddComponent<AchievementCollection>();
+		collections.AddComponent<CoinCollection>();
+		collections.AddComponent<GachaCollection>();
+		collections.AddComponent<IAPCollection>();
+		collections.AddComponent<LocaleCollection>();
+		collections.AddComponent<NpcCollection>();
+		manager<AudioManager>();
+		manager<IAPManager>();
+		manager<VideoAdManager>();
+		LocalizationManager localization = manager<LocalizationManager>();
+		TutorialManager tutorial = manager<TutorialManager>();
+		manager<RankingManager>();
+
+		MenuManager menuManager = manager<MenuManager>();
+		GameObject menuPanel = menuManager.menuPanel.gameObject;
+		menuManager.blocker = add<Blocker>(menuPanel, "Blocker");
+		foreach (FieldInfo field in typeof(MenuManager).GetFields()) {
+			if (field.FieldType.IsSubclassOf(typeof(Menu))) {
+				field.SetValue(menuManager, path(menuPanel, field.FieldType.Name).AddComponent(field.FieldType));
+			}
+		}
+		menuManager.coinPanel = add<CoinPanel>(menuManager.gameObject, "CoinPanel");
+		menuManager.diamondPanel = add<DiamondPanel>(menuManager.gameObject, "DiamondPanel");
+		menuManager.energyPanel = add<EnergyPanel>(menuManager.gameObject, "EnergyPanel");
+		menuManager.loadingMenu.gameObject.AddComponent<RawImage>();
+		menuManager.buyCoinMenu.packNameTexts = row<Text>(menuManager.buyCoinMenu, "packNameText", 3);
+		menuManager.buyCoinMenu.packCostTexts = row<Text>(menuManager.buyCoinMenu, "packCostText", 3);
+		menuManager.buyDiamondMenu.packDiamondTexts = row<Text>(menuManager.buyDiamondMenu, "packDiamondText", 5);
+		menuManager.buyDiamondMenu.packPriceTexts = row<Text>(menuManager.buyDiamondMenu, "packPriceText", 5);
+		menuManager.friendsMenu.friendPanelPrefab.AddComponent<FriendPanel>().transform.SetParent(menuManager.friendsMenu.panelContainer.transform, false);
+		prefab(menuManager.messageMenu.messagePanelPrefab).AddComponent<MessagePanel>();
+		GachaMenu gachaMenu = menuManager.gachaMenu;
+		gachaMenu.gachaStars = System.Array.ConvertAll(row<Transform>(gachaMenu, "gachaStar", 5), star => star.gameObject);
+		gachaMenu.gachaPanelPrefab = add<GachaPanel>(gachaMenu.gachaPanelContainer.gameObject, "GachaPanel");
+		GachaResultMenu gachaResultMenu = menuManager.gachaResultMenu;
+		path(gachaResultMenu.gameObject, "ReSpinButton/Text").AddComponent<Text>();
+		path(gachaResultMenu.gameObject, "ReSpinButton/Image").AddComponent<Image>();
+		add<DiamondPanel>(gachaResultMenu.gameObject, "DiamondPanel");
+		add<CoinPanel>(gachaResultMenu.gameObject, "CoinPanel");
+		button(gachaResultMenu.shareButton);
+		button(gachaResultMenu.spinAgainButton);
+		prefab(gachaResultMenu.confettiEffect);
+
+		Calbevia calbevia = manager<Calbevia>();
+		calbevia.gameObject.AddComponent<CalbeviaContainer>();
+		GameObject canvas = calbevia.calbeviaCanvas;
+		canvas.AddComponent<CanvasScaler>();
+		calbevia.pnlMainPortrait = pnlMain(canvas, "PnlMainPortrait");
+		calbevia.pnlLoginPortrait = add<PnlLogin>(canvas, "PnlLoginPortrait");
+		calbevia.pnlMainLandscape = pnlMain(canvas, "PnlMainLandscape");
+		calbevia.pnlLoginLandscape = add<PnlLogin>(canvas, "PnlLoginLandscape");
+		calbevia.pnlMessage = add<PnlMessage>(canvas, "PnlMessage");
+		calbevia.pnlLoading = add<PnlLoading>(canvas, "PnlLoading");
+		calbevia.gameId = 104;
+		calbevia.enPremiumCurrency = "Diamonds";
+		calbevia.jpPremiumCurrency = "ダイヤモンド";
+		calbevia.zhTwPremiumCurrency = "鑽石";
+		calbevia.zhCnPremiumCurrency = "钻石";
+		calbevia.esPremiumCurrency = "Diamantes";
+		calbevia.idPremiumCurrency = "Berlian";
+		calbevia.koPremiumCurrency = "다이아몬드";
+
+		StartSplashScene startSplashScene = scene<StartSplashScene>();
+		add<LocalizedTextMesh>(startSplashScene.uiPanel, "Title").keyValue = "SUSHI_SNATCH";
+
+		MainScene mainScene = scene<MainScene>();
+		GameObject mainPanel = mainScene.uiPanel;
+		mainScene.rankingMenu = add<RankingMenu>(mainPanel, "RankingMenu");
+		mainScene.mainMenuSceneManager = add<MainMenuSceneManager>(mainPanel, "MainMenuSceneManager");
+		path(mainScene.mainMenuSceneManager.gameObject, "Canvas/PlaySub");
+		path(mainPanel, "Background").AddComponent<RawImage>().gameObject.AddComponent<AnimateBGTexture>();
+
+		GameScene gameScene = scene<GameScene>();
+		// The match-3 manager stays outside uiPanel: JSFUtils.gm finds it only while it is active.
+		JSFGameManager gm = add<JSFGameManager>(gameScene.gameObject, "JSFGameManager");
+		gameScene.jsfWinningConditions = gm.gameObject.AddComponent<JSFWinningConditions>();
+		GameObject pieces = gm.pieceManager;
+		tutorial.verticalPiece = pieces.AddComponent<JSFVerticalPiece>();
+		tutorial.horizontalPiece = pieces.AddComponent<JSFHorizontalPiece>();
+		gm.pieceTypes = new JSFPieceDefinition[] { pieces.AddComponent<JSFPieceDefinition>(), tutorial.verticalPiece, tutorial.horizontalPiece, pieces.AddComponent<JSFBombPiece>() };
+		prefab(gm.powerOrbEffect).AddComponent<PowerOrb>();
+		GameObject gamePanel = gameScene.uiPanel;
+		GamePlaySceneManager gpsm = add<GamePlaySceneManager>(gamePanel, "GamePlaySceneManager");
+		gameScene.gamePlaySceneManager = gpsm;
+		gpsm.splashNoMove.SetActive(false);
+		localization.custDialogue_0 = seat(gpsm.ph_0, 0, gm);
+		localization.custDialogue_1 = seat(gpsm.ph_1, 1, gm);
+		localization.custDialogue_2 = seat(gpsm.ph_2, 2, gm);
+		localization.custDialogue_3 = seat(gpsm.ph_3, 3, gm);
+		gpsm.cwc_0.AddComponent<BoxCollider2D>();
+		gpsm.cwc_1.AddComponent<BoxCollider2D>();
+		gpsm.cwc_2.AddComponent<BoxCollider2D>();
+		prefab(gpsm.cSprite).AddComponent<CoinScript>().gameObject.AddComponent<Rigidbody2D>();
+		prefab(gpsm.tempCustPlaceHolder).AddComponent<SpriteRenderer>().gameObject.AddComponent<CCommon>();
+		path(gpsm.tempCustPlaceHolder, "mouthPos");
+		ChainCoinSpawner chainSpawner = add<ChainCoinSpawner>(gamePanel, "ChainCoinSpawner");
+		chainSpawner.gpsManager = gpsm.gameObject;
+		ComboPopUp comboPopUp = popUp<ComboPopUp>(gpsm.comboBox);
+		comboPopUp.jsfGameManager = gm.gameObject;
+		comboPopUp.chainSpawner = chainSpawner.gameObject;
+		comboPopUp.piecesManager = pieces;
+		gameScene.comboPopUp = comboPopUp;
+		ChainPopUp chainPopUp = popUp<ChainPopUp>(gpsm.chainBox);
+		chainPopUp.jsfGameManager = gm.gameObject;
+		chainPopUp.chainSpawner = chainSpawner.gameObject;
+		gameScene.chainPopUp = chainPopUp;
+		GameObject topBar = path(gpsm.canvasDisplay, "TopBar");
+		gameScene.scoreIndicator.name = "ScoreIndicator";
+		gameScene.scoreIndicator.transform.SetParent(path(topBar, "ScoreBoard").transform, false);
+		localization.uiTopCoinsTotalText.transform.SetParent(topBar.transform, false);
+		localization.uiTopMoveText.transform.SetParent(topBar.transform, false);
+		localization.startMoveSplashText.transform.SetParent(gpsm.splashStart.transform, false);
+		localization.newHighScoreText.transform.SetParent(gpsm.canvasDisplay.transform, false);
+		localization.noMoveSplashText.transform.SetParent(gpsm.splashNoMove.transform, false);
+		localization.shopCloseSplashText.transform.SetParent(gpsm.canvasDisplay.transform, false);
+		path(gamePanel, "Hole").AddComponent<SpriteRenderer>().gameObject.AddComponent<HoleInImage>();
+		path(prefabs, "HorizontalEffect/Effect").AddComponent<horFXScript>();
+
+		tutorial.tutorialPages = new List<TutorialPage>();
+		TutorialPart_14 part14 = page<TutorialPart_14>(tutorial);
+		part14.tempChangePieceLogic = tutorial.verticalPiece;
+		path(part14.fingerPointer, "PosOff/Pointer").AddComponent<SpriteRenderer>();
+		page<TutorialPart_15>(tutorial);
+		page<TutorialPart_15_A>(tutorial);
+		TutorialPart_16 part16 = page<TutorialPart_16>(tutorial);
+		part16.tempChangePieceLogic = tutorial.horizontalPiece;
+		path(part16.fingerPointer, "PosOff/Pointer").AddComponent<SpriteRenderer>();
+		page<TutorialPart_17>(tutorial);
+		path(page<TutorialPart_18>(tutorial).fingerPointer, "PosOff/Pointer").AddComponent<SpriteRenderer>();
+		page<TutorialPart_19>(tutorial);
+		page<TutorialPart_19_B>(tutorial);
+		page<TutorialPart_20>(tutorial).interactableGO = button(path(menuManager.resultsMenu.gameObject, "ContinueButton"));
+		page<TutorialPart_21>(tutorial);
+		TutorialPart_22 part22 = page<TutorialPart_22>(tutorial);
+		GameObject playMenu = menuManager.playMenu.gameObject;
+		part22.playButton = button(path(playMenu, "PlayButton"));
+		part22.toDeactivateGO = new List<GameObject> { part22.playButton };
+		part22.allToTicksGo = new List<GameObject>();
+		foreach (Transform powerUp in row<Transform>(menuManager.playMenu, "PowerUp", 3)) {
+			path(powerUp.gameObject, "PowerTick");
+			part22.allToTicksGo.Add(button(powerUp.gameObject));
+		}
+		page<TutorialPart_Gacha_00>(tutorial).interactableGO = button(path(mainPanel, "GachaButton"));
+		page<TutorialPart_Gacha_01>(tutorial);
+		page<TutorialPart_Gacha_02>(tutorial).numberOfUniqueCharBeforeGacha = 10;
+		TutorialPart_Gacha_03 gacha03 = page<TutorialPart_Gacha_03>(tutorial);
+		gacha03.interactableGO = button(path(gachaMenu.gameObject, "SpinButton"));
+		gacha03.spinDescription = gachaMenu.regularUnlockText;
+		page<TutorialPart_Gacha_04>(tutorial).gachaAcceptBtn = button(path(gachaResultMenu.gameObject, "AcceptButton"));
+		page<TutorialPart_Gacha_05>(tutorial);
+		page<TutorialPart_Gacha_06>(tutorial).interactableGO = gachaMenu.gachaPanelPrefab.gameObject;
+		page<TutorialPart_Gacha_07>(tutorial).interactableGO = gachaResultMenu.spinAgainButton;
+		page<TutorialPart_Gacha_08>(tutorial);
+		page<TutorialPart_Part2_00>(tutorial).interactableGO = button(path(gachaMenu.gameObject, "CloseButton"));
+		page<TutorialPart_Part2_01>(tutorial).interactableGO = button(path(mainPanel, "PlayButton"));
+		page<TutorialPart_Part2_02>(tutorial).interactableGO = part22.playButton;
+
+		GameState gameState = manager<GameState>();
+		gameState.startSplashScene = startSplashScene;
+		gameState.mainScene = mainScene;
+		gameState.gameScene = gameScene;
+
+		foreach (GameObject gameObject in roots) {
+			gameObject.SetActive(true);
+		}
+	}
+
+	static GameObject root(string name) {
+		GameObject gameObject = new GameObject(name);
+		gameObject.SetActive(false);
+		roots.Add(gameObject);
+		return gameObject;
+	}
+
+	static T manager<T>() where T : Component {
+		return root(typeof(T).Name).AddComponent<T>();
+	}
+
+	/// <summary>
+	/// What a scene shows goes under its uiPanel, which the scene hides and shows.
+	/// </summary>
+	static T scene<T>() where T : Scene {
+		T scene = manager<T>();
+		for (int i = scene.transform.GetChildCount() - 1; i >= 0; i--) {
+			Transform child = scene.transform.GetChild(i);
+			if (child.GetComponent<Text>() != null) {
+				child.SetParent(scene.uiPanel.transform, false);
+				child.SetAsFirstSibling();
+			}
+		}
+		return scene;
+	}
+
+	/// <summary>
+	/// The child at a path like "A/B", made where missing.
+	/// </summary>
+	static GameObject path(GameObject parent, string names) {
+		foreach (string name in names.Split('/')) {
+			Transform child = parent.transform.Find(name);
+			if (child == null) {
+				child = new GameObject(name).transform;
+				child.SetParent(parent.transform, false);
+			}
+			parent = child.gameObject;
+		}
+		return parent;
+	}
+
+	static T add<T>(GameObject parent, string name) where T : Component {
+		return path(parent, name).AddComponent<T>();
+	}
+
+	static T[] row<T>(Component parent, string name, int count) where T : Component {
+		T[] row = new T[count];
+		for (int i = 0; i < count; i++) {
+			row[i] = add<T>(parent.gameObject, name + i);
+		}
+		return row;
+	}
+
+	static GameObject prefab(GameObject gameObject) {
+		gameObject.transform.SetParent(prefabs.transform, false);
+		return gameObject;
+	}
+
+	static GameObject button(GameObject gameObject) {
+		gameObject.AddComponent<Image>();
+		gameObject.AddComponent<Button>();
+		return gameObject;
+	}
+
+	static T page<T>(TutorialManager tutorial) where T : TutorialPage {
+		T page = add<T>(tutorial.gameObject, typeof(T).Name);
+		tutorial.tutorialPages.Add(page);
+		return page;
+	}
+
+	/// <summary>
+	/// A customer's seat: tagged for targetScript, with its "Damage" and "targetImg" children and
+	/// the speech bubble that LocalizationManager fills.
+	/// </summary>
+	static RandomizeDialogue seat(GameObject seat, int index, JSFGameManager gm) {
+		seat.tag = "cPlaceHolder" + index;
+		targetScript target = seat.AddComponent<targetScript>();
+		target.inGameManager = seat.transform.parent.gameObject;
+		target.jsfGameManager = gm.gameObject;
+		add<DamageScript>(seat, "Damage").damageTextDisplay.AddComponent<Text>();
+		path(seat, "targetImg");
+		return target.dialogueBox.AddComponent<RandomizeDialogue>();
+	}
+
+	static T popUp<T>(GameObject box) where T : Component {
+		box.AddComponent<Animator>();
+		path(box, "Content").AddComponent<Text>();
+		path(box, "Plus/Content").AddComponent<Text>();
+		path(box, "Title/TitleImage").AddComponent<Image>();
+		return box.AddComponent<T>();
+	}
+
+	static PnlMain pnlMain(GameObject parent, string name) {
+		PnlMain pnlMain = add<PnlMain>(parent, name);
+		GameObject main = pnlMain.gameObject;
+		pnlMain.pnlMainGames = add<PnlMainGames>(main, "PnlMainGames");
+		item<GnGameItem>(pnlMain.pnlMainGames.panelGameItem, pnlMain.pnlMainGames.panel);
+		pnlMain.pnlMainFreeGcoins = add<PnlMainFreeGcoins>(main, "PnlMainFreeGcoins");
+		item<GnRewardItem>(pnlMain.pnlMainFreeGcoins.panelRewardItem, pnlMain.pnlMainFreeGcoins.panel);
+		pnlMain.pnlMainShop = add<PnlMainShop>(main, "PnlMainShop");
+		item<GnShopItem>(pnlMain.pnlMainShop.panelShopItem, pnlMain.pnlMainShop.panel);
+		pnlMain.pnlMainPromoCode = add<PnlMainPromoCode>(main, "PnlMainPromoCode");
+		PnlMainOffers offers = add<PnlMainOffers>(main, "PnlMainOffers");
+		pnlMain.pnlMainOffers = offers;
+		item<GnOfferItem>(offers.panelOfferItem, offers.panel).gameObject.AddComponent<LayoutElement>();
+		offers.scroll.AddComponent<ScrollRect>().gameObject.AddComponent<ScrollRectSnap>();
+		offers.offersLeftArrow.gameObject.AddComponent<Animator>();
+		offers.offersRightArrow.gameObject.AddComponent<Animator>();
+		pnlMain.pnlMainHelp = add<PnlMainHelp>(main, "PnlMainHelp");
+		return pnlMain;
+	}
+
+	/// <summary>
+	/// A list's first row, which the list reuses and copies for the others.
+	/// </summary>
+	static T item<T>(GameObject template, GameObject panel) where T : Component {
+		template.transform.SetParent(panel.transform, false);
+		return template.AddComponent<T>();
+	}
+}

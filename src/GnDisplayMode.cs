@@ -1,0 +1,5 @@
+public enum GnDisplayMode
+{
+	Portrait,
+	Landscape
+}

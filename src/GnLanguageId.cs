@@ -1,0 +1,10 @@
+public enum GnLanguageId {
+	EN,
+	JA,
+	ZH_TW,
+	ZH_CN,
+	ES,
+	ID,
+	KO,
+	TH
+}

@@ -1,0 +1,6 @@
+public enum GnLoadDataStatus
+{
+	NotLoaded,
+	Loading,
+	Loaded
+}

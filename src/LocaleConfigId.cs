@@ -1,0 +1,11 @@
+public enum LocaleConfigId
+{
+	English,
+	Japanese,
+	ChineseTraditional,
+	ChineseSimplified,
+	Spanish,
+	Indonesian,
+	Korean,
+	Thai
+};

@@ -1,0 +1,5 @@
+public enum ThanksEnum
+{
+	ReceiveDiamonds,
+	GiveRatingDiamonds
+};

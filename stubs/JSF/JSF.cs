@@ -1,0 +1,162 @@
+// Stand-in for the JSF match-3 framework (JSFGameManager, JSFBoard, JSFGamePiece, JSFPieceDefinition and its kinds,
+// JSFPieceTracker, JSFWinningConditions, JSFUtils), written for this project from its callers in src/: a small working
+// model of a board of coloured pieces, swipes, chain and combo counters and a move limit, not the full game.
+using System;
+using UnityEngine;
+
+public enum JSFGameState { GameActive, GameOver }
+
+/// The kind of a piece; used as it is, a normal piece.
+public class JSFPieceDefinition : MonoBehaviour
+{
+	public virtual bool isSpecial { get { return false; } }
+}
+
+public class JSFVerticalPiece : JSFPieceDefinition
+{
+	public int minChainAppear = 5;
+	public override bool isSpecial { get { return true; } }
+}
+
+public class JSFHorizontalPiece : JSFPieceDefinition
+{
+	public int minChainAppear = 7;
+	public override bool isSpecial { get { return true; } }
+}
+
+public class JSFBombPiece : JSFPieceDefinition
+{
+	public override bool isSpecial { get { return true; } }
+}
+
+public class JSFPieceTracker : MonoBehaviour
+{
+	public bool lockAllControls;
+}
+
+public class JSFGamePiece
+{
+	public GameObject thisPiece;
+	public JSFPieceDefinition pd;
+	/// The colour, 0 .. JSFGameManager.colours - 1.
+	public int slotNum;
+}
+
+public class JSFBoard
+{
+	public JSFGamePiece piece;
+	public JSFBoard(JSFGamePiece piece) { this.piece = piece; }
+	public bool isFilled { get { return piece != null; } }
+	public JSFPieceDefinition pd { get { return piece.pd; } }
+
+	public void reset(JSFPieceDefinition pd, int slotNum)
+	{
+		piece.pd = pd;
+		piece.slotNum = slotNum;
+		piece.thisPiece.name = (pd == null ? "Piece" : pd.GetType().Name) + " " + slotNum;
+	}
+}
+
+public static class JSFUtils
+{
+	static JSFGameManager current;
+	public static JSFGameManager gm
+	{
+		get { if (current == null) current = UnityEngine.Object.FindObjectOfType<JSFGameManager>(); return current; }
+	}
+}
+
+public class JSFGameManager : MonoBehaviour
+{
+	public int boardWidth = 8;
+	public int boardHeight = 6;
+	public int colours = 5;
+	public int minSwipeMatch = 3;
+	/// The piece kinds; the first is the normal piece. Made on pieceManager when none are set.
+	public JSFPieceDefinition[] pieceTypes;
+	public GameObject pieceManager;
+	public GameObject powerOrbEffect;
+	/// The seat the player targets.
+	public GameObject stmPlaceHolder;
+	public JSFBoard[,] board;
+	public JSFGameState gameState = JSFGameState.GameActive;
+	public bool canMove = true;
+	public bool isPauseGame;
+	public int swipeCount;
+	public int currentChain;
+	public int currentCombo;
+	public int maxComboReached;
+	System.Random random = new System.Random();
+
+	/// Makes the piece kinds when none are set, and the board's pieces, each an object with a JSFPieceTracker and a SpriteRenderer.
+	void Awake()
+	{
+		if (pieceTypes == null || pieceTypes.Length == 0)
+			pieceTypes = new JSFPieceDefinition[] { pieceManager.AddComponent<JSFPieceDefinition>(), pieceManager.AddComponent<JSFVerticalPiece>(), pieceManager.AddComponent<JSFHorizontalPiece>(), pieceManager.AddComponent<JSFBombPiece>() };
+		board = new JSFBoard[boardWidth, boardHeight];
+		for (int x = 0; x < boardWidth; x++)
+			for (int y = 0; y < boardHeight; y++)
+			{
+				GameObject pieceObject = new GameObject("Piece", typeof(JSFPieceTracker), typeof(SpriteRenderer));
+				pieceObject.transform.SetParent(transform, false);
+				pieceObject.transform.position = new Vector3(x, y, 0);
+				board[x, y] = new JSFBoard(new JSFGamePiece { thisPiece = pieceObject, pd = pieceTypes[0] });
+			}
+	}
+
+	/// Fills the board with normal pieces of random colours and starts a round.
+	public void gameRestart()
+	{
+		foreach (JSFBoard b in board) b.reset(pieceTypes[0], random.Next(colours));
+		swipeCount = currentChain = currentCombo = maxComboReached = 0;
+		gameState = JSFGameState.GameActive;
+		canMove = true;
+		isPauseGame = false;
+		JSFWinningConditions conditions = GetComponent<JSFWinningConditions>();
+		if (conditions != null) conditions.restart();
+	}
+
+	/// One swipe through the given boards: it counts when moves are allowed, it is at least minSwipeMatch long, every piece
+	/// has the same colour and none is locked. The swiped pieces are replaced by new ones; the chain is the swipe's length and
+	/// the combo grows by one. Returns whether the swipe counted.
+	public bool swipe(params JSFBoard[] path)
+	{
+		if (!canMove || isPauseGame || gameState != JSFGameState.GameActive || path.Length < minSwipeMatch) return false;
+		foreach (JSFBoard b in path)
+			if (b.piece.slotNum != path[0].piece.slotNum || b.piece.thisPiece.GetComponent<JSFPieceTracker>().lockAllControls) return false;
+		foreach (JSFBoard b in path) b.reset(pieceTypes[0], random.Next(colours));
+		swipeCount++;
+		currentChain = path.Length;
+		currentCombo++;
+		JSFWinningConditions conditions = GetComponent<JSFWinningConditions>();
+		if (conditions != null) conditions.checkGameOver();
+		return true;
+	}
+}
+
+/// Ends the round once allowedMoves swipes have been made.
+public class JSFWinningConditions : MonoBehaviour
+{
+	public int allowedMoves = 20;
+	public bool isGameOver;
+	public Action onGameOverFunc;
+	System.Random random = new System.Random();
+	JSFGameManager gm { get { return GetComponent<JSFGameManager>(); } }
+
+	public int movesLeft { get { return allowedMoves - gm.swipeCount; } }
+
+	internal void restart() { isGameOver = false; }
+
+	internal void checkGameOver()
+	{
+		if (isGameOver || movesLeft > 0) return;
+		isGameOver = true;
+		gm.canMove = false;
+		if (onGameOverFunc != null) onGameOverFunc();
+	}
+
+	public JSFBoard getRandomBoard()
+	{
+		return gm.board[random.Next(gm.boardWidth), random.Next(gm.boardHeight)];
+	}
+}
