@@ -82,7 +82,7 @@ public class Program {
 		if (text != null) {
 			Console.WriteLine(path(transform) + ": " + text.text);
 		}
-		for (int i = 0; i < transform.GetChildCount(); i++) {
+		for (int i = 0; i < transform.childCount; i++) {
 			show(transform.GetChild(i));
 		}
 	}

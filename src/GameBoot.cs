@@ -40,7 +40,7 @@ public class GameBoot {
 		menuManager.blocker = add<Blocker>(menuPanel, "Blocker");
 		foreach (FieldInfo field in typeof(MenuManager).GetFields()) {
 			if (field.FieldType.IsSubclassOf(typeof(Menu))) {
-				field.SetValue(menuManager, path(menuPanel, field.FieldType.Name).AddComponent(field.FieldType));
+				field.SetValue(menuManager, labels(path(menuPanel, field.FieldType.Name).AddComponent(field.FieldType)));
 			}
 		}
 		menuManager.coinPanel = add<CoinPanel>(menuManager.gameObject, "CoinPanel");
@@ -51,18 +51,18 @@ public class GameBoot {
 		menuManager.buyCoinMenu.packCostTexts = row<Text>(menuManager.buyCoinMenu, "packCostText", 3);
 		menuManager.buyDiamondMenu.packDiamondTexts = row<Text>(menuManager.buyDiamondMenu, "packDiamondText", 5);
 		menuManager.buyDiamondMenu.packPriceTexts = row<Text>(menuManager.buyDiamondMenu, "packPriceText", 5);
-		menuManager.friendsMenu.friendPanelPrefab.AddComponent<FriendPanel>().transform.SetParent(menuManager.friendsMenu.panelContainer.transform, false);
+		labels(menuManager.friendsMenu.friendPanelPrefab.AddComponent<FriendPanel>()).transform.SetParent(menuManager.friendsMenu.panelContainer.transform, false);
 		prefab(menuManager.messageMenu.messagePanelPrefab).AddComponent<MessagePanel>();
 		GachaMenu gachaMenu = menuManager.gachaMenu;
 		gachaMenu.gachaStars = System.Array.ConvertAll(row<Transform>(gachaMenu, "gachaStar", 5), star => star.gameObject);
 		gachaMenu.gachaPanelPrefab = add<GachaPanel>(gachaMenu.gachaPanelContainer.gameObject, "GachaPanel");
 		GachaResultMenu gachaResultMenu = menuManager.gachaResultMenu;
-		path(gachaResultMenu.gameObject, "ReSpinButton/Text").AddComponent<Text>();
-		path(gachaResultMenu.gameObject, "ReSpinButton/Image").AddComponent<Image>();
+		button(gachaResultMenu.shareButton);
+		button(gachaResultMenu.spinAgainButton).name = "ReSpinButton";
+		path(gachaResultMenu.spinAgainButton, "Text").AddComponent<Text>();
+		path(gachaResultMenu.spinAgainButton, "Image").AddComponent<Image>();
 		add<DiamondPanel>(gachaResultMenu.gameObject, "DiamondPanel");
 		add<CoinPanel>(gachaResultMenu.gameObject, "CoinPanel");
-		button(gachaResultMenu.shareButton);
-		button(gachaResultMenu.spinAgainButton);
 		prefab(gachaResultMenu.confettiEffect);
 
 		Calbevia calbevia = manager<Calbevia>();
@@ -153,7 +153,7 @@ public class GameBoot {
 		path(page<TutorialPart_18>(tutorial).fingerPointer, "PosOff/Pointer").AddComponent<SpriteRenderer>();
 		page<TutorialPart_19>(tutorial);
 		page<TutorialPart_19_B>(tutorial);
-		page<TutorialPart_20>(tutorial).interactableGO = button(path(menuManager.resultsMenu.gameObject, "ContinueButton"));
+		page<TutorialPart_20>(tutorial).interactableGO = button(menuManager.resultsMenu.continueButtonText, "ContinueButton");
 		page<TutorialPart_21>(tutorial);
 		TutorialPart_22 part22 = page<TutorialPart_22>(tutorial);
 		GameObject playMenu = menuManager.playMenu.gameObject;
@@ -164,19 +164,19 @@ public class GameBoot {
 			path(powerUp.gameObject, "PowerTick");
 			part22.allToTicksGo.Add(button(powerUp.gameObject));
 		}
-		page<TutorialPart_Gacha_00>(tutorial).interactableGO = button(path(mainPanel, "GachaButton"));
+		page<TutorialPart_Gacha_00>(tutorial).interactableGO = button(mainScene.gachaButtonText, "GachaButton");
 		page<TutorialPart_Gacha_01>(tutorial);
 		page<TutorialPart_Gacha_02>(tutorial).numberOfUniqueCharBeforeGacha = 10;
 		TutorialPart_Gacha_03 gacha03 = page<TutorialPart_Gacha_03>(tutorial);
-		gacha03.interactableGO = button(path(gachaMenu.gameObject, "SpinButton"));
+		gacha03.interactableGO = button(gachaMenu.regularUnlockText, "RegularUnlockButton");
 		gacha03.spinDescription = gachaMenu.regularUnlockText;
-		page<TutorialPart_Gacha_04>(tutorial).gachaAcceptBtn = button(path(gachaResultMenu.gameObject, "AcceptButton"));
+		page<TutorialPart_Gacha_04>(tutorial).gachaAcceptBtn = button(gachaResultMenu.acceptButtonText, "AcceptButton");
 		page<TutorialPart_Gacha_05>(tutorial);
 		page<TutorialPart_Gacha_06>(tutorial).interactableGO = gachaMenu.gachaPanelPrefab.gameObject;
 		page<TutorialPart_Gacha_07>(tutorial).interactableGO = gachaResultMenu.spinAgainButton;
 		page<TutorialPart_Gacha_08>(tutorial);
 		page<TutorialPart_Part2_00>(tutorial).interactableGO = button(path(gachaMenu.gameObject, "CloseButton"));
-		page<TutorialPart_Part2_01>(tutorial).interactableGO = button(path(mainPanel, "PlayButton"));
+		page<TutorialPart_Part2_01>(tutorial).interactableGO = button(mainScene.playButtonText, "PlayButton");
 		page<TutorialPart_Part2_02>(tutorial).interactableGO = part22.playButton;
 
 		GameState gameState = manager<GameState>();
@@ -200,19 +200,23 @@ public class GameBoot {
 		return root(typeof(T).Name).AddComponent<T>();
 	}
 
-	/// <summary>
-	/// What a scene shows goes under its uiPanel, which the scene hides and shows.
-	/// </summary>
 	static T scene<T>() where T : Scene {
 		T scene = manager<T>();
-		for (int i = scene.transform.GetChildCount() - 1; i >= 0; i--) {
-			Transform child = scene.transform.GetChild(i);
-			if (child.GetComponent<Text>() != null) {
-				child.SetParent(scene.uiPanel.transform, false);
+		into(scene, scene.uiPanel);
+		return scene;
+	}
+
+	/// <summary>
+	/// What a component shows goes under the panel that its code hides and shows.
+	/// </summary>
+	static void into(Component component, GameObject panel) {
+		for (int i = component.transform.childCount - 1; i >= 0; i--) {
+			Transform child = component.transform.GetChild(i);
+			if (child != panel.transform) {
+				child.SetParent(panel.transform, false);
 				child.SetAsFirstSibling();
 			}
 		}
-		return scene;
 	}
 
 	/// <summary>
@@ -231,7 +235,25 @@ public class GameBoot {
 	}
 
 	static T add<T>(GameObject parent, string name) where T : Component {
-		return path(parent, name).AddComponent<T>();
+		return (T)labels(path(parent, name).AddComponent<T>());
+	}
+
+	/// <summary>
+	/// A button's label sits on its button, so that hiding the button hides it: the Text fields
+	/// "connectButtonText", "txtBtnOk" and "btnRedeemTxt" go under "connectButton", "btnOk" and
+	/// "btnRedeem".
+	/// </summary>
+	static Component labels(Component component) {
+		foreach (FieldInfo field in component.GetType().GetFields()) {
+			string name = field.Name;
+			if (field.FieldType == typeof(Text) && (name.EndsWith("ButtonText") || name.StartsWith("txtBtn") || name.EndsWith("Txt"))) {
+				Transform button = component.transform.Find(name.StartsWith("txtBtn") ? "b" + name.Substring(4) : name.Remove(name.Length - (name.EndsWith("Txt") ? 3 : 4)));
+				if (button != null) {
+					((Text)field.GetValue(component)).transform.SetParent(button, false);
+				}
+			}
+		}
+		return component;
 	}
 
 	static T[] row<T>(Component parent, string name, int count) where T : Component {
@@ -250,6 +272,16 @@ public class GameBoot {
 	static GameObject button(GameObject gameObject) {
 		gameObject.AddComponent<Image>();
 		gameObject.AddComponent<Button>();
+		return gameObject;
+	}
+
+	/// <summary>
+	/// A button made in its label's place, with the label on it.
+	/// </summary>
+	static GameObject button(Text label, string name) {
+		GameObject gameObject = button(path(label.transform.parent.gameObject, name));
+		gameObject.transform.SetSiblingIndex(label.transform.GetSiblingIndex());
+		label.transform.SetParent(gameObject.transform, false);
 		return gameObject;
 	}
 
@@ -284,20 +316,29 @@ public class GameBoot {
 	static PnlMain pnlMain(GameObject parent, string name) {
 		PnlMain pnlMain = add<PnlMain>(parent, name);
 		GameObject main = pnlMain.gameObject;
-		pnlMain.pnlMainGames = add<PnlMainGames>(main, "PnlMainGames");
-		item<GnGameItem>(pnlMain.pnlMainGames.panelGameItem, pnlMain.pnlMainGames.panel);
-		pnlMain.pnlMainFreeGcoins = add<PnlMainFreeGcoins>(main, "PnlMainFreeGcoins");
-		item<GnRewardItem>(pnlMain.pnlMainFreeGcoins.panelRewardItem, pnlMain.pnlMainFreeGcoins.panel);
-		pnlMain.pnlMainShop = add<PnlMainShop>(main, "PnlMainShop");
-		item<GnShopItem>(pnlMain.pnlMainShop.panelShopItem, pnlMain.pnlMainShop.panel);
+		PnlMainGames games = add<PnlMainGames>(main, "PnlMainGames");
+		pnlMain.pnlMainGames = games;
+		into(games, games.scroll);
+		item<GnGameItem>(games.panelGameItem, games.panel);
+		PnlMainFreeGcoins freeGcoins = add<PnlMainFreeGcoins>(main, "PnlMainFreeGcoins");
+		pnlMain.pnlMainFreeGcoins = freeGcoins;
+		into(freeGcoins, freeGcoins.scroll);
+		item<GnRewardItem>(freeGcoins.panelRewardItem, freeGcoins.panel);
+		PnlMainShop shop = add<PnlMainShop>(main, "PnlMainShop");
+		pnlMain.pnlMainShop = shop;
+		into(shop, shop.scroll);
+		item<GnShopItem>(shop.panelShopItem, shop.panel);
 		pnlMain.pnlMainPromoCode = add<PnlMainPromoCode>(main, "PnlMainPromoCode");
+		into(pnlMain.pnlMainPromoCode, pnlMain.pnlMainPromoCode.panel);
 		PnlMainOffers offers = add<PnlMainOffers>(main, "PnlMainOffers");
 		pnlMain.pnlMainOffers = offers;
+		into(offers, offers.offersContainer);
 		item<GnOfferItem>(offers.panelOfferItem, offers.panel).gameObject.AddComponent<LayoutElement>();
 		offers.scroll.AddComponent<ScrollRect>().gameObject.AddComponent<ScrollRectSnap>();
 		offers.offersLeftArrow.gameObject.AddComponent<Animator>();
 		offers.offersRightArrow.gameObject.AddComponent<Animator>();
 		pnlMain.pnlMainHelp = add<PnlMainHelp>(main, "PnlMainHelp");
+		into(pnlMain.pnlMainHelp, pnlMain.pnlMainHelp.panel);
 		return pnlMain;
 	}
 
@@ -306,6 +347,6 @@ public class GameBoot {
 	/// </summary>
 	static T item<T>(GameObject template, GameObject panel) where T : Component {
 		template.transform.SetParent(panel.transform, false);
-		return template.AddComponent<T>();
+		return (T)labels(template.AddComponent<T>());
 	}
 }

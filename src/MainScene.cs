@@ -84,15 +84,18 @@ public class MainScene : Scene {
 	}
 
 	/// <summary>
-	/// One energy a round. Spending it below the capacity starts the regeneration if none runs.
-	/// The new player's first round opens the tutorial.
+	/// One energy a round. Spending it below the capacity starts the regeneration if none runs, and
+	/// the energy-full notice is scheduled. The new player's first round opens the tutorial.
 	/// </summary>
 	public void onPlayButtonClick() {
 		PlayerData me = GameState.instance.me;
 		if (me.energy > 0) {
 			me.setEnergy(me.energy - 1);
-			if (me.energy < me.energyCapacity && GameState.instance.nextEnergyRegenTimestamp < 0) {
-				GameState.instance.startEnergyRegenTimestamp(GameUtil.currentTimestamp());
+			if (me.energy < me.energyCapacity) {
+				if (GameState.instance.nextEnergyRegenTimestamp < 0) {
+					GameState.instance.startEnergyRegenTimestamp(GameUtil.currentTimestamp());
+				}
+				GameState.instance.scheduleLocalNotifications();
 			}
 			GameState.instance.saveDataToServer(0, true);
 			GameState.instance.goToScene(GameState.instance.gameScene);

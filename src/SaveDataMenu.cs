@@ -30,7 +30,12 @@ public class SaveDataMenu : Menu {
 	private void showData(JSONNode data, Text coinsText, Text diamondText, Text saveTimeText) {
 		coinsText.text = GameUtil.formatInteger(data[SaveManager.KEY_COINS].AsInt);
 		diamondText.text = GameUtil.formatInteger(data[SaveManager.KEY_DIAMOND].AsInt);
-		saveTimeText.text = GameUtil.convertTimestampToString(data[SaveManager.KEY_LAST_SAVE_TIMESTAMP].AsInt);
+		// A save never sent to the server has no time.
+		if (data[SaveManager.KEY_LAST_SAVE_TIMESTAMP] != null) {
+			saveTimeText.text = GameUtil.convertTimestampToString(data[SaveManager.KEY_LAST_SAVE_TIMESTAMP].AsInt);
+		} else {
+			saveTimeText.text = "-";
+		}
 	}
 
 	/// <summary>

@@ -8,17 +8,16 @@ namespace UnityEngine
 {
 	public class Component : Object
 	{
-		internal GameObject owner;
-		public GameObject gameObject { get { return owner; } internal set { owner = value; } }
-		public Transform transform { get { return owner.transform; } }
-		public override string name { get { return owner.name; } set { owner.name = value; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
+		public GameObject gameObject { get; internal set; }
+		public Transform transform { get { return gameObject.transform; } }
+		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
-		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
-		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-		public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, options); }
+		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
+		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
+		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
+		public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, options); }
 
 		internal void markDestroyed()
 		{
@@ -27,8 +26,8 @@ namespace UnityEngine
 		}
 		internal void destroyComponent()
 		{
-			if (this is MonoBehaviour behaviour) behaviour.destroying(owner.activeInHierarchy);
-			owner.components.Remove(this);
+			if (this is MonoBehaviour behaviour) behaviour.destroying(gameObject.activeInHierarchy);
+			gameObject.components.Remove(this);
 			markDestroyed();
 		}
 	}
@@ -46,7 +45,7 @@ namespace UnityEngine
 				if (this is MonoBehaviour behaviour) behaviour.enabledChanged();
 			}
 		}
-		public bool isActiveAndEnabled { get { return enabledValue && !destroyed && owner.activeInHierarchy; } }
+		public bool isActiveAndEnabled { get { return enabledValue && !destroyed && gameObject.activeInHierarchy; } }
 	}
 
 	public class Transform : Component, IEnumerable
