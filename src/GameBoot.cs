@@ -47,6 +47,7 @@ public class GameBoot {
 		menuManager.diamondPanel = add<DiamondPanel>(menuManager.gameObject, "DiamondPanel");
 		menuManager.energyPanel = add<EnergyPanel>(menuManager.gameObject, "EnergyPanel");
 		menuManager.loadingMenu.gameObject.AddComponent<RawImage>();
+		menuManager.loadingMenu.gameObject.AddComponent<Animator>().entryEndMessage = "onAnimationEnded";
 		menuManager.buyCoinMenu.packNameTexts = row<Text>(menuManager.buyCoinMenu, "packNameText", 3);
 		menuManager.buyCoinMenu.packCostTexts = row<Text>(menuManager.buyCoinMenu, "packCostText", 3);
 		menuManager.buyDiamondMenu.packDiamondTexts = row<Text>(menuManager.buyDiamondMenu, "packDiamondText", 5);

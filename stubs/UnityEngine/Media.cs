@@ -4,8 +4,10 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	// Without clips, a played state ends at the next frame and the frame after the animator is back in its empty default state.
-	public class Animator : Behaviour
+	public class Animator : MonoBehaviour
 	{
+		// Stands in for an animation event at the end of the clip that plays when the object is enabled.
+		public string entryEndMessage;
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		readonly HashSet<string> triggers = new HashSet<string>();
 		string state = "";
@@ -28,6 +30,15 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { bools[name] = value; }
 		public bool GetBool(string name) { return bools.TryGetValue(name, out bool value) && value; }
 		public void SetTrigger(string name) { triggers.Add(name); }
+		void OnEnable() { if (entryEndMessage != null) Play("Entry"); }
+		void Update()
+		{
+			if (entryEndMessage != null && state == "Entry" && Time.frameCount > playFrame)
+			{
+				state = "";
+				gameObject.SendMessage(entryEndMessage);
+			}
+		}
 	}
 
 	public struct AnimatorStateInfo

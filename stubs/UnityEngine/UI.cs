@@ -58,6 +58,7 @@ namespace UnityEngine.UI
 		public class ButtonClickedEvent : UnityEvent { }
 		ButtonClickedEvent onClickValue = new ButtonClickedEvent();
 		public ButtonClickedEvent onClick { get { return onClickValue; } set { onClickValue = value; } }
+		void Press() { if (isActiveAndEnabled && interactable) onClick.Invoke(); }
 	}
 
 	public class Toggle : Selectable
