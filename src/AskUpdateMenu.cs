@@ -9,11 +9,11 @@ public class AskUpdateMenu : Menu {
 	public GameObject closeButton;
 
 	public override void showMenu(){
-		base.showMenu ();
 		askUpdateEnum = GameState.instance.askUpdateEnum;
 		// The request is consumed here, so the prompt is not shown again until GameState sets a
 		// new one.
 		GameState.instance.askUpdateEnum = AskUpdateEnum.None;
+		base.showMenu ();
 
 		// Other values leave the close button as it was.
 		switch (askUpdateEnum) {

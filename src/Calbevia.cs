@@ -802,6 +802,12 @@ public class Calbevia : MonoBehaviour
 
             GnLanguage.Set(locale, key, translation);
         }
+        // UpdateLocale relabels only on a language change, so the panels are relabelled here
+        // with the texts that have just come.
+        pnlLogin.UpdateLocale();
+        pnlMain.UpdateLocale();
+        pnlMessage.UpdateLocale();
+        pnlLoading.UpdateLocale();
 
         foreach (JSONNode xpRes in jsonXpTable){
             GnXp xp = new GnXp();

@@ -65,6 +65,11 @@ public class GameBoot {
 		add<DiamondPanel>(gachaResultMenu.gameObject, "DiamondPanel");
 		add<CoinPanel>(gachaResultMenu.gameObject, "CoinPanel");
 		prefab(gachaResultMenu.confettiEffect);
+		gachaResultMenu.upLevelText.transform.SetParent(gachaResultMenu.levelUpGO.transform, false);
+		gachaResultMenu.newText.transform.SetParent(gachaResultMenu.newGO.transform, false);
+		// The card's reveal ends with two animation events: the spin-again button, then the refund notice.
+		gachaResultMenu.gameObject.AddComponent<Animator>().entryEndMessage = "showSpinAgainButton";
+		gachaResultMenu.gameObject.AddComponent<Animator>().entryEndMessage = "showGachaRefund";
 
 		Calbevia calbevia = manager<Calbevia>();
 		calbevia.gameObject.AddComponent<CalbeviaContainer>();
@@ -103,7 +108,7 @@ public class GameBoot {
 		tutorial.verticalPiece = pieces.AddComponent<JSFVerticalPiece>();
 		tutorial.horizontalPiece = pieces.AddComponent<JSFHorizontalPiece>();
 		gm.pieceTypes = new JSFPieceDefinition[] { pieces.AddComponent<JSFPieceDefinition>(), tutorial.verticalPiece, tutorial.horizontalPiece, pieces.AddComponent<JSFBombPiece>() };
-		prefab(gm.powerOrbEffect).AddComponent<PowerOrb>();
+		prefab(gm.powerOrbEffect).AddComponent<PowerOrb>().tag = "PuzzlePowerAnimation";
 		GameObject gamePanel = gameScene.uiPanel;
 		GamePlaySceneManager gpsm = add<GamePlaySceneManager>(gamePanel, "GamePlaySceneManager");
 		gameScene.gamePlaySceneManager = gpsm;
@@ -112,10 +117,12 @@ public class GameBoot {
 		localization.custDialogue_1 = seat(gpsm.ph_1, 1, gm);
 		localization.custDialogue_2 = seat(gpsm.ph_2, 2, gm);
 		localization.custDialogue_3 = seat(gpsm.ph_3, 3, gm);
-		gpsm.cwc_0.AddComponent<BoxCollider2D>();
-		gpsm.cwc_1.AddComponent<BoxCollider2D>();
-		gpsm.cwc_2.AddComponent<BoxCollider2D>();
-		prefab(gpsm.cSprite).AddComponent<CoinScript>().gameObject.AddComponent<Rigidbody2D>();
+		// The coins bounce off the walls left, right and below the seats, and are collected by the score board above them.
+		wall(gpsm.cwc_0, -7, 6, 1, 20);
+		wall(gpsm.cwc_1, 7, 6, 1, 20);
+		wall(gpsm.cwc_2, 0, -2, 15, 1);
+		wall(gpsm.scoreBoardCollider, 0, 12, 4, 4).gameObject.layer = LayerMask.NameToLayer("ScoreCollector");
+		prefab(gpsm.cSprite).AddComponent<CoinScript>().gameObject.AddComponent<Rigidbody2D>().tag = "SpawnCoin";
 		prefab(gpsm.tempCustPlaceHolder).AddComponent<SpriteRenderer>().gameObject.AddComponent<CCommon>();
 		path(gpsm.tempCustPlaceHolder, "mouthPos");
 		ChainCoinSpawner chainSpawner = add<ChainCoinSpawner>(gamePanel, "ChainCoinSpawner");
@@ -124,6 +131,9 @@ public class GameBoot {
 		comboPopUp.jsfGameManager = gm.gameObject;
 		comboPopUp.chainSpawner = chainSpawner.gameObject;
 		comboPopUp.piecesManager = pieces;
+		// The orb starts beside the combo box, not under it: the box is switched off between combos.
+		comboPopUp.comboOrbSpawnPos.transform.SetParent(gpsm.transform, false);
+		gm.comboBox = gpsm.comboBox;
 		gameScene.comboPopUp = comboPopUp;
 		ChainPopUp chainPopUp = popUp<ChainPopUp>(gpsm.chainBox);
 		chainPopUp.jsfGameManager = gm.gameObject;
@@ -154,31 +164,35 @@ public class GameBoot {
 		path(page<TutorialPart_18>(tutorial).fingerPointer, "PosOff/Pointer").AddComponent<SpriteRenderer>();
 		page<TutorialPart_19>(tutorial);
 		page<TutorialPart_19_B>(tutorial);
-		page<TutorialPart_20>(tutorial).interactableGO = button(menuManager.resultsMenu.continueButtonText, "ContinueButton");
+		page<TutorialPart_20>(tutorial).interactableGO = onClick(button(menuManager.resultsMenu.continueButtonText, "ContinueButton"), menuManager.resultsMenu.onContinueButtonClick);
 		page<TutorialPart_21>(tutorial);
+		page<TutorialPart_Gacha_00>(tutorial).interactableGO = onClick(button(mainScene.gachaButtonText, "GachaButton"), mainScene.onGachaButtonClick);
+		page<TutorialPart_Gacha_01>(tutorial);
+		page<TutorialPart_Gacha_02>(tutorial).numberOfUniqueCharBeforeGacha = 10;
+		// The tutorial's free spin is the diamond one.
+		TutorialPart_Gacha_03 gacha03 = page<TutorialPart_Gacha_03>(tutorial);
+		gacha03.interactableGO = onClick(button(gachaMenu.specialUnlockText, "SpecialUnlockButton"), gachaMenu.onDiamondSpinButtonPress);
+		gacha03.spinDescription = gachaMenu.specialUnlockText;
+		page<TutorialPart_Gacha_04>(tutorial).gachaAcceptBtn = onClick(button(gachaResultMenu.acceptButtonText, "AcceptButton"), gachaResultMenu.onAcceptButtonClicked);
+		page<TutorialPart_Gacha_05>(tutorial);
+		page<TutorialPart_Gacha_06>(tutorial).interactableGO = gachaMenu.gachaPanelPrefab.gameObject;
+		page<TutorialPart_Gacha_07>(tutorial).interactableGO = gachaResultMenu.spinAgainButton;
+		page<TutorialPart_Gacha_08>(tutorial);
+		page<TutorialPart_Part2_00>(tutorial).interactableGO = onClick(button(path(gachaMenu.gameObject, "CloseButton")), gachaMenu.onCloseButtonClick);
+		page<TutorialPart_Part2_01>(tutorial).interactableGO = onClick(button(mainScene.playButtonText, "PlayButton"), mainScene.showPlayMenu);
+		TutorialPart_Part2_02 part2_02 = page<TutorialPart_Part2_02>(tutorial);
+		// The last page: the power-ups of PlayMenu, whose Play button starts the round.
 		TutorialPart_22 part22 = page<TutorialPart_22>(tutorial);
 		GameObject playMenu = menuManager.playMenu.gameObject;
-		part22.playButton = button(path(playMenu, "PlayButton"));
+		part22.playButton = onClick(button(path(playMenu, "PlayButton")), mainScene.onPlayButtonClick);
 		part22.toDeactivateGO = new List<GameObject> { part22.playButton };
 		part22.allToTicksGo = new List<GameObject>();
 		foreach (Transform powerUp in row<Transform>(menuManager.playMenu, "PowerUp", 3)) {
 			path(powerUp.gameObject, "PowerTick");
 			part22.allToTicksGo.Add(button(powerUp.gameObject));
 		}
-		page<TutorialPart_Gacha_00>(tutorial).interactableGO = button(mainScene.gachaButtonText, "GachaButton");
-		page<TutorialPart_Gacha_01>(tutorial);
-		page<TutorialPart_Gacha_02>(tutorial).numberOfUniqueCharBeforeGacha = 10;
-		TutorialPart_Gacha_03 gacha03 = page<TutorialPart_Gacha_03>(tutorial);
-		gacha03.interactableGO = button(gachaMenu.regularUnlockText, "RegularUnlockButton");
-		gacha03.spinDescription = gachaMenu.regularUnlockText;
-		page<TutorialPart_Gacha_04>(tutorial).gachaAcceptBtn = button(gachaResultMenu.acceptButtonText, "AcceptButton");
-		page<TutorialPart_Gacha_05>(tutorial);
-		page<TutorialPart_Gacha_06>(tutorial).interactableGO = gachaMenu.gachaPanelPrefab.gameObject;
-		page<TutorialPart_Gacha_07>(tutorial).interactableGO = gachaResultMenu.spinAgainButton;
-		page<TutorialPart_Gacha_08>(tutorial);
-		page<TutorialPart_Part2_00>(tutorial).interactableGO = button(path(gachaMenu.gameObject, "CloseButton"));
-		page<TutorialPart_Part2_01>(tutorial).interactableGO = button(mainScene.playButtonText, "PlayButton");
-		page<TutorialPart_Part2_02>(tutorial).interactableGO = part22.playButton;
+		// Part2_02 waits for PlayMenu to open and lifts its first power-up; page 22 then asks for all of them.
+		part2_02.interactableGO = part22.allToTicksGo[0];
 
 		GameState gameState = manager<GameState>();
 		gameState.startSplashScene = startSplashScene;
@@ -270,6 +284,14 @@ public class GameBoot {
 		return gameObject;
 	}
 
+	/// <summary>
+	/// The handler that the scene sets on a button (kept when the tutorial removes its own listeners).
+	/// </summary>
+	static GameObject onClick(GameObject button, UnityEngine.Events.UnityAction handler) {
+		button.GetComponent<Button>().onClick.AddPersistentListener(handler);
+		return button;
+	}
+
 	static GameObject button(GameObject gameObject) {
 		gameObject.AddComponent<Image>();
 		gameObject.AddComponent<Button>();
@@ -293,17 +315,25 @@ public class GameBoot {
 	}
 
 	/// <summary>
-	/// A customer's seat: tagged for targetScript, with its "Damage" and "targetImg" children and
-	/// the speech bubble that LocalizationManager fills.
+	/// A customer's seat, in a row above the board: tagged for targetScript, with its "Damage" and
+	/// "targetImg" children and the speech bubble that LocalizationManager fills.
 	/// </summary>
 	static RandomizeDialogue seat(GameObject seat, int index, JSFGameManager gm) {
 		seat.tag = "cPlaceHolder" + index;
+		seat.transform.position = new Vector3(index * 3 - 4.5f, 8, 0);
 		targetScript target = seat.AddComponent<targetScript>();
 		target.inGameManager = seat.transform.parent.gameObject;
 		target.jsfGameManager = gm.gameObject;
 		add<DamageScript>(seat, "Damage").damageTextDisplay.AddComponent<Text>();
 		path(seat, "targetImg");
 		return target.dialogueBox.AddComponent<RandomizeDialogue>();
+	}
+
+	static BoxCollider2D wall(GameObject wall, float x, float y, float width, float height) {
+		wall.transform.position = new Vector3(x, y, 0);
+		BoxCollider2D box = wall.AddComponent<BoxCollider2D>();
+		box.size = new Vector2(width, height);
+		return box;
 	}
 
 	static T popUp<T>(GameObject box) where T : Component {

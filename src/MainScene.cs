@@ -34,6 +34,10 @@ public class MainScene : Scene {
 		GameState.instance.onLoadServerDataFunc = onLoadServerData;
 		MenuManager.instance.calbeviaRewardMenu.showCalbeviaUIFunc = openCalbevia;
 		IAPManager.instance.onBoughtFunc = onBoughtDiamond;
+		if (GameState.instance.eligibleToShowAd()) {
+			GameState.instance.onBannerAdLoadedFunc = onBannerAdLoaded;
+			GameState.instance.requestAndShowBannerAd();
+		}
 		Calbevia.Instance.OnUserNotFoundErrorFunc = GameState.instance.onCalbeviaUserNotFound;
 
 		MenuManager.instance.showResourcePanel(true);
@@ -165,6 +169,10 @@ public class MainScene : Scene {
 				return;
 			}
 		}
+	}
+
+	void onBannerAdLoaded() {
+		GameState.instance.showBannerAd(true);
 	}
 
 	public void onBoughtDiamond(string itemId) {

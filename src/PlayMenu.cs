@@ -1,1 +1,8 @@
-public class PlayMenu : Menu {}
+/// <summary>
+/// The power-up choice before a round; its Play button starts the round (MainScene.onPlayButtonClick).
+/// </summary>
+public class PlayMenu : Menu {
+	public void backCloseMenu() {
+		closeMenu("MenuHideAnimation");
+	}
+}

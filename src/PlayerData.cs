@@ -93,7 +93,7 @@ public class PlayerData {
 		if (regenStartedTimestamp > 0) {
 			GameState.instance.startEnergyRegenTimestamp(regenStartedTimestamp);
 		} else {
-			GameState.instance.nextEnergyRegenTimestamp = -1;
+			GameState.instance.stopEnergyRegenTimestamp();
 		}
 	}
 

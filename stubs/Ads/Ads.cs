@@ -1,5 +1,5 @@
 // Stand-in for the ad plug-ins (GoogleMobileAds.Api, UnityEngine.Advertisements, Vungle), written for this project from
-// their callers in src/: ads load and report ready; showing one prints "Ad shown: ..." and reports it watched on the frame loop.
+// their callers in src/: ads load and report ready; showing one prints "Ad shown: ..." and reports it watched after its 15 seconds on the frame loop.
 using System;
 using UnityEngine;
 
@@ -60,7 +60,7 @@ namespace UnityEngine.Advertisements
 		public static void Show(string zoneId, ShowOptions options)
 		{
 			Console.WriteLine("Ad shown: Unity Ads " + zoneId);
-			StubEngine.Post(() => { if (options.resultCallback != null) options.resultCallback(ShowResult.Finished); });
+			Vungle.afterAd(() => { if (options.resultCallback != null) options.resultCallback(ShowResult.Finished); });
 		}
 	}
 }
@@ -86,6 +86,16 @@ public static class Vungle
 	public static void playAd(bool incentivized, string user, int orientation)
 	{
 		Console.WriteLine("Ad shown: Vungle");
-		StubEngine.Post(() => { if (onAdViewedEvent != null) onAdViewedEvent(15, 15); });
+		afterAd(() => { if (onAdViewedEvent != null) onAdViewedEvent(15, 15); });
+	}
+
+	/// An ad plays for its 15 seconds of frame time (unscaled) before it reports, as the portal's video reward relies on:
+	/// the server's answer to its "before" call comes while the ad plays.
+	internal static void afterAd(Action report)
+	{
+		float end = Time.unscaledTime + 15;
+		Action wait = null;
+		wait = () => { if (Time.unscaledTime < end) StubEngine.Post(wait); else report(); };
+		StubEngine.Post(wait);
 	}
 }

@@ -2,6 +2,7 @@
 // JSFPieceTracker, JSFWinningConditions, JSFUtils), written for this project from its callers in src/: a small working
 // model of a board of coloured pieces, swipes, chain and combo counters and a move limit, not the full game.
 using System;
+using System.Linq;
 using UnityEngine;
 
 public enum JSFGameState { GameActive, GameOver }
@@ -78,6 +79,8 @@ public class JSFGameManager : MonoBehaviour
 	public GameObject powerOrbEffect;
 	/// The seat the player targets.
 	public GameObject stmPlaceHolder;
+	/// The combo pop-up, which the board switches on when a swipe adds to the combo (the pop-up switches itself off).
+	public GameObject comboBox;
 	public JSFBoard[,] board;
 	public JSFGameState gameState = JSFGameState.GameActive;
 	public bool canMove = true;
@@ -117,20 +120,41 @@ public class JSFGameManager : MonoBehaviour
 	}
 
 	/// One swipe through the given boards: it counts when moves are allowed, it is at least minSwipeMatch long, every piece
-	/// has the same colour and none is locked. The swiped pieces are replaced by new ones; the chain is the swipe's length and
-	/// the combo grows by one. Returns whether the swipe counted.
+	/// has the same colour and the first (where the finger starts) is not locked. The swiped sushi are in flight for half a
+	/// second (objects tagged "FlyingSushi") and new pieces take their places; the chain is the swipe's length and the combo
+	/// grows by one. Returns whether the swipe counted.
 	public bool swipe(params JSFBoard[] path)
 	{
 		if (!canMove || isPauseGame || gameState != JSFGameState.GameActive || path.Length < minSwipeMatch) return false;
+		if (path[0].piece.thisPiece.GetComponent<JSFPieceTracker>().lockAllControls) return false;
 		foreach (JSFBoard b in path)
-			if (b.piece.slotNum != path[0].piece.slotNum || b.piece.thisPiece.GetComponent<JSFPieceTracker>().lockAllControls) return false;
-		foreach (JSFBoard b in path) b.reset(pieceTypes[0], random.Next(colours));
+			if (b.piece.slotNum != path[0].piece.slotNum) return false;
+		foreach (JSFBoard b in path)
+		{
+			Destroy(new GameObject("FlyingSushi") { tag = "FlyingSushi" }, 0.5f);
+			b.reset(pieceTypes[0], random.Next(colours));
+		}
 		swipeCount++;
 		currentChain = path.Length;
 		currentCombo++;
+		if (comboBox != null) comboBox.SetActive(true);
 		JSFWinningConditions conditions = GetComponent<JSFWinningConditions>();
 		if (conditions != null) conditions.checkGameOver();
 		return true;
+	}
+
+	/// For the start and the tests, which have no finger to drag: swipes length pieces of the colour that most pieces have.
+	public void swipeOf(int length)
+	{
+		JSFBoard[] boards = board.Cast<JSFBoard>().ToArray();
+		int colour = Enumerable.Range(0, colours).OrderByDescending(c => boards.Count(b => b.piece.slotNum == c)).First();
+		swipe(boards.Where(b => b.piece.slotNum == colour).Take(length).ToArray());
+	}
+
+	/// For the start and the tests: swipes the pieces at "x,y x,y ...", in that order.
+	public void swipeAt(string cells)
+	{
+		swipe(cells.Split(' ').Select(cell => cell.Split(',')).Select(xy => board[int.Parse(xy[0]), int.Parse(xy[1])]).ToArray());
 	}
 }
 

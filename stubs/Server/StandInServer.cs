@@ -38,6 +38,8 @@ namespace Server
 		static Dictionary<string, (DateTime time, int gcoin, int xp, int levels)> lastRewards = new Dictionary<string, (DateTime, int, int, int)>();
 		static HashSet<string> deliveredMessages = new HashSet<string>();
 		static int nextClaimId = 1;
+		/// <summary>The product ids of the purchase transactions posted to the game server, until Reset.</summary>
+		public static readonly List<string> transactions = new List<string>();
 
 		public static string Start()
 		{
@@ -81,6 +83,7 @@ namespace Server
 				nextRewardTimes.Clear();
 				lastRewards.Clear();
 				deliveredMessages.Clear();
+				transactions.Clear();
 			}
 		}
 
@@ -183,6 +186,7 @@ namespace Server
 					saves[token] = new JsonObject { ["SaveId"] = form["save_id"], ["Data"] = parse(form["data"]) };
 					return new JsonObject { ["Saved"] = 1, ["SaveId"] = form["save_id"] }.ToJsonString();
 				case "api/transaction":
+					transactions.Add(form["ProductId"]);
 					return new JsonObject { ["Saved"] = 1, ["OrderId"] = form["OrderId"] }.ToJsonString();
 			}
 			return null;

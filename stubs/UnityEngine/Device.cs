@@ -20,7 +20,12 @@ namespace UnityEngine
 		}
 		public static SystemLanguage systemLanguage
 		{
-			get { return Enum.TryParse(Environment.GetEnvironmentVariable("STUB_LANGUAGE"), out SystemLanguage language) ? language : SystemLanguage.English; }
+			get
+			{
+				string name = Environment.GetEnvironmentVariable("STUB_LANGUAGE");
+				if (string.IsNullOrEmpty(name)) return SystemLanguage.English;
+				return Enum.TryParse(name, out SystemLanguage language) ? language : SystemLanguage.Unknown;
+			}
 		}
 	}
 

@@ -14,6 +14,8 @@ namespace UnityEngine
 	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false });
+		// Requests and pings in flight; a frame waits for them (StubEngine.Step), so timeouts count frames, not machine load.
+		internal static int pending;
 		volatile bool done;
 		byte[] data = new byte[0];
 		Texture2D textureValue;
@@ -24,6 +26,7 @@ namespace UnityEngine
 		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
+			Interlocked.Increment(ref pending);
 			Task.Run(() => send(url, postData, headers));
 		}
 
@@ -60,6 +63,7 @@ namespace UnityEngine
 			}
 			catch (Exception e) { error = e.InnerException?.Message ?? e.Message; }
 			done = true;
+			Interlocked.Decrement(ref WWW.pending);
 		}
 
 		public bool isDone { get { return done; } }
@@ -106,6 +110,7 @@ namespace UnityEngine
 		public Ping(string address)
 		{
 			string ip = Environment.GetEnvironmentVariable("STUB_PING_ADDRESS") ?? "127.0.0.1";
+			Interlocked.Increment(ref WWW.pending);
 			new Thread(() =>
 			{
 				try
@@ -115,6 +120,7 @@ namespace UnityEngine
 				}
 				catch (Exception) { }
 				done = true;
+				Interlocked.Decrement(ref WWW.pending);
 			}) { IsBackground = true }.Start();
 		}
 		public bool isDone { get { return done; } }

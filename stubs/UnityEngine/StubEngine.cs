@@ -38,6 +38,7 @@ namespace UnityEngine
 
 		public static void Step()
 		{
+			System.Threading.SpinWait.SpinUntil(() => WWW.pending == 0, 5000);
 			Time.frameCount++;
 			Time.unscaledDeltaTime = FrameTime;
 			Time.deltaTime = FrameTime * Time.timeScale;

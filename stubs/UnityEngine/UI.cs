@@ -8,9 +8,12 @@ namespace UnityEngine.Events
 	public class UnityEvent
 	{
 		readonly List<UnityAction> listeners = new List<UnityAction>();
+		readonly List<UnityAction> persistentListeners = new List<UnityAction>();
 		public void AddListener(UnityAction call) { listeners.Add(call); }
+		/// A call that the scene sets (Unity's persistent call): it runs before the added ones and RemoveAllListeners keeps it.
+		public void AddPersistentListener(UnityAction call) { persistentListeners.Add(call); }
 		public void RemoveAllListeners() { listeners.Clear(); }
-		public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
+		public void Invoke() { foreach (UnityAction call in persistentListeners.ToArray()) call(); foreach (UnityAction call in listeners.ToArray()) call(); }
 	}
 }
 

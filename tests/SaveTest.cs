@@ -1,0 +1,119 @@
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// Player data, local and cloud saves, energy and its notice, through the start.
+public class SaveTest {
+	const string Menus = "MenuManager/menuPanel";
+	const string SaveMenu = Menus + "/SaveDataMenu";
+
+	// A restart with this local save (a flat JSON object of prefs keys), the servers' stand-in kept.
+	static void start(string prefs) {
+		File.WriteAllText(Play.prefsFile, "{\"tutorialVal\":1," + prefs + "}");
+		Play.boot(false);
+	}
+
+	// Steps frames, with a little real time each for the servers' stand-in, until done holds.
+	static void until(Func<bool> done) {
+		for (int i = 0; i < 600 && !done(); i++) {
+			StubEngine.Step();
+			Thread.Sleep(1);
+		}
+		Assert.True(done());
+	}
+
+	// A restart signed in to the portal, once its data has come (cloud saves wait for it).
+	static void signedIn(string prefs) {
+		start("\"calbeviaAccessToken\":\"token-mika\",\"playCount\":1," + prefs);
+		until(() => Calbevia.Instance.loadServerDataStatus == GnLoadDataStatus.Loaded);
+	}
+
+	// Until the last post to player/savedata is answered.
+	static void saved() {
+		until(() => !GameState.instance.me.hasDataToSave);
+	}
+
+	// The settings menu's "load data": the save menu then shows the server's save beside this one.
+	static void loadData(string server, string local) {
+		Play.tap("MainScene", "onSettingsButtonClick");
+		Play.tap(Menus + "/SettingsMenu", "onLoadDataButtonClick");
+		saveMenu(server, local);
+	}
+
+	static void saveMenu(string server, string local) {
+		until(() => Play.show(SaveMenu).Contains("serverCoinsText: " + server));
+		Assert.Contains("localCoinsText: " + local, Play.show(SaveMenu));
+	}
+
+	[Fact]
+	public void coinsDiamondsAndEnergyComeBackAfterARestart() {
+		Play.boot();
+		start("\"diamond\":300");
+		Assert.Contains("timerText: " + Language.Get("MAX"), Play.show("MenuManager/EnergyPanel"));
+		Play.tap("MainScene", "onGachaButtonClick");
+		Play.tap(Menus + "/GachaMenu", "onSpinButtonPress");
+		Play.tap(Menus + "/BuyCoinMenu", "onBuyButtonClick", 0);
+		Play.boot(false);
+		Assert.Contains("coinsText: 50,000", Play.show("MenuManager/CoinPanel"));
+		Assert.Contains("diamondText: 200", Play.show("MenuManager/DiamondPanel"));
+
+		// The game's timestamps count from 08:00 UTC on 1 January 1970 (GameUtil).
+		start("\"energy\":1,\"regenStartTime\":" + (GameUtil.currentTimestamp() - 3600));
+		string panel = Play.show("MenuManager/EnergyPanel");
+		Assert.Contains("energyText: 3/5", panel);
+		Assert.Matches("timerText: (30:00|29:[0-5][0-9])", panel);
+	}
+
+	[Fact]
+	public void energyFullNoticeIsScheduledOnlyWhenNotificationsAreOn() {
+		Play.boot();
+		start("\"energy\":3");
+		AndroidNotificationManager notices = SA_Singleton<AndroidNotificationManager>.instance;
+		Play.tap("MainScene", "onPlayButtonClick");
+		Assert.InRange(notices.scheduledNotifications[0].seconds, 3 * GameState.ENERGY_REGEN_SECONDS - 2, 3 * GameState.ENERGY_REGEN_SECONDS);
+		Assert.Equal(Language.Get("ENERGY_REFILLED_NOTIFICATION"), notices.scheduledNotifications[0].message);
+
+		start("\"energy\":3,\"enableNotifications\":false");
+		Play.tap("MainScene", "onPlayButtonClick");
+		Assert.Empty(SA_Singleton<AndroidNotificationManager>.instance.scheduledNotifications);
+	}
+
+	[Fact]
+	public void eitherChoiceOfTheSaveMenuLeavesTheSameDataOnBothSides() {
+		Play.boot();
+		signedIn("\"coins\":111,\"diamond\":22");
+		GameState.instance.saveDataToServer(1, false);
+		saved();
+		signedIn("\"coins\":5,\"diamond\":7");
+		// Signing in meets the other device's save on the server, and the save menu offers both.
+		saveMenu("111", "5");
+		Assert.Contains("serverDiamondText: 22", Play.show(SaveMenu));
+		Play.tap(SaveMenu, "onKeepServerButtonClick");
+		Assert.Contains("coinsText: 111", Play.show("MenuManager/CoinPanel"));
+		Assert.Contains("diamondText: 22", Play.show("MenuManager/DiamondPanel"));
+		saved();
+		loadData("111", "111");
+
+		signedIn("\"coins\":9");
+		loadData("111", "9");
+		Play.tap(SaveMenu, "onKeepLocalButtonClick");
+		saved();
+		loadData("9", "9");
+	}
+
+	[Fact]
+	public void cloudSaveErrorsShowTheirMessage() {
+		Play.boot();
+		GameState.instance.me.setCalbeviaAccessToken("token-nobody");
+		GameState.instance.retrieveDataFromServer(GameState.instance.onRetrieveDataError);
+		until(() => Play.show(Menus + "/ErrorMenu").Contains(Language.Get("CALBEVIA_USER_NOT_FOUND_MSG")));
+		Assert.Null(GameState.instance.me.calbeviaAccessToken);
+
+		start("\"calbeviaAccessToken\":\"token-mika\"");
+		Environment.SetEnvironmentVariable("STUB_SERVER_URL", "http://127.0.0.1:9");
+		GameState.instance.retrieveDataFromServer(GameState.instance.onRetrieveDataError);
+		until(() => Play.show(Menus + "/ErrorMenu").Contains(Language.Get("CONNECTION_TIMEOUT_MSG")));
+	}
+}
