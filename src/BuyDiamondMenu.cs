@@ -10,14 +10,13 @@ public class BuyDiamondMenu : Menu {
 	public Text[] packDiamondTexts;
 	public Text[] packPriceTexts;
 	public Text messageText;
-	public Text friendsButtonText;
 	public Text adsText;
 	public GameObject removeAdsButton;
 
 	private List<IAPConfig> iapConfigs;
 
 	/// <summary>
-	/// The store stand-in's unpaid answer comes back through the failed-purchase event.
+	/// A purchase that is not paid comes back through the store's failed-purchase event.
 	/// </summary>
 	public override void init() {
 		base.init();
@@ -64,13 +63,6 @@ public class BuyDiamondMenu : Menu {
 		MenuManager.instance.removeAdsMenu.showMenu();
 	}
 
-	public void onFriendsButtonClick() {
-		closeMenu("MenuHideAnimation");
-		if (doFriendsButtonClickFunc != null) {
-			doFriendsButtonClickFunc();
-		}
-	}
-
 	public void onCloseButtonClick() {
 		closeMenu("MenuHideAnimation");
 	}
@@ -81,6 +73,5 @@ public class BuyDiamondMenu : Menu {
 
 	public override void updateLocale() {
 		titleText.text = Language.Get("BUY_DIAMONDS");
-		friendsButtonText.text = Language.Get("INVITE_FRIENDS");
 	}
 }

@@ -23,9 +23,6 @@ public class ErrorMenu : Menu {
 			case ErrorMsgType.CalbeviaUserNotFound:
 				messageText.text = Language.Get("CALBEVIA_USER_NOT_FOUND_MSG");
 				break;
-			case ErrorMsgType.RankingEndedConnect:
-				messageText.text = Language.Get("RANKING_ENDED_CONNECT_MSG");
-				break;
 			default:
 				messageText.text = Language.Get("SERVER_ERROR_MSG");
 				break;

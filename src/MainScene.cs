@@ -31,9 +31,10 @@ public class MainScene : Scene {
 
 	public override void startScene() {
 		base.startScene();
-		GameState.instance.onLoadServerDataFunc = onLoadServerData;
-		MenuManager.instance.calbeviaRewardMenu.showCalbeviaUIFunc = openCalbevia;
-		IAPManager.instance.onBoughtFunc = onBoughtDiamond;
+		GameState.instance.onLoadServerDataFunc = refreshDisplays;
+		MenuManager.instance.calbeviaRewardMenu.showCalbeviaUIFunc = onCalbeviaButtonClick;
+		// The game scene's handler credits a purchase made here as well.
+		IAPManager.instance.onBoughtFunc = GameState.instance.gameScene.onBoughtDiamond;
 		if (GameState.instance.eligibleToShowAd()) {
 			GameState.instance.onBannerAdLoadedFunc = onBannerAdLoaded;
 			GameState.instance.requestAndShowBannerAd();
@@ -74,10 +75,6 @@ public class MainScene : Scene {
 		MenuManager.instance.updateDiamondAmountDisplay();
 		MenuManager.instance.energyPanel.updateEnergyAmountDisplay();
 		rankingMenu.init();
-	}
-
-	void onLoadServerData() {
-		refreshDisplays();
 	}
 
 	/// <summary>
@@ -135,14 +132,10 @@ public class MainScene : Scene {
 		}
 	}
 
-	public void onCalbeviaButtonClick() {
-		openCalbevia();
-	}
-
 	/// <summary>
 	/// The portal gets the achievements whose reward the player has not collected yet.
 	/// </summary>
-	void openCalbevia() {
+	public void onCalbeviaButtonClick() {
 		List<int> rewardIds = new List<int>();
 		foreach (AchievementConfigId achievementConfigId in AchievementCollection.calbeviaAchievements) {
 			if (GameState.instance.me.hasAchievement(achievementConfigId) && !GameState.instance.me.getAchievementStatus(achievementConfigId)) {
@@ -173,14 +166,5 @@ public class MainScene : Scene {
 
 	void onBannerAdLoaded() {
 		GameState.instance.showBannerAd(true);
-	}
-
-	public void onBoughtDiamond(string itemId) {
-		IAPConfigId id = IAPCollection.GetIAPConfigId(itemId);
-		GameState.instance.me.setDiamond(GameState.instance.me.diamond + IAPCollection.iapConfigs[id].diamondValue);
-		MenuManager.instance.buyDiamondMenu.updateAdsText();
-		MenuManager.instance.thanksMenu.showMenu(ThanksEnum.ReceiveDiamonds, IAPCollection.iapConfigs[id].diamondValue);
-		GameState.instance.askedToOverwriteData = false;
-		GameState.instance.saveDataToServer(1, true);
 	}
 }

@@ -20,36 +20,7 @@ public class MessagePanel : MonoBehaviour {
 		if (GameState.instance.installedFriends.ContainsKey(messageData.friendId)) {
 			senderName = GameState.instance.installedFriends[messageData.friendId].name;
 		}
-		switch (messageData.messageDataType) {
-		case MessageDataType.ENERGY_REQUEST:
-			messageText.text = string.Format(Language.Get("MESSAGE_ENERGY_REQUEST"), senderName);
-			break;
-		case MessageDataType.ENERGY_ACCEPT:
-			messageText.text = string.Format(Language.Get("MESSAGE_ENERGY_GIFT"), senderName, messageData.data);
-			break;
-		case MessageDataType.GIVE_DIAMONDS:
-		case MessageDataType.RANKING_FIRST_PRIZE_DIAMOND:
-		case MessageDataType.RANKING_SECOND_PRIZE_DIAMOND:
-		case MessageDataType.RANKING_THIRD_PRIZE_DIAMOND:
-			messageText.text = string.Format(Language.Get("MESSAGE_DIAMONDS_GIFT"), senderName, GameUtil.formatInteger(messageData.data));
-			break;
-		case MessageDataType.GIVE_COINS:
-		case MessageDataType.RANKING_FIRST_PRIZE_COIN:
-		case MessageDataType.RANKING_SECOND_PRIZE_COIN:
-		case MessageDataType.RANKING_THIRD_PRIZE_COIN:
-		case MessageDataType.RANKING_FOURTH_PRIZE_COIN:
-		case MessageDataType.RANKING_FIFTH_PRIZE_COIN:
-		case MessageDataType.RANKING_SIXTH_PRIZE_COIN:
-		case MessageDataType.RANKING_SEVENTH_PRIZE_COIN:
-		case MessageDataType.RANKING_EIGHTH_PRIZE_COIN:
-		case MessageDataType.RANKING_NINTH_PRIZE_COIN:
-		case MessageDataType.RANKING_TENTH_PRIZE_COIN:
-			messageText.text = string.Format(Language.Get("MESSAGE_COINS_GIFT"), senderName, GameUtil.formatInteger(messageData.data));
-			break;
-		default:
-			messageText.text = string.Format(Language.Get("MESSAGE_ABILITY_GIFT"), senderName);
-			break;
-		}
+		messageText.text = string.Format(Language.Get(kindKey()), senderName, GameUtil.formatInteger(messageData.data));
 		acceptButtonText.text = Language.Get("ACCEPT");
 	}
 
@@ -59,32 +30,17 @@ public class MessagePanel : MonoBehaviour {
 	/// </summary>
 	public void onAcceptButtonClick() {
 		PlayerData me = GameState.instance.me;
-		switch (messageData.messageDataType) {
-		case MessageDataType.ENERGY_REQUEST:
-			break;
-		case MessageDataType.ENERGY_ACCEPT:
+		switch (kindKey()) {
+		case "MESSAGE_ENERGY_GIFT":
 			me.setEnergy(me.energy + messageData.data);
 			break;
-		case MessageDataType.GIVE_DIAMONDS:
-		case MessageDataType.RANKING_FIRST_PRIZE_DIAMOND:
-		case MessageDataType.RANKING_SECOND_PRIZE_DIAMOND:
-		case MessageDataType.RANKING_THIRD_PRIZE_DIAMOND:
+		case "MESSAGE_DIAMONDS_GIFT":
 			me.setDiamond(me.diamond + messageData.data);
 			break;
-		case MessageDataType.GIVE_COINS:
-		case MessageDataType.RANKING_FIRST_PRIZE_COIN:
-		case MessageDataType.RANKING_SECOND_PRIZE_COIN:
-		case MessageDataType.RANKING_THIRD_PRIZE_COIN:
-		case MessageDataType.RANKING_FOURTH_PRIZE_COIN:
-		case MessageDataType.RANKING_FIFTH_PRIZE_COIN:
-		case MessageDataType.RANKING_SIXTH_PRIZE_COIN:
-		case MessageDataType.RANKING_SEVENTH_PRIZE_COIN:
-		case MessageDataType.RANKING_EIGHTH_PRIZE_COIN:
-		case MessageDataType.RANKING_NINTH_PRIZE_COIN:
-		case MessageDataType.RANKING_TENTH_PRIZE_COIN:
+		case "MESSAGE_COINS_GIFT":
 			me.setCoins(me.coins + messageData.data);
 			break;
-		default:
+		case "MESSAGE_ABILITY_GIFT":
 			SaveManager saveManager = new SaveManager();
 			Dictionary<AbilityConfigId, int> abilities = saveManager.getPlayerAbilities(GameState.instance.localSaveId);
 			AbilityConfigId abilityConfigId = (AbilityConfigId)messageData.data;
@@ -96,5 +52,36 @@ public class MessagePanel : MonoBehaviour {
 		GameState.instance.askedToOverwriteData = false;
 		GameState.instance.saveDataToServer(1, true);
 		MenuManager.instance.messageMenu.deleteMessage(messageId);
+	}
+
+	/// <summary>
+	/// The language key of the message's kind, which also says what accepting it gives.
+	/// </summary>
+	private string kindKey() {
+		switch (messageData.messageDataType) {
+		case MessageDataType.ENERGY_REQUEST:
+			return "MESSAGE_ENERGY_REQUEST";
+		case MessageDataType.ENERGY_ACCEPT:
+			return "MESSAGE_ENERGY_GIFT";
+		case MessageDataType.GIVE_DIAMONDS:
+		case MessageDataType.RANKING_FIRST_PRIZE_DIAMOND:
+		case MessageDataType.RANKING_SECOND_PRIZE_DIAMOND:
+		case MessageDataType.RANKING_THIRD_PRIZE_DIAMOND:
+			return "MESSAGE_DIAMONDS_GIFT";
+		case MessageDataType.GIVE_COINS:
+		case MessageDataType.RANKING_FIRST_PRIZE_COIN:
+		case MessageDataType.RANKING_SECOND_PRIZE_COIN:
+		case MessageDataType.RANKING_THIRD_PRIZE_COIN:
+		case MessageDataType.RANKING_FOURTH_PRIZE_COIN:
+		case MessageDataType.RANKING_FIFTH_PRIZE_COIN:
+		case MessageDataType.RANKING_SIXTH_PRIZE_COIN:
+		case MessageDataType.RANKING_SEVENTH_PRIZE_COIN:
+		case MessageDataType.RANKING_EIGHTH_PRIZE_COIN:
+		case MessageDataType.RANKING_NINTH_PRIZE_COIN:
+		case MessageDataType.RANKING_TENTH_PRIZE_COIN:
+			return "MESSAGE_COINS_GIFT";
+		default:
+			return "MESSAGE_ABILITY_GIFT";
+		}
 	}
 }

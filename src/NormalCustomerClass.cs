@@ -17,8 +17,8 @@ public class NormalCustomerClass : MonoBehaviour {
 	public AbilityConfigId abilityConfigId;
 	public int numOfAbility;
 
-	protected GamePlaySceneManager gpsManager;
-	protected bool isFull;
+	private GamePlaySceneManager gpsManager;
+	private bool isFull;
 
 	public virtual void Start() {
 		basicStart();
@@ -37,27 +37,19 @@ public class NormalCustomerClass : MonoBehaviour {
 	public void lifeDown() {
 		if (life <= 0 && !isFull) {
 			isFull = true;
-			customerFull();
+			gpsManager.customerFull(pointValue, gameObject);
+			gpsManager.coinsStartSpawn(pointValue, gameObject);
+			gpsManager.immediate_Spawn_After_Destroy(gameObject);
 		} else if (!isFull) {
 			showDialogue(false);
 		}
 	}
 
-	protected void customerFull() {
-		gpsManager.customerFull(pointValue, gameObject);
-		gpsManager.coinsStartSpawn(pointValue, gameObject);
-		gpsManager.immediate_Spawn_After_Destroy(gameObject);
-	}
-
 	/// <summary>
-	/// The seat's bubble greets on sitting down and thanks for each serving. The customer prefab
-	/// itself has no seat, so it says nothing.
+	/// The seat's bubble greets on sitting down and thanks for each serving.
 	/// </summary>
 	void showDialogue(bool isSeatIn) {
-		targetScript seat = transform.parent == null ? null : transform.parent.GetComponent<targetScript>();
-		if (seat != null && seat.dialogueBox != null) {
-			RandomizeDialogue dialogue = seat.dialogueBox.GetComponent<RandomizeDialogue>();
-			dialogue.showRandomString(isSeatIn ? dialogue.randomSeatString : dialogue.randomStrings);
-		}
+		RandomizeDialogue dialogue = transform.parent.GetComponent<targetScript>().dialogueBox.GetComponent<RandomizeDialogue>();
+		dialogue.showRandomString(isSeatIn ? dialogue.randomSeatString : dialogue.randomStrings);
 	}
 }

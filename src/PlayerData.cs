@@ -83,7 +83,6 @@ public class PlayerData {
 		if (rankingDatas == null) {
 			rankingDatas = new Dictionary<string, RankingData>();
 		}
-		sortRanking();
 
 		switchLanguage();
 

@@ -54,7 +54,7 @@ public class PnlLogin : MonoBehaviour {
 
 	/// <summary>
 	/// The button stays disabled while the Facebook sign-in runs; it is enabled again when that
-	/// fails or the server answers.
+	/// fails, when the server answers or when the portal closes.
 	/// </summary>
 	public void LoginFacebook() {
 		btnFacebook.interactable = false;

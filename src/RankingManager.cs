@@ -38,7 +38,6 @@ public class RankingManager : MonoBehaviour {
 	public void init() {
 		PlayerData me = GameState.instance.me;
 		me.updateRankingData(me.rankingPortalId, me.rankingScore);
-		me.sortRanking();
 	}
 
 	/// <summary>

@@ -27,8 +27,7 @@ public class ScrollRectSnap : MonoBehaviour {
 	public void OnDragEnd() {
 		int page = 0;
 		if (screens > 1) {
-			page = Mathf.RoundToInt(scrollRect.horizontalNormalizedPosition * (screens - 1));
-			page = Mathf.Clamp(page, 0, screens - 1);
+			page = Mathf.RoundToInt(Mathf.Clamp01(scrollRect.horizontalNormalizedPosition) * (screens - 1));
 			scrollRect.horizontalNormalizedPosition = (float)page / (screens - 1);
 		}
 		if (OnScrollRectDragEndFunc != null) {

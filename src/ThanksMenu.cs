@@ -7,14 +7,8 @@ public class ThanksMenu : Menu {
 	public Text continueButtonText;
 
 	public void showMenu(ThanksEnum thanksEnum, int amount) {
-		switch (thanksEnum) {
-		case ThanksEnum.GiveRatingDiamonds:
-			descriptionText.text = string.Format(Language.Get("THANKS_RATING_DIAMONDS"), GameUtil.formatInteger(amount));
-			break;
-		default:
-			descriptionText.text = string.Format(Language.Get("THANKS_RECEIVE_DIAMONDS"), GameUtil.formatInteger(amount));
-			break;
-		}
+		string key = thanksEnum == ThanksEnum.GiveRatingDiamonds ? "THANKS_RATING_DIAMONDS" : "THANKS_RECEIVE_DIAMONDS";
+		descriptionText.text = string.Format(Language.Get(key), GameUtil.formatInteger(amount));
 		base.showMenu();
 	}
 

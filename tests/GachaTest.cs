@@ -1,21 +1,17 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Support;
 
 // The customers (gacha): the card list, the spins and their results, refunds and the unlock achievements.
 public class GachaTest {
-	const string MENUS = "MenuManager/menuPanel/";
-
 	// A returning player (tutorial done) holding the customers C_1 to C_count at one level, in the open gacha menu.
 	static PlayerData boot(int coins, int diamond, int count, int level) {
 		string gachas = "";
 		for (int i = 1; i <= count; i++) {
 			gachas += (i > 1 ? "," : "") + "{\\\"id\\\":\\\"C_" + i + "\\\",\\\"level\\\":" + level + "}";
 		}
-		Play.prefsFile = Path.GetTempFileName();
-		File.WriteAllText(Play.prefsFile, "{\"tutorialVal\":1,\"coins\":" + coins + ",\"diamond\":" + diamond + ",\"gachas\":\"[" + gachas + "]\"}");
-		Play.boot(false);
+		Support.boot(",\"coins\":" + coins + ",\"diamond\":" + diamond + ",\"gachas\":\"[" + gachas + "]\"");
 		Play.key();
 		Play.tap("MainScene", "onGachaButtonClick");
 		return GameState.instance.me;
@@ -33,17 +29,17 @@ public class GachaTest {
 		Assert.Equal(("C_50", Color.black, false), (last.gachaConfigId, last.gachaImage.color, last.levelText.gameObject.activeSelf));
 
 		// The diamond odds never draw a one-star customer, so the 15th is new.
-		Play.tap(MENUS + "GachaMenu", "onDiamondSpinButtonPress");
+		Play.tap(menus + "GachaMenu", "onDiamondSpinButtonPress");
 		Assert.Equal((100, 15), (me.diamond, me.getGachaUnlockedCount()));
 		Assert.True(result.gameObject.activeSelf && result.newGO.activeSelf && !result.levelUpGO.activeSelf && !result.isMaxedGO.activeSelf);
 		StubEngine.Step();
 		Assert.True(result.spinAgainButton.activeSelf);
 		Assert.False(MenuManager.instance.gachaRefundMenu.gameObject.activeSelf);
-		Play.tap(MENUS + "GachaResultMenu", "onAcceptButtonClicked");
+		Play.tap(menus + "GachaResultMenu", "onAcceptButtonClicked");
 		Assert.True(me.hasAchievement(AchievementConfigId.PeoplePerson) && me.hasAchievement(AchievementConfigId.GooglePeoplePerson));
-		Assert.Contains("titleText: Unlock 15 customers", Play.show(MENUS + "CalbeviaRewardMenu"));
+		Assert.Contains("titleText: Unlock 15 customers", Play.show(menus + "CalbeviaRewardMenu"));
 		Assert.Equal(("15/50", "Customers 15/50"), (menu.uniqueCustNumText.text, GameState.instance.mainScene.rankingMenu.uniqueCustsText.text));
-		Play.tap(MENUS + "CalbeviaRewardMenu", "onCloseButtonClick");
+		Play.tap(menus + "CalbeviaRewardMenu", "onCloseButtonClick");
 		GameState.instance.mainScene.checkCalbeviaAchievement();
 		Assert.False(MenuManager.instance.calbeviaRewardMenu.gameObject.activeSelf);
 
@@ -51,14 +47,14 @@ public class GachaTest {
 		foreach (string id in GachaCollection.gachaConfigIds) {
 			before[id] = me.getGachaLevel(id);
 		}
-		Play.tap(MENUS + "GachaMenu", "onSpinButtonPress");
+		Play.tap(menus + "GachaMenu", "onSpinButtonPress");
 		string drawn = GachaCollection.gachaConfigIds.Find(id => me.getGachaLevel(id) != before[id]);
 		Assert.Equal((4000, before[drawn] + 1), (me.coins, me.getGachaLevel(drawn)));
 		Assert.Equal((before[drawn] == 0, before[drawn] > 0), (result.newGO.activeSelf, result.levelUpGO.activeSelf));
 		int level = me.getGachaLevel("C_1");
 		Assert.Equal((2, level + 1), (me.unlockGacha("C_1"), me.getGachaLevel("C_1")));
 		// Spinning again with 4000 coins closes the card and opens the coin shop instead.
-		Play.tap(MENUS + "GachaResultMenu", "onSpinAgainButtonClicked");
+		Play.tap(menus + "GachaResultMenu", "onSpinAgainButtonClicked");
 		Assert.True(MenuManager.instance.buyCoinMenu.gameObject.activeSelf && !result.gameObject.activeSelf);
 		Assert.Equal(4000, me.coins);
 	}
@@ -85,14 +81,14 @@ public class GachaTest {
 		Assert.Equal((1, 30), (me.unlockGacha("C_21"), me.getGachaLevel("C_21")));
 		Assert.Equal(200, me.getGachaMovesUnlockedCount());
 
-		Play.tap(MENUS + "GachaMenu", "onSpinButtonPress");
+		Play.tap(menus + "GachaMenu", "onSpinButtonPress");
 		Assert.Equal(2500, me.coins);
 		Assert.True(MenuManager.instance.gachaResultMenu.isMaxedGO.activeSelf);
 		StubEngine.Step();
 		Assert.True(MenuManager.instance.gachaRefundMenu.gameObject.activeSelf);
-		Play.tap(MENUS + "GachaRefundMenu", "onContinueClick");
-		Play.tap(MENUS + "GachaResultMenu", "onAcceptButtonClicked");
-		Play.tap(MENUS + "GachaMenu", "onDiamondSpinButtonPress");
+		Play.tap(menus + "GachaRefundMenu", "onContinueClick");
+		Play.tap(menus + "GachaResultMenu", "onAcceptButtonClicked");
+		Play.tap(menus + "GachaMenu", "onDiamondSpinButtonPress");
 		Assert.Equal(100, me.diamond);
 	}
 }

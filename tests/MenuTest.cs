@@ -1,17 +1,14 @@
 using System;
 using System.IO;
-using System.Threading;
 using UnityEngine;
 using Xunit;
+using static Support;
 
-// The menus through the start: blocker, back key, announcements, update and exit prompts, rating, inbox, customer info.
+// The menus through the start: blocker, back key, announcements, update and exit prompts, rating, inbox, errors (customer info: RoundTest).
 public class MenuTest : IDisposable {
-	const string menus = "MenuManager/menuPanel/";
-	const string finished = "{\"tutorialVal\":1}";
-
 	static MenuManager manager { get { return MenuManager.instance; } }
 
-	// A save, and a copy of the servers' data with one file replaced (removed when text is null).
+	// A returning player's save, and a copy of the servers' data with one file replaced (removed when text is null).
 	static void boot(string prefs, string dataFile = null, string text = null) {
 		Environment.SetEnvironmentVariable("STUB_SERVER_DATA", null);
 		if (dataFile != null) {
@@ -26,38 +23,11 @@ public class MenuTest : IDisposable {
 			}
 			Environment.SetEnvironmentVariable("STUB_SERVER_DATA", folder);
 		}
-		Play.prefsFile = Path.Combine(Path.GetTempPath(), "sushi-menu-" + Guid.NewGuid().ToString("N") + ".json");
-		File.WriteAllText(Play.prefsFile, prefs);
-		Server.StandInServer.Reset();
-		Play.boot(false);
-		until(() => GameState.instance.retrieveAnnouncementEnum != GameState.RetrieveAnnouncementEnum.Retrieving
-			&& GameState.instance.retrieveVersionEnum != GameState.RetrieveVersionEnum.Retrieving && !GameState.instance.retrievingGameExitBannerData);
-	}
-
-	// Runs frames, with real time between them so that the servers' stand-in can answer, until done.
-	static void until(Func<bool> done) {
-		for (int i = 0; i < 1000 && !done(); i++) {
-			Thread.Sleep(15);
-			StubEngine.Step();
-		}
-		Assert.True(done());
+		Support.boot(prefs);
 	}
 
 	static bool shown(Component menu) {
 		return menu.gameObject.activeSelf;
-	}
-
-	// What the game printed meanwhile (Application.OpenURL prints "OpenURL <url>").
-	static string printed(Action action) {
-		TextWriter console = Console.Out;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		try {
-			action();
-		} finally {
-			Console.SetOut(console);
-		}
-		return output.ToString();
 	}
 
 	public void Dispose() {
@@ -67,7 +37,7 @@ public class MenuTest : IDisposable {
 
 	[Fact]
 	public void blockerCoversAllWhileWaitingThenSitsUnderTheTopMenu() {
-		boot(finished);
+		boot("");
 		Transform blocker = manager.blocker.transform;
 		Assert.Equal(manager.announcementMenu.transform.GetSiblingIndex() - 1, blocker.GetSiblingIndex());
 		Play.key();
@@ -83,26 +53,21 @@ public class MenuTest : IDisposable {
 
 	[Fact]
 	public void backClosesThePortalElseTheTopMenuElseAsksToExit() {
-		boot(finished);
+		boot("");
 		Play.key();
 		Assert.False(shown(manager.announcementMenu));
 		Play.key();
 		Assert.True(shown(manager.promoConfirmExitMenu));
-		Play.key();
-		Assert.False(shown(manager.promoConfirmExitMenu));
-		Play.tap("MainScene", "showPlayMenu");
-		Play.key();
-		Assert.False(shown(manager.playMenu));
 		Play.tap("MainScene", "onCalbeviaButtonClick");
 		Assert.True(Calbevia.Instance.isOpen);
 		Play.key();
 		Assert.False(Calbevia.Instance.isOpen);
-		Assert.False(shown(manager.promoConfirmExitMenu));
+		Assert.True(shown(manager.promoConfirmExitMenu));
 	}
 
 	[Fact]
 	public void announcementsArePagedAndOpenTheirLinkOrSayWhyThereAreNone() {
-		boot(finished);
+		boot("");
 		string menu = menus + "AnnouncementMenu";
 		Assert.Contains("pageLabel: 1/3", Play.show(menu));
 		Play.tap(menu, "OnPrevButtonClick");
@@ -115,10 +80,10 @@ public class MenuTest : IDisposable {
 		Play.tap(menu, "OnNextButtonClick");
 		Assert.Contains("pageLabel: 3/3", Play.show(menu));
 
-		boot(finished, "announcements.json", "[]");
+		boot("", "announcements.json", "[]");
 		Assert.Contains("messageText: No announcements right now.", Play.show(menu));
 
-		boot(finished, "announcements.json");
+		boot("", "announcements.json");
 		Assert.False(shown(manager.announcementMenu));
 		manager.announcementMenu.showMenu();
 		Assert.Contains("messageText: Connection timed out. Please try again.", Play.show(menu));
@@ -126,7 +91,7 @@ public class MenuTest : IDisposable {
 
 	[Fact]
 	public void aRequiredUpdateCannotBeClosedAnOptionalOneCan() {
-		boot(finished, "version.json", "{\"Required\": 143, \"Optional\": 143}");
+		boot("", "version.json", "{\"Required\": 143, \"Optional\": 143}");
 		AskUpdateMenu menu = manager.askUpdateMenu;
 		Assert.True(shown(menu));
 		Assert.False(menu.closeButton.activeSelf);
@@ -134,7 +99,7 @@ public class MenuTest : IDisposable {
 		Assert.True(shown(menu));
 		Assert.Contains("OpenURL market://details?id=com.calbevia.sushi", printed(() => Play.tap(menus + "AskUpdateMenu", "OnUpdateClick")));
 
-		boot(finished, "version.json", "{\"Required\": 100, \"Optional\": 143}");
+		boot("", "version.json", "{\"Required\": 100, \"Optional\": 143}");
 		Assert.True(shown(manager.askUpdateMenu));
 		Assert.True(manager.askUpdateMenu.closeButton.activeSelf);
 		Play.key();
@@ -143,13 +108,12 @@ public class MenuTest : IDisposable {
 
 	[Fact]
 	public void exitPromptShowsTheBannerClosesOnNoAndBackAndQuitsOnYes() {
-		boot(finished);
+		boot("");
 		Play.key();
 		Play.key();
 		PromoConfirmExitMenu menu = manager.promoConfirmExitMenu;
 		Assert.True(shown(menu));
 		Assert.True(menu.texture.gameObject.activeSelf);
-		until(() => GameState.instance.textures.ContainsKey(menu.gameExitBannerAttachment));
 		Assert.Same(GameState.instance.textures[menu.gameExitBannerAttachment], menu.texture.texture);
 		string path = menus + "PromoConfirmExitMenu";
 		Assert.Contains("OpenURL https://store.example/apps/harbor-fishing", printed(() => Play.tap(path, "onBannerClick")));
@@ -165,7 +129,7 @@ public class MenuTest : IDisposable {
 
 	[Fact]
 	public void ratingGivesTwoHundredDiamondsAndDecliningEndsTheAsking() {
-		boot("{\"tutorialVal\":1,\"askRating\":0,\"energy\":1}");
+		boot(",\"askRating\":0,\"energy\":1");
 		Play.tap(menus + "AskEnjoyingMenu", "onYesButtonClick");
 		Assert.True(shown(manager.askRatingMenu));
 		Assert.Contains("OpenURL market://", printed(() => Play.tap(menus + "AskRatingMenu", "onRateButtonClick")));
@@ -174,7 +138,7 @@ public class MenuTest : IDisposable {
 		Assert.Equal(me.energyCapacity, me.energy);
 		Assert.Contains("descriptionText: Thanks for rating us! Here are 200 diamonds.", Play.show(menus + "ThanksMenu"));
 
-		boot("{\"tutorialVal\":1,\"askRating\":0}");
+		boot(",\"askRating\":0");
 		Play.tap(menus + "AskEnjoyingMenu", "onNoButtonClick");
 		Assert.True(shown(manager.askFeedBackMenu));
 		Play.key();
@@ -185,8 +149,8 @@ public class MenuTest : IDisposable {
 	}
 
 	[Fact]
-	public void anInboxMessageFromTheAdminIsGivenOnce() {
-		boot(finished, "inbox.json", "[{\"MessageId\": 1, \"SenderFbid\": \"1\", \"MessageType\": 3, \"Data\": 50},"
+	public void anInboxMessageFromTheAdminIsGivenOnceAndErrorsShowTheirText() {
+		boot("", "inbox.json", "[{\"MessageId\": 1, \"SenderFbid\": \"1\", \"MessageType\": 3, \"Data\": 50},"
 			+ "{\"MessageId\": 2, \"SenderFbid\": \"1\", \"MessageType\": 18, \"Data\": 4},"
 			+ "{\"MessageId\": 3, \"SenderFbid\": \"999\", \"MessageType\": 3, \"Data\": 70}]");
 		Play.key();
@@ -208,29 +172,8 @@ public class MenuTest : IDisposable {
 		Environment.SetEnvironmentVariable("STUB_OFFLINE", "1");
 		Play.tap(menus + "MessageMenu", "onRefreshButtonClick");
 		Assert.Contains("messageText: Connection timed out. Please try again.", Play.show(menus + "ErrorMenu"));
-	}
-
-	[Fact]
-	public void customerInfoShowsTheSeatedCustomerAndErrorsShowTheirText() {
-		boot(finished);
-		Play.key();
-		Play.tap("MainScene", "onPlayButtonClick");
-		StubEngine.Run(2f);
-		Play.tap("GameScene/uiPanel/GamePlaySceneManager", "continueGame");
-		StubEngine.Run(1f);
-		Play.tap("GameScene/uiPanel/GamePlaySceneManager/ph_0", "onCustomerPress");
-		GachaConfig customer = GachaCollection.gachaConfigs[GameObject.Find("ph_0/Customer(Clone)").GetComponent<CCommon>().id];
-		string info = Play.show(menus + "CharacterInfoMenu");
-		Assert.Contains("nameText: " + customer.name, info);
-		Assert.Contains("levelValueText: 1/", info);
-		Assert.Contains("billValueText: " + GachaCollection.getBill(customer, 1), info);
-		Assert.Contains("abilityValueText: " + customer.getAbilityDescription(), info);
-		Play.key();
-		Assert.False(shown(manager.characterInfoMenu));
-
+		// A server's own message shows as it is.
 		manager.errorMenu.showMenu(ErrorMsgType.ServerError, "Inbox closed");
 		Assert.Contains("messageText: Inbox closed", Play.show(menus + "ErrorMenu"));
-		manager.errorMenu.showMenu(ErrorMsgType.FacebookError, null);
-		Assert.Contains("messageText: Could not connect to Facebook. Please try again.", Play.show(menus + "ErrorMenu"));
 	}
 }

@@ -1,7 +1,6 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Support;
 
 // The portal overlay (Calbevia) through the start: sign-in, its data, the tabs and the daily reward messages.
 public class PortalTest {
@@ -9,34 +8,16 @@ public class PortalTest {
 	const string Login = C + "/PnlLoginPortrait";
 	const string Main = C + "/PnlMainPortrait";
 	const string Message = C + "/PnlMessage";
-	const string Returning = "{\"tutorialVal\":1";
-	const string SignedIn = Returning + ",\"calbeviaAccessToken\":\"token-mika\"";
-
-	// A returning player's save, a fresh servers' stand-in, then the boot.
-	static void boot(string prefs) {
-		Play.prefsFile = Path.Combine(Path.GetTempPath(), "sushi-prefs-" + Guid.NewGuid().ToString("N") + ".json");
-		File.WriteAllText(Play.prefsFile, prefs + "}");
-		Server.StandInServer.Reset();
-		Play.boot(false);
-	}
-
-	// Steps frames until done holds (at most 20 s).
-	static void until(Func<bool> done) {
-		for (int i = 0; i < 600 && !done(); i++) {
-			StubEngine.Step();
-		}
-		Assert.True(done(), Play.show(C));
-	}
 
 	static void untilMessage(string text) {
 		until(() => Play.show(Message).Contains(text));
 	}
 
-	// Opens the signed-in portal from the main scene's button and closes the login reward messages (none when
-	// the start's load was retried after the reward was given).
-	static void open() {
-		Play.tap("MainScene", "onCalbeviaButtonClick");
-		while (Play.show(Message) != "") {
+	// Opens the signed-in portal (by the main scene's button unless another handler is given) and closes the login
+	// reward messages (none when the start's load was retried after the reward was given).
+	static void open(string path = "MainScene", string method = "onCalbeviaButtonClick") {
+		Play.tap(path, method);
+		for (int i = 0; i < 5 && Play.show(Message) != ""; i++) {
 			Play.key();
 		}
 		Assert.True(Calbevia.Instance.isOpen);
@@ -44,7 +25,7 @@ public class PortalTest {
 
 	[Fact]
 	public void signsInAndShowsTheDataAndTheLoginRewards() {
-		boot(Returning);
+		boot();
 		Play.tap("MainScene", "onCalbeviaButtonClick");
 		Play.tap(Login + "/inputEmail", "set_text", "mika@mail.example");
 		Play.tap(Login, "Login");
@@ -72,13 +53,9 @@ public class PortalTest {
 
 	[Fact]
 	public void aStoredTokenSignsInAndAGainedAchievementIsClaimedOnce() {
-		boot(SignedIn + ",\"achievements\":\"[{\\\"achievement_id\\\":9,\\\"collected\\\":false}]\"");
-		until(() => Calbevia.Instance.loadServerDataStatus == GnLoadDataStatus.Loaded && GameState.instance.currentScene == GameState.instance.mainScene);
+		boot(signedIn + ",\"achievements\":\"[{\\\"achievement_id\\\":9,\\\"collected\\\":false}]\"");
 		Assert.False(Calbevia.Instance.isOpen);
-		Play.tap("MenuManager/menuPanel/CalbeviaRewardMenu", "onRedeemClick");
-		while (Play.show(Message) != "") {
-			Play.key();
-		}
+		open(menus + "CalbeviaRewardMenu", "onRedeemClick");
 		long gcoin = Calbevia.Instance.user.gcoin;
 		string row = Main + "/PnlMainFreeGcoins/scroll/panel/panelRewardItem(Clone)";
 		Assert.Contains("txtName: Open for Business", Play.show(row));
@@ -99,7 +76,7 @@ public class PortalTest {
 
 	[Fact]
 	public void buysWithEnoughGcoinsAndIsRefusedWhenShort() {
-		boot(SignedIn);
+		boot(signedIn);
 		open();
 		long gcoin = Calbevia.Instance.user.gcoin;
 		Play.tap(Main, "DisplayShop");
@@ -115,7 +92,7 @@ public class PortalTest {
 
 	[Fact]
 	public void aPromoCodeIsRedeemedOnce() {
-		boot(SignedIn);
+		boot(signedIn);
 		open();
 		Play.tap(Main, "DisplayPromoCode");
 		string[] codes = { "SUSHI100", "SUSHI100", "NOPE", "" };
@@ -131,7 +108,7 @@ public class PortalTest {
 
 	[Fact]
 	public void gamesOffersAndHelpTabs() {
-		boot(SignedIn);
+		boot(signedIn);
 		open();
 		// This game has no button; a game played on this platform plays; another offers its install reward.
 		Play.tap(Main, "DisplayGames");

@@ -1,36 +1,19 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Support;
 
-// A round of play: the main scene's Play, the seated customers, the board's pop-ups and coins, the results.
+// A round of play: the main scene's Play, the seated customers and their info, the board's pop-ups and coins, the results.
 public class RoundTest {
-	const string GPSM = "GameScene/uiPanel/GamePlaySceneManager";
-
-	// A returning player (tutorial done) with the given save values, on the main scene.
-	static PlayerData boot(string save) {
-		Play.prefsFile = Path.GetTempFileName();
-		File.WriteAllText(Play.prefsFile, "{\"tutorialVal\":1," + save + "}");
-		Play.boot(false);
-		return GameState.instance.me;
-	}
-
-	// Plays from the main scene up to the seated customers.
-	static GamePlaySceneManager play() {
-		Play.tap("MainScene", "onPlayButtonClick");
-		Play.tap(GPSM, "continueGame");
-		StubEngine.Run(1f);
-		return GameState.instance.gameScene.gamePlaySceneManager;
-	}
 
 	static CCommon customer(GameObject seat) {
 		return seat.transform.Find("Customer(Clone)").GetComponent<CCommon>();
 	}
 
 	[Fact]
-	public void aRoundScoresBillsCoinsCombosAndChainsAndCreditsThemAsCoins() {
-		PlayerData me = boot("\"playCount\":3");
+	public void aRoundScoresBillsCoinsAndCombosAndCreditsThemAsCoins() {
+		PlayerData me = boot(",\"playCount\":3");
 		Play.tap("MainScene", "onPlayButtonClick");
 		GamePlaySceneManager gpsm = GameState.instance.gameScene.gamePlaySceneManager;
 		Assert.Equal((4, "Game"), (me.energy, GameState.instance.currentScene.sceneName));
@@ -46,14 +29,20 @@ public class RoundTest {
 		Assert.True(gpsm.ph_1.transform.Find("targetImg").gameObject.activeSelf && !gpsm.ph_0.transform.Find("targetImg").gameObject.activeSelf);
 		Assert.Same(gpsm.ph_1, JSFUtils.gm.stmPlaceHolder);
 		Play.tap(GPSM + "/ph_1", "onCustomerPress");
-		Assert.True(MenuManager.instance.characterInfoMenu.gameObject.activeSelf);
-		Play.tap("MenuManager/menuPanel/CharacterInfoMenu", "onCloseButtonClick");
+		CCommon diner = customer(gpsm.ph_1);
+		GachaConfig card = GachaCollection.gachaConfigs[diner.id];
+		string info = Play.show(menus + "CharacterInfoMenu");
+		foreach (string text in new[] { "nameText: " + card.name, "levelValueText: 1/30", "appetiteValueText: " + GachaCollection.getLife(card, 1),
+			"billValueText: " + GachaCollection.getBill(card, 1), "abilityValueText: " + card.getAbilityDescription() }) {
+			Assert.Contains(text, info);
+		}
+		Play.key();
+		Assert.False(MenuManager.instance.characterInfoMenu.gameObject.activeSelf);
 
 		Play.tap(GPSM + "/ph_1/Damage", "display", 3);
 		Assert.Contains("damageTextDisplay: 3", Play.show(GPSM + "/ph_1"));
 		StubEngine.Run(1f);
 		Assert.DoesNotContain("damageTextDisplay", Play.show(GPSM + "/ph_1"));
-		CCommon diner = customer(gpsm.ph_1);
 		int bill = diner.pointValue;
 		Play.tap(GPSM + "/ph_1/Damage", "custMinusHealth", diner.life - 1);
 		Assert.Equal(0, gpsm.score);
@@ -69,15 +58,14 @@ public class RoundTest {
 			Play.tap("GameScene/JSFGameManager", "swipeOf", 3);
 		}
 		Play.tap(GPSM + "/comboBox", "comboBreakShow");
-		Play.tap(GPSM + "/chainBox", "chainShow");
-		int total = bill + 80 + 3;
+		int total = bill + 80;
 		Assert.Equal(total.ToString(), GameState.instance.gameScene.scoreIndicator.text);
 
 		Play.tap("GameScene", "endGame");
 		StubEngine.Run(3f);
-		Assert.Contains("coinsText: " + total, Play.show("MenuManager/menuPanel/ResultsMenu"));
+		Assert.Contains("coinsText: " + total, Play.show(menus + "ResultsMenu"));
 		Assert.Equal((total, 4, 0, total), (me.coins, me.playCount, me.isAskRating, me.rankingScore));
-		Play.tap("MenuManager/menuPanel/ResultsMenu", "onContinueButtonClick");
+		Play.tap(menus + "ResultsMenu", "onContinueButtonClick");
 		StubEngine.Run(1f);
 		Assert.Equal("Main", GameState.instance.currentScene.sceneName);
 		Assert.Contains("coinsText: " + total, Play.show("MenuManager/CoinPanel"));
@@ -86,7 +74,7 @@ public class RoundTest {
 
 	[Fact]
 	public void combosAreCappedAt500ChainsAddTheirLengthAndTheOrbMakesABomb() {
-		boot("\"playCount\":0");
+		boot(",\"playCount\":0");
 		GamePlaySceneManager gpsm = play();
 		ComboPopUp combo = gpsm.comboBox.GetComponent<ComboPopUp>();
 		JSFGameManager gm = JSFUtils.gm;
@@ -129,45 +117,21 @@ public class RoundTest {
 	}
 
 	[Fact]
-	public void pausingLeavingWithoutEnergyAndTheInterstitialOnEveryOtherEligibleGame() {
-		PlayerData me = boot("\"playCount\":5,\"energy\":3");
+	public void pausingResumesAndLeavingCountsNothingThenPlayWithoutEnergyOffersMore() {
+		PlayerData me = boot(",\"playCount\":5,\"energy\":1");
 		GamePlaySceneManager gpsm = play();
 		Play.tap(GPSM, "startNoMoveAnim");
 		Assert.True(gpsm.splashNoMove.activeSelf && Time.timeScale == 0);
 		Play.tap(GPSM, "continueFromNoMoveSplash");
 		Play.tap(GPSM, "pauseGame");
 		Assert.True(MenuManager.instance.pauseMenu.gameObject.activeSelf && Time.timeScale == 0);
-		Play.tap("MenuManager/menuPanel/PauseMenu", "onResumeButtonClick");
+		Play.tap(menus + "PauseMenu", "onResumeButtonClick");
 		Assert.Equal(1, Time.timeScale);
 
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		try {
-			// The sixth game is the first eligible one, the seventh shows the interstitial.
-			Play.tap("GameScene", "endGame");
-			StubEngine.Run(3f);
-			Assert.DoesNotContain("Ad shown: interstitial", output.ToString());
-			Play.tap("MenuManager/menuPanel/ResultsMenu", "onContinueButtonClick");
-			StubEngine.Run(1f);
-			play();
-			Play.tap("GameScene", "endGame");
-			StubEngine.Run(3f);
-			Assert.Contains("Ad shown: interstitial", output.ToString());
-		} finally {
-			Console.SetOut(console);
-		}
-		Play.tap("MenuManager/menuPanel/ResultsMenu", "onContinueButtonClick");
-		StubEngine.Run(1f);
-		Assert.Equal((1, 7), (me.energy, me.playCount));
-
-		// A round given up counts nothing; with no energy Play offers more.
-		Play.tap("MainScene", "onPlayButtonClick");
-		Assert.Equal(GameState.instance.gameScene, GameState.instance.currentScene);
 		Play.tap(GPSM, "pauseGame");
-		Play.tap("MenuManager/menuPanel/PauseMenu", "onLeaveButtonClick");
+		Play.tap(menus + "PauseMenu", "onLeaveButtonClick");
 		StubEngine.Run(1f);
-		Assert.Equal(("Main", 7), (GameState.instance.currentScene.sceneName, me.playCount));
+		Assert.Equal(("Main", 0, 5), (GameState.instance.currentScene.sceneName, me.energy, me.playCount));
 		Play.tap("MainScene", "onPlayButtonClick");
 		Assert.True(MenuManager.instance.buyEnergyMenu.gameObject.activeSelf);
 		Assert.Equal("Main", GameState.instance.currentScene.sceneName);

@@ -1,34 +1,10 @@
 using System;
-using System.IO;
-using System.Threading;
-using UnityEngine;
 using Xunit;
+using static Support;
 
 // Player data, local and cloud saves, energy and its notice, through the start.
 public class SaveTest {
-	const string Menus = "MenuManager/menuPanel";
-	const string SaveMenu = Menus + "/SaveDataMenu";
-
-	// A restart with this local save (a flat JSON object of prefs keys), the servers' stand-in kept.
-	static void start(string prefs) {
-		File.WriteAllText(Play.prefsFile, "{\"tutorialVal\":1," + prefs + "}");
-		Play.boot(false);
-	}
-
-	// Steps frames, with a little real time each for the servers' stand-in, until done holds.
-	static void until(Func<bool> done) {
-		for (int i = 0; i < 600 && !done(); i++) {
-			StubEngine.Step();
-			Thread.Sleep(1);
-		}
-		Assert.True(done());
-	}
-
-	// A restart signed in to the portal, once its data has come (cloud saves wait for it).
-	static void signedIn(string prefs) {
-		start("\"calbeviaAccessToken\":\"token-mika\",\"playCount\":1," + prefs);
-		until(() => Calbevia.Instance.loadServerDataStatus == GnLoadDataStatus.Loaded);
-	}
+	const string SaveMenu = menus + "SaveDataMenu";
 
 	// Until the last post to player/savedata is answered.
 	static void saved() {
@@ -38,7 +14,7 @@ public class SaveTest {
 	// The settings menu's "load data": the save menu then shows the server's save beside this one.
 	static void loadData(string server, string local) {
 		Play.tap("MainScene", "onSettingsButtonClick");
-		Play.tap(Menus + "/SettingsMenu", "onLoadDataButtonClick");
+		Play.tap(menus + "SettingsMenu", "onLoadDataButtonClick");
 		saveMenu(server, local);
 	}
 
@@ -49,18 +25,17 @@ public class SaveTest {
 
 	[Fact]
 	public void coinsDiamondsAndEnergyComeBackAfterARestart() {
-		Play.boot();
-		start("\"diamond\":300");
+		boot(",\"diamond\":300");
 		Assert.Contains("timerText: " + Language.Get("MAX"), Play.show("MenuManager/EnergyPanel"));
 		Play.tap("MainScene", "onGachaButtonClick");
-		Play.tap(Menus + "/GachaMenu", "onSpinButtonPress");
-		Play.tap(Menus + "/BuyCoinMenu", "onBuyButtonClick", 0);
+		Play.tap(menus + "GachaMenu", "onSpinButtonPress");
+		Play.tap(menus + "BuyCoinMenu", "onBuyButtonClick", 0);
 		Play.boot(false);
 		Assert.Contains("coinsText: 50,000", Play.show("MenuManager/CoinPanel"));
 		Assert.Contains("diamondText: 200", Play.show("MenuManager/DiamondPanel"));
 
 		// The game's timestamps count from 08:00 UTC on 1 January 1970 (GameUtil).
-		start("\"energy\":1,\"regenStartTime\":" + (GameUtil.currentTimestamp() - 3600));
+		restart(",\"energy\":1,\"regenStartTime\":" + (GameUtil.currentTimestamp() - 3600));
 		string panel = Play.show("MenuManager/EnergyPanel");
 		Assert.Contains("energyText: 3/5", panel);
 		Assert.Matches("timerText: (30:00|29:[0-5][0-9])", panel);
@@ -68,25 +43,23 @@ public class SaveTest {
 
 	[Fact]
 	public void energyFullNoticeIsScheduledOnlyWhenNotificationsAreOn() {
-		Play.boot();
-		start("\"energy\":3");
+		boot(",\"energy\":3");
 		AndroidNotificationManager notices = SA_Singleton<AndroidNotificationManager>.instance;
 		Play.tap("MainScene", "onPlayButtonClick");
 		Assert.InRange(notices.scheduledNotifications[0].seconds, 3 * GameState.ENERGY_REGEN_SECONDS - 2, 3 * GameState.ENERGY_REGEN_SECONDS);
 		Assert.Equal(Language.Get("ENERGY_REFILLED_NOTIFICATION"), notices.scheduledNotifications[0].message);
 
-		start("\"energy\":3,\"enableNotifications\":false");
+		restart(",\"energy\":3,\"enableNotifications\":false");
 		Play.tap("MainScene", "onPlayButtonClick");
 		Assert.Empty(SA_Singleton<AndroidNotificationManager>.instance.scheduledNotifications);
 	}
 
 	[Fact]
 	public void eitherChoiceOfTheSaveMenuLeavesTheSameDataOnBothSides() {
-		Play.boot();
-		signedIn("\"coins\":111,\"diamond\":22");
+		boot(signedIn + ",\"playCount\":1,\"coins\":111,\"diamond\":22");
 		GameState.instance.saveDataToServer(1, false);
 		saved();
-		signedIn("\"coins\":5,\"diamond\":7");
+		restart(signedIn + ",\"playCount\":1,\"coins\":5,\"diamond\":7");
 		// Signing in meets the other device's save on the server, and the save menu offers both.
 		saveMenu("111", "5");
 		Assert.Contains("serverDiamondText: 22", Play.show(SaveMenu));
@@ -96,7 +69,7 @@ public class SaveTest {
 		saved();
 		loadData("111", "111");
 
-		signedIn("\"coins\":9");
+		restart(signedIn + ",\"playCount\":1,\"coins\":9");
 		loadData("111", "9");
 		Play.tap(SaveMenu, "onKeepLocalButtonClick");
 		saved();
@@ -108,12 +81,12 @@ public class SaveTest {
 		Play.boot();
 		GameState.instance.me.setCalbeviaAccessToken("token-nobody");
 		GameState.instance.retrieveDataFromServer(GameState.instance.onRetrieveDataError);
-		until(() => Play.show(Menus + "/ErrorMenu").Contains(Language.Get("CALBEVIA_USER_NOT_FOUND_MSG")));
+		until(() => Play.show(menus + "ErrorMenu").Contains(Language.Get("CALBEVIA_USER_NOT_FOUND_MSG")));
 		Assert.Null(GameState.instance.me.calbeviaAccessToken);
 
-		start("\"calbeviaAccessToken\":\"token-mika\"");
+		restart(signedIn);
 		Environment.SetEnvironmentVariable("STUB_SERVER_URL", "http://127.0.0.1:9");
 		GameState.instance.retrieveDataFromServer(GameState.instance.onRetrieveDataError);
-		until(() => Play.show(Menus + "/ErrorMenu").Contains(Language.Get("CONNECTION_TIMEOUT_MSG")));
+		until(() => Play.show(menus + "ErrorMenu").Contains(Language.Get("CONNECTION_TIMEOUT_MSG")));
 	}
 }

@@ -1,16 +1,12 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Support;
 
 // Facebook through the sign-in stand-in (profile.json): the ranking, the friends' invites, and Google Play achievements.
 public class SocialTest {
-	const string MENUS = "MenuManager/menuPanel/";
-
 	// A returning player (tutorial done) with more saved values, on the main scene.
 	static PlayerData boot(string save) {
-		Play.prefsFile = Path.GetTempFileName();
-		File.WriteAllText(Play.prefsFile, "{\"tutorialVal\":1" + save + "}");
-		Play.boot(false);
+		Support.boot(save);
 		Play.key();
 		return GameState.instance.me;
 	}
@@ -26,7 +22,7 @@ public class SocialTest {
 		// Without a Facebook id the player stands as "201" and the score stays unsaved when a menu opens.
 		Play.tap("MainScene", "onSettingsButtonClick");
 		Assert.Equal(("201", true), (me.rankingPortalId, me.hasUnsavedRankingScore));
-		Play.tap(MENUS + "SettingsMenu", "onCloseButtonClick");
+		Play.tap(menus + "SettingsMenu", "onCloseButtonClick");
 
 		Play.tap("MainScene/uiPanel/RankingMenu", "doConnectClick");
 		StubEngine.Run(1f);
@@ -72,7 +68,7 @@ public class SocialTest {
 		Assert.Equal((10, 101), (me.diamond, me.getInvitedFriendsCount()));
 		Assert.Equal("Invite Friends (100/100)", menu.invitedCountText.text);
 
-		Play.tap(MENUS + "FriendsMenu/friendFilterInput", "set_text", "NORI ");
+		Play.tap(menus + "FriendsMenu/friendFilterInput", "set_text", "NORI ");
 		menu.onFriendFilterUpdated();
 		Assert.Equal((true, false), (panels[0].gameObject.activeSelf, panels[1].gameObject.activeSelf));
 	}
@@ -81,7 +77,7 @@ public class SocialTest {
 	public void connectingGooglePlayUnlocksTheHeldAchievements() {
 		PlayerData me = boot(",\"achievements\":\"[{\\\"achievement_id\\\":1008,\\\"collected\\\":false}]\"");
 		Play.tap("MainScene", "onSettingsButtonClick");
-		Play.tap(MENUS + "SettingsMenu", "onGooglePlayButtonClick");
+		Play.tap(menus + "SettingsMenu", "onGooglePlayButtonClick");
 		StubEngine.Run(1f);
 		Assert.True(me.hasLoginToGoogle);
 		Assert.True(me.getAchievementStatus(AchievementConfigId.GooglePeoplePerson));

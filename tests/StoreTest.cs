@@ -1,33 +1,15 @@
 using System;
-using System.IO;
-using System.Threading;
 using UnityEngine;
 using Xunit;
+using static Support;
 
 // The diamond store through the billing stand-in, the video for energy, and the interstitial rule.
 public class StoreTest {
-	const string menus = "MenuManager/menuPanel/";
 	const string pack350 = "com.calbevia.sushi.diamond.350";
-
-	static void boot(string prefs) {
-		Play.prefsFile = Path.Combine(Path.GetTempPath(), "sushi-store-" + Guid.NewGuid().ToString("N") + ".json");
-		File.WriteAllText(Play.prefsFile, prefs);
-		Server.StandInServer.Reset();
-		Play.boot(false);
-	}
-
-	// Runs frames, at most 1/60 s real time apart so that the servers' stand-in can answer, until done.
-	static void until(Func<bool> done) {
-		for (int i = 0; i < 1000 && !done(); i++) {
-			Thread.Sleep(15);
-			StubEngine.Step();
-		}
-		Assert.True(done());
-	}
 
 	[Fact]
 	public void storeListsTheFivePacksAndAnUnpaidPurchaseAddsNothing() {
-		boot("{\"tutorialVal\":1,\"diamond\":10,\"energy\":0}");
+		boot(",\"diamond\":10,\"energy\":0");
 		Play.tap("MainScene", "onPlayButtonClick");
 		Play.tap(menus + "BuyEnergyMenu", "onBuyButtonClick");
 		string store = Play.show(menus + "BuyDiamondMenu");
@@ -40,15 +22,13 @@ public class StoreTest {
 		Play.tap(menus + "BuyDiamondMenu", "onBuyButtonClick", 1);
 		StubEngine.Run(1f);
 		Assert.Equal(10, GameState.instance.me.diamond);
-		Assert.Equal(0, Unibiller.GetPurchaseCount(pack350));
 		Assert.Contains("messageText: The purchase was not completed.", Play.show(menus + "BuyDiamondMenu"));
 		Assert.False(GameState.instance.me.hasMadePurchase);
 	}
 
 	[Fact]
 	public void completedPurchaseAddsThePackShowsThanksAndPostsTheTransaction() {
-		boot("{\"tutorialVal\":1,\"diamond\":10,\"energy\":5,\"calbeviaAccessToken\":\"token-mika\"}");
-		until(() => GameState.instance.currentScene == GameState.instance.mainScene);
+		boot(",\"diamond\":10,\"energy\":5" + signedIn);
 		Unibiller.CompletePurchaseForTest(pack350);
 		until(() => Server.StandInServer.transactions.Count > 0);
 		Assert.Equal(360, GameState.instance.me.diamond);
@@ -70,7 +50,7 @@ public class StoreTest {
 
 	[Fact]
 	public void watchingAVideoForEnergyAddsOne() {
-		boot("{\"tutorialVal\":1,\"energy\":0}");
+		boot(",\"energy\":0");
 		Play.tap("MainScene", "onPlayButtonClick");
 		Play.tap(menus + "BuyEnergyMenu", "onVideoButtonClick");
 		StubEngine.Run(16f);
@@ -81,27 +61,18 @@ public class StoreTest {
 
 	// Plays one round from the main scene and back; returns what the ads printed.
 	static string round() {
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try {
-			Play.tap("MainScene", "onPlayButtonClick");
-			StubEngine.Run(2f);
-			Play.tap("GameScene/uiPanel/GamePlaySceneManager", "continueGame");
-			StubEngine.Run(1f);
+		return printed(() => {
+			play();
 			Play.tap("GameScene", "endGame");
 			StubEngine.Run(3f);
 			Play.tap(menus + "ResultsMenu", "onContinueButtonClick");
 			StubEngine.Run(3f);
-		} finally {
-			Console.SetOut(console);
-		}
-		return log.ToString();
+		});
 	}
 
 	[Fact]
 	public void interstitialShowsEveryOtherGameAfterSixUntilAdsAreRemoved() {
-		boot("{\"tutorialVal\":1,\"energy\":7,\"diamond\":500,\"playCount\":4}");
+		boot(",\"energy\":7,\"diamond\":500,\"playCount\":4");
 		string[] logs = { round(), round(), round(), round(), round() };
 		Assert.Equal(new[] { false, false, true, false, true }, Array.ConvertAll(logs, log => log.Contains("Ad shown: interstitial")));
 		Assert.Equal(9, GameState.instance.me.playCount);

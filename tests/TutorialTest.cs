@@ -4,6 +4,7 @@ using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
+using static Support;
 
 // The tutorial through the boot class: a new player's walk through every page, a restart, and a cloud save over a new player.
 public class TutorialTest {
@@ -40,9 +41,9 @@ public class TutorialTest {
 		Assert.True(TutorialManager.instance.tutorialActive);
 		Assert.Equal("", showing());
 		press("", "MainScene/uiPanel/PlayButton", 0.1f, "");
-		press("", "MenuManager/menuPanel/PlayMenu/PlayButton", 0.1f, "14");
+		press("", menus + "PlayMenu/PlayButton", 0.1f, "14");
 		Assert.Equal("Game", GameState.instance.currentScene.sceneName);
-		Play.tap("GameScene/uiPanel/GamePlaySceneManager", "continueGame");
+		Play.tap(GPSM, "continueGame");
 		JSFGameManager gm = JSFUtils.gm;
 		Assert.Equal(5, gm.minSwipeMatch);
 		// Only the pointed piece starts a swipe.
@@ -64,7 +65,7 @@ public class TutorialTest {
 		}
 		StubEngine.Run(5f);
 		Assert.True(MenuManager.instance.resultsMenu.gameObject.activeSelf);
-		press("20", "MenuManager/menuPanel/ResultsMenu/ContinueButton", 0.1f, "21");
+		press("20", menus + "ResultsMenu/ContinueButton", 0.1f, "21");
 		Assert.Equal("Main", GameState.instance.currentScene.sceneName);
 		tapNext("21", "Gacha_00");
 		StubEngine.Run(1f);
@@ -75,7 +76,7 @@ public class TutorialTest {
 		press("Gacha_03", pages + "Gacha_03/SpecialUnlockButton", 1f, "Gacha_04");
 		Assert.Equal(11, GameState.instance.me.getGachaUnlockedCount());
 		Assert.Equal(0, GameState.instance.me.diamond);
-		press("Gacha_04", "MenuManager/menuPanel/GachaResultMenu/AcceptButton", 0.1f, "Gacha_05");
+		press("Gacha_04", menus + "GachaResultMenu/AcceptButton", 0.1f, "Gacha_05");
 		tapNext("Gacha_05", "Gacha_06");
 		tapNext("Gacha_06", "Gacha_07");
 		tapNext("Gacha_07", "Gacha_08");
@@ -86,23 +87,23 @@ public class TutorialTest {
 		press("Part2_02", pages + "Part2_02/PowerUp0", 2.5f, "22");
 		Assert.Equal(6, GameState.instance.me.diamond);
 		// Play stays off until every power-up is ticked; the last page's Play ends the tutorial and starts the round.
-		press("22", "MenuManager/menuPanel/PlayMenu/PlayButton", 0.1f, "22");
-		press("22", "MenuManager/menuPanel/PlayMenu/PowerUp1", 0.1f, "22");
-		press("22", "MenuManager/menuPanel/PlayMenu/PlayButton", 0.1f, "");
+		press("22", menus + "PlayMenu/PlayButton", 0.1f, "22");
+		press("22", menus + "PlayMenu/PowerUp1", 0.1f, "22");
+		press("22", menus + "PlayMenu/PlayButton", 0.1f, "");
 		Assert.False(TutorialManager.instance.tutorialActive);
 		Assert.Equal("Game", GameState.instance.currentScene.sceneName);
 		// The buttons that the pages lifted keep their own handlers.
-		Play.tap("GameScene/uiPanel/GamePlaySceneManager", "continueGame");
+		Play.tap(GPSM, "continueGame");
 		Play.tap("GameScene", "endGame");
 		StubEngine.Run(3f);
-		press("", "MenuManager/menuPanel/ResultsMenu/ContinueButton", 1f, "");
+		press("", menus + "ResultsMenu/ContinueButton", 1f, "");
 		press("", "MainScene/uiPanel/GachaButton", 0.1f, "");
 		Assert.True(MenuManager.instance.gachaMenu.gameObject.activeSelf);
 
 		Play.boot(false);
 		Assert.False(TutorialManager.instance.tutorialActive);
 		press("", "MainScene/uiPanel/PlayButton", 0.1f, "");
-		press("", "MenuManager/menuPanel/PlayMenu/PlayButton", 1f, "");
+		press("", menus + "PlayMenu/PlayButton", 1f, "");
 		Assert.Equal("Game", GameState.instance.currentScene.sceneName);
 	}
 

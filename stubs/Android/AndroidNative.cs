@@ -37,7 +37,6 @@ public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManage
 {
 	public class ScheduledNotification
 	{
-		public string title;
 		public string message;
 		public int seconds;
 	}
@@ -47,7 +46,7 @@ public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManage
 	public void ScheduleLocalNotification(string title, string message, int seconds)
 	{
 		Console.WriteLine("Notification scheduled in " + seconds + " s: " + title + ": " + message);
-		scheduledNotifications.Add(new ScheduledNotification { title = title, message = message, seconds = seconds });
+		scheduledNotifications.Add(new ScheduledNotification { message = message, seconds = seconds });
 	}
 
 	public void CancelAllLocalNotifications()

@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace Facebook
 {
-	public enum HttpMethod { GET, POST, DELETE }
+	public enum HttpMethod { GET, POST }
 }
 
 public class FBResult
@@ -82,7 +82,7 @@ public static class FB
 		return entry;
 	}
 
-	public static void AppRequest(string message, string[] to = null, List<object> filters = null, string[] excludeIds = null, int? maxRecipients = null, string data = "", string title = "", Action<FBResult> callback = null)
+	public static void AppRequest(string message, string[] to, List<object> filters, string[] excludeIds, int? maxRecipients, string data, string title, Action<FBResult> callback)
 	{
 		Console.WriteLine("Facebook app request: " + message + " to " + (to == null ? "(chosen by the player)" : string.Join(",", to)));
 		JSONClass answer = new JSONClass();

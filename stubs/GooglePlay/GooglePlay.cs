@@ -14,7 +14,6 @@ public class GooglePlayConnectionState
 	public static bool operator !=(GooglePlayConnectionState state, Enum value) { return !(state == value); }
 	public override bool Equals(object other) { return other is Enum && this == (Enum)other; }
 	public override int GetHashCode() { return name.GetHashCode(); }
-	public override string ToString() { return name; }
 }
 
 public class GooglePlayConnectionResult

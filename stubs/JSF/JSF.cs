@@ -73,7 +73,7 @@ public class JSFGameManager : MonoBehaviour
 	public int boardHeight = 6;
 	public int colours = 5;
 	public int minSwipeMatch = 3;
-	/// The piece kinds; the first is the normal piece. Made on pieceManager when none are set.
+	/// The piece kinds (set by the boot code); the first is the normal piece.
 	public JSFPieceDefinition[] pieceTypes;
 	public GameObject pieceManager;
 	public GameObject powerOrbEffect;
@@ -91,11 +91,9 @@ public class JSFGameManager : MonoBehaviour
 	public int maxComboReached;
 	System.Random random = new System.Random();
 
-	/// Makes the piece kinds when none are set, and the board's pieces, each an object with a JSFPieceTracker and a SpriteRenderer.
+	/// Makes the board's pieces, each an object with a JSFPieceTracker and a SpriteRenderer.
 	void Awake()
 	{
-		if (pieceTypes == null || pieceTypes.Length == 0)
-			pieceTypes = new JSFPieceDefinition[] { pieceManager.AddComponent<JSFPieceDefinition>(), pieceManager.AddComponent<JSFVerticalPiece>(), pieceManager.AddComponent<JSFHorizontalPiece>(), pieceManager.AddComponent<JSFBombPiece>() };
 		board = new JSFBoard[boardWidth, boardHeight];
 		for (int x = 0; x < boardWidth; x++)
 			for (int y = 0; y < boardHeight; y++)
@@ -167,13 +165,11 @@ public class JSFWinningConditions : MonoBehaviour
 	System.Random random = new System.Random();
 	JSFGameManager gm { get { return GetComponent<JSFGameManager>(); } }
 
-	public int movesLeft { get { return allowedMoves - gm.swipeCount; } }
-
 	internal void restart() { isGameOver = false; }
 
 	internal void checkGameOver()
 	{
-		if (isGameOver || movesLeft > 0) return;
+		if (isGameOver || gm.swipeCount < allowedMoves) return;
 		isGameOver = true;
 		gm.canMove = false;
 		if (onGameOverFunc != null) onGameOverFunc();

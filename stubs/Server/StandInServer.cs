@@ -25,7 +25,6 @@ namespace Server
 		static readonly string[] imageHosts = { "res.gameportal.example", "asset.gameportal.example", "asset.example", "assets.example" };
 		static readonly byte[] blankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
 		static readonly object gate = new object();
-		static HttpListener listener;
 		static string baseUrl;
 
 		static JsonArray accounts;
@@ -45,28 +44,16 @@ namespace Server
 		{
 			lock (gate)
 			{
-				if (listener != null) { return baseUrl; }
+				if (baseUrl != null) { return baseUrl; }
 				TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 				probe.Start();
 				int port = ((IPEndPoint)probe.LocalEndpoint).Port;
 				probe.Stop();
-				baseUrl = "http://127.0.0.1:" + port;
-				listener = new HttpListener();
-				listener.Prefixes.Add(baseUrl + "/");
+				HttpListener listener = new HttpListener();
+				listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 				listener.Start();
-				HttpListener running = listener;
-				new Thread(() => serve(running)) { IsBackground = true }.Start();
-				return baseUrl;
-			}
-		}
-
-		public static void Stop()
-		{
-			lock (gate)
-			{
-				if (listener == null) { return; }
-				listener.Close();
-				listener = null;
+				new Thread(() => serve(listener)) { IsBackground = true }.Start();
+				return baseUrl = "http://127.0.0.1:" + port;
 			}
 		}
 
@@ -87,14 +74,14 @@ namespace Server
 			}
 		}
 
-		static void serve(HttpListener running)
+		static void serve(HttpListener listener)
 		{
 			while (true)
 			{
 				HttpListenerContext context;
-				try { context = running.GetContext(); }
+				try { context = listener.GetContext(); }
 				catch (Exception) { return; }
-				// A caller that hung up (or a Stop while answering) loses only its own answer.
+				// A caller that hung up loses only its own answer.
 				try { answer(context); }
 				catch (Exception) { }
 			}
@@ -183,7 +170,8 @@ namespace Server
 					{
 						return new JsonObject { ["Saved"] = 0, ["SaveId"] = save["SaveId"].DeepClone(), ["Data"] = save["Data"]?.DeepClone() }.ToJsonString();
 					}
-					saves[token] = new JsonObject { ["SaveId"] = form["save_id"], ["Data"] = parse(form["data"]) };
+					// The posted save is a JSON text; it is kept as JSON so player/login can answer it as an object.
+					saves[token] = new JsonObject { ["SaveId"] = form["save_id"], ["Data"] = JsonNode.Parse(form["data"]) };
 					return new JsonObject { ["Saved"] = 1, ["SaveId"] = form["save_id"] }.ToJsonString();
 				case "api/transaction":
 					transactions.Add(form["ProductId"]);
@@ -200,11 +188,8 @@ namespace Server
 			switch (path)
 			{
 				case "games": case "platforms": case "locales": case "achievements": case "offers":
-				case "purchases": case "xptable": case "vungle_constants":
+				case "purchases": case "xptable": case "vungle_constants": case "translations":
 					return read(path + ".json");
-				case "translations":
-					// Written by the content helper; an empty list until it exists.
-					return File.Exists(file("translations.json")) ? read("translations.json") : "[]";
 				case "login":
 					JsonNode found = accountList().FirstOrDefault(a => string.Equals((string)a["Email"], form["email"], StringComparison.OrdinalIgnoreCase) && (string)a["Password"] == form["password"]);
 					return found == null ? error("Invalid email or password") : new JsonObject { ["Token"] = (string)found["Token"] }.ToJsonString();
@@ -386,16 +371,6 @@ namespace Server
 		static int number(JsonNode node) => node == null ? 0 : node.GetValue<int>();
 
 		static void add(JsonObject node, string key, int amount) => node[key] = number(node[key]) + amount;
-
-		/// <summary>
-		/// The posted save is a JSON text; it is kept as JSON so player/login can answer it as an object.
-		/// </summary>
-		static JsonNode parse(string text)
-		{
-			if (string.IsNullOrEmpty(text)) { return null; }
-			try { return JsonNode.Parse(text); }
-			catch (System.Text.Json.JsonException) { return JsonValue.Create(text); }
-		}
 
 		static string error(string msg) => new JsonObject { ["error"] = true, ["msg"] = msg }.ToJsonString();
 	}

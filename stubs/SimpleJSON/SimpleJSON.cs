@@ -14,19 +14,18 @@ namespace SimpleJSON
 	public class JSONNode
 	{
 		public virtual JSONNode this[string key] { get { return null; } set { } }
-		public virtual JSONNode this[int index] { get { return null; } set { } }
-		public virtual string Value { get { return ""; } set { } }
+		public virtual JSONNode this[int index] { get { return null; } }
+		public virtual string Value { get { return ""; } }
 		public virtual int Count { get { return 0; } }
 		public virtual void Add(string key, JSONNode item) { }
 		public void Add(JSONNode item) { Add(null, item); }
-		public virtual IEnumerable<JSONNode> Children { get { yield break; } }
-		public IEnumerator<JSONNode> GetEnumerator() { return Children.GetEnumerator(); }
+		public virtual IEnumerator<JSONNode> GetEnumerator() { yield break; }
 		internal virtual void Assign(string text, bool quoted) { }
 
 		public int AsInt { get { return (int)AsDouble; } set { Assign(value.ToString(CultureInfo.InvariantCulture), false); } }
-		public long AsLong { get { long v; return long.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : (long)AsDouble; } set { Assign(value.ToString(CultureInfo.InvariantCulture), false); } }
+		public long AsLong { get { long v; return long.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : (long)AsDouble; } }
 		public float AsFloat { get { return (float)AsDouble; } set { Assign(value.ToString(CultureInfo.InvariantCulture), false); } }
-		public double AsDouble { get { double v; return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0; } set { Assign(value.ToString("R", CultureInfo.InvariantCulture), false); } }
+		public double AsDouble { get { double v; return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0; } }
 		public bool AsBool { get { bool v; return bool.TryParse(Value, out v) ? v : AsDouble != 0; } set { Assign(value ? "true" : "false", false); } }
 		public JSONArray AsArray { get { return this as JSONArray; } }
 
@@ -130,10 +129,10 @@ namespace SimpleJSON
 	public class JSONArray : JSONNode
 	{
 		List<JSONNode> list = new List<JSONNode>();
-		public override JSONNode this[int index] { get { return list[index]; } set { list[index] = value; } }
+		public override JSONNode this[int index] { get { return list[index]; } }
 		public override int Count { get { return list.Count; } }
 		public override void Add(string key, JSONNode item) { list.Add(item); }
-		public override IEnumerable<JSONNode> Children { get { return list; } }
+		public override IEnumerator<JSONNode> GetEnumerator() { return list.GetEnumerator(); }
 		public override string ToString() { return "[" + string.Join(",", list) + "]"; }
 	}
 
@@ -147,7 +146,7 @@ namespace SimpleJSON
 		}
 		public override int Count { get { return dict.Count; } }
 		public override void Add(string key, JSONNode item) { dict[key ?? System.Guid.NewGuid().ToString()] = item; }
-		public override IEnumerable<JSONNode> Children { get { return dict.Values; } }
+		public override IEnumerator<JSONNode> GetEnumerator() { return dict.Values.GetEnumerator(); }
 		public override string ToString()
 		{
 			List<string> parts = new List<string>();
@@ -162,7 +161,7 @@ namespace SimpleJSON
 		string text;
 		bool quoted;
 		public JSONData(string text, bool quoted) { this.text = text; this.quoted = quoted; }
-		public override string Value { get { return text; } set { Assign(value, true); } }
+		public override string Value { get { return text; } }
 		internal override void Assign(string text, bool quoted) { this.text = text; this.quoted = quoted; }
 		public override string ToString() { return quoted ? Quote(text) : text; }
 	}
@@ -177,7 +176,6 @@ namespace SimpleJSON
 			get { return new JSONLazyCreator(this, name); }
 			set { JSONClass created = new JSONClass(); created[name] = value; parent[key] = created; }
 		}
-		public override string Value { get { return ""; } set { Assign(value, true); } }
 		internal override void Assign(string text, bool quoted) { parent[key] = new JSONData(text, quoted); }
 		public override string ToString() { return ""; }
 	}

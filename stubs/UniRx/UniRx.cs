@@ -69,55 +69,45 @@ namespace UniRx
 
 	public class WWWErrorException : Exception
 	{
-		public string RawErrorMessage { get; private set; }
 		public bool HasResponse { get; private set; }
 		public string Text { get; private set; }
 		public HttpStatusCode StatusCode { get; private set; }
 		public Dictionary<string, string> ResponseHeaders { get; private set; }
-		public WWW WWW { get; private set; }
 
 		/// The status code is read from the start of the error text, such as "404 Not Found".
 		public WWWErrorException(WWW www) : base(www.error)
 		{
-			WWW = www;
-			RawErrorMessage = www.error;
 			Text = www.text;
-			ResponseHeaders = www.responseHeaders ?? new Dictionary<string, string>();
+			ResponseHeaders = www.responseHeaders;
 			int code;
-			HasResponse = int.TryParse(RawErrorMessage.Split(' ')[0], out code);
+			HasResponse = int.TryParse(www.error.Split(' ')[0], out code);
 			if (HasResponse) StatusCode = (HttpStatusCode)code;
 		}
 	}
 
 	public static class ObservableWWW
 	{
-		public static IObservable<string> Get(string url, Dictionary<string, string> headers = null, IProgress<float> progress = null)
+		public static IObservable<string> Get(string url) { return GetWWW(url, null, null).Select(www => www.text); }
+		public static IObservable<string> Post(string url, WWWForm form) { return PostWWW(url, form, null, null).Select(www => www.text); }
+
+		/// No progress is reported: the game never passes a progress.
+		public static IObservable<WWW> GetWWW(string url, Dictionary<string, string> headers, IProgress<float> progress)
 		{
-			return GetWWW(url, headers, progress).Select(www => www.text);
+			return Fetch(() => new WWW(url, null, headers));
 		}
 
-		public static IObservable<string> Post(string url, WWWForm form, Dictionary<string, string> headers = null, IProgress<float> progress = null)
-		{
-			return PostWWW(url, form, headers, progress).Select(www => www.text);
-		}
-
-		public static IObservable<WWW> GetWWW(string url, Dictionary<string, string> headers = null, IProgress<float> progress = null)
-		{
-			return Fetch(() => new WWW(url, null, headers), progress);
-		}
-
-		public static IObservable<WWW> PostWWW(string url, WWWForm form, Dictionary<string, string> headers = null, IProgress<float> progress = null)
+		public static IObservable<WWW> PostWWW(string url, WWWForm form, Dictionary<string, string> headers, IProgress<float> progress)
 		{
 			return Fetch(() =>
 			{
 				Dictionary<string, string> all = new Dictionary<string, string>(form.headers);
 				if (headers != null) foreach (KeyValuePair<string, string> pair in headers) all[pair.Key] = pair.Value;
 				return new WWW(url, form.data, all);
-			}, progress);
+			});
 		}
 
 		/// Each subscription starts a request and polls it once a frame; an HTTP or connection error ends in WWWErrorException.
-		static IObservable<WWW> Fetch(Func<WWW> start, IProgress<float> progress)
+		static IObservable<WWW> Fetch(Func<WWW> start)
 		{
 			return Rx.Create<WWW>(observer =>
 			{
@@ -127,7 +117,6 @@ namespace UniRx
 				{
 					if (cancel.IsDisposed) return true;
 					if (!www.isDone) return false;
-					if (progress != null) progress.Report(1f);
 					if (www.error != null) observer.OnError(new WWWErrorException(www));
 					else
 					{

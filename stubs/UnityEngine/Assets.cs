@@ -6,7 +6,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-	// Reads files from the Resources folder beside the program; a name without extension finds the file with any extension.
+	// Reads text files from the Resources folder beside the program; a name without extension finds the file with any extension.
 	public static class Resources
 	{
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
@@ -15,26 +15,11 @@ namespace UnityEngine
 		{
 			string file = Locate(path);
 			string name = Path.GetFileName(path);
-			if (file == null)
-			{
-				// Art that is not there gives a blank placeholder; an untyped load is taken for a sound.
-				if (type == typeof(Sprite)) return Sprite.Blank(name);
-				if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(2, 2) { name = name };
-				if (type == typeof(AudioClip) || type == typeof(Object)) return new AudioClip { name = name };
-				return null;
-			}
-			byte[] bytes = File.ReadAllBytes(file);
-			string extension = Path.GetExtension(file).ToLowerInvariant();
-			bool image = extension == ".png" || extension == ".jpg" || extension == ".jpeg";
-			bool sound = extension == ".wav" || extension == ".mp3" || extension == ".ogg";
-			if (type == typeof(Sprite) || (type == typeof(Texture2D) || type == typeof(Texture)) || (type == typeof(Object) && image))
-			{
-				var texture = new Texture2D(2, 2) { name = name };
-				texture.LoadImage(bytes);
-				return type == typeof(Sprite) ? Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f)) : (Object)texture;
-			}
-			if (type == typeof(AudioClip) || (type == typeof(Object) && sound)) return new AudioClip { name = name };
-			if (type == typeof(TextAsset) || type == typeof(Object)) return new TextAsset(bytes) { name = name };
+			if (file != null && (type == typeof(TextAsset) || type == typeof(Object))) return new TextAsset(File.ReadAllBytes(file)) { name = name };
+			// Art is not there: it gives a blank placeholder; an untyped load is taken for a sound.
+			if (type == typeof(Sprite)) return Sprite.Blank(name);
+			if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(2, 2) { name = name };
+			if (type == typeof(AudioClip) || type == typeof(Object)) return new AudioClip { name = name };
 			return null;
 		}
 
@@ -55,7 +40,6 @@ namespace UnityEngine
 	{
 		readonly byte[] data;
 		public TextAsset(byte[] bytes) { data = bytes; }
-		public byte[] bytes { get { return data; } }
 		public string text { get { return new UTF8Encoding(false).GetString(data).TrimStart('\uFEFF'); } }
 	}
 
@@ -63,20 +47,16 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
+		public int width { get; set; }
+		public int height { get; set; }
 	}
 
 	public class Texture2D : Texture
 	{
-		Color[] pixels;
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
-		public void SetPixel(int x, int y, Color color)
-		{
-			if (pixels == null) pixels = new Color[width * height];
-			if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color;
-		}
+		// No pixels are kept: nothing here draws or reads them.
+		public void SetPixel(int x, int y, Color color) { }
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
 		// Takes the size from a PNG header; other data leave the texture as it is.
@@ -85,17 +65,13 @@ namespace UnityEngine
 			if (data == null || data.Length < 24 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G') return false;
 			width = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
 			height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
-			pixels = null;
 			return true;
 		}
 	}
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect, name = texture.name }; }
-		internal static Sprite Blank(string name) { return Create(new Texture2D(2, 2) { name = name }, new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f)); }
+		internal static Sprite Blank(string name) { return new Sprite { name = name }; }
 	}
 
 	public class AudioClip : Object

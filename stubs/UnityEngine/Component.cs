@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's Component, Behaviour, Transform and RectTransform (UnityEngine), written for this project.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -14,9 +13,6 @@ namespace UnityEngine
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 		public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, options); }
 
 		internal void markDestroyed()
@@ -48,7 +44,7 @@ namespace UnityEngine
 		public bool isActiveAndEnabled { get { return enabledValue && !destroyed && gameObject.activeInHierarchy; } }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentValue;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -106,25 +102,11 @@ namespace UnityEngine
 			return current;
 		}
 		public Transform FindChild(string path) { return Find(path); }
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 
 	public class RectTransform : Transform
 	{
-		public Vector2 sizeDelta = new Vector2(100, 100);
-		public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
-		public Vector2 pivot = new Vector2(0.5f, 0.5f);
-		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
-
-		internal static void CopyLayout(Transform from, Transform to)
-		{
-			if (!(from is RectTransform source) || !(to is RectTransform copy)) return;
-			copy.sizeDelta = source.sizeDelta;
-			copy.anchorMin = source.anchorMin;
-			copy.anchorMax = source.anchorMax;
-			copy.pivot = source.pivot;
-		}
+		// Nothing sets a size, so each has the default 100 x 100 around its centre.
+		public Rect rect { get { return new Rect(-50, -50, 100, 100); } }
 	}
 }

@@ -6,8 +6,7 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform { Android }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum SystemLanguage { Chinese, English, Indonesian, Japanese, Korean, Spanish, Thai, ChineseSimplified, ChineseTraditional, Unknown }
-	public enum ScreenOrientation { Portrait }
+	public enum SystemLanguage { Chinese, English, Japanese, Korean, Thai, ChineseSimplified, ChineseTraditional, Unknown }
 
 	public static class Application
 	{
@@ -39,20 +38,17 @@ namespace UnityEngine
 	{
 		public static int width { get { return 720; } }
 		public static int height { get { return 1280; } }
-		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
 	}
 
 	public static class SystemInfo
 	{
 		public static string deviceModel { get { return "StandIn Phone"; } }
-		public static string deviceUniqueIdentifier { get { return "stand-in-device-0001"; } }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine(message); }
 		public static void LogError(object message) { Console.WriteLine(message); }
 		public static void LogException(Exception exception)
 		{

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Animator, AudioSource, TextMesh and renderers (UnityEngine), written for this project.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -8,28 +7,21 @@ namespace UnityEngine
 	{
 		// Stands in for an animation event at the end of the clip that plays when the object is enabled.
 		public string entryEndMessage;
-		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		readonly HashSet<string> triggers = new HashSet<string>();
 		string state = "";
 		int playFrame = -10;
-		float startTime;
 
-		public void Play(string stateName) { Play(stateName, -1, 0f); }
-		public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
+		public void Play(string stateName) { Play(stateName, 0, 0); }
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
 			state = stateName;
 			playFrame = Time.frameCount;
-			startTime = normalizedTime;
 		}
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
-			int age = Time.frameCount - playFrame;
-			return new AnimatorStateInfo(age < 2 ? state : "", age < 1 ? startTime : 1f);
+			return new AnimatorStateInfo(Time.frameCount - playFrame < 2 ? state : "");
 		}
-		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { return bools.TryGetValue(name, out bool value) && value; }
-		public void SetTrigger(string name) { triggers.Add(name); }
+		// Without clips a parameter changes nothing.
+		public void SetBool(string name, bool value) { }
 		void OnEnable() { if (entryEndMessage != null) Play("Entry"); }
 		void Update()
 		{
@@ -44,9 +36,7 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		readonly string stateName;
-		public float normalizedTime { get; }
-		public float length { get { return 0; } }
-		internal AnimatorStateInfo(string stateName, float normalizedTime) { this.stateName = stateName; this.normalizedTime = normalizedTime; }
+		internal AnimatorStateInfo(string stateName) { this.stateName = stateName; }
 		public bool IsName(string name) { return stateName == name && name != ""; }
 	}
 
@@ -55,9 +45,8 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public float volume = 1;
 		public bool loop;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = clip != null; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 		public void PlayOneShot(AudioClip clip) { }
 	}
 
@@ -68,7 +57,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Material material = new Material();
 		public int sortingOrder;
 	}
@@ -76,6 +64,5 @@ namespace UnityEngine
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite { get; set; }
-		public Color color = Color.white;
 	}
 }

@@ -39,17 +39,15 @@ namespace UnityEngine
 		}
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return startCoroutine(routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(string methodName)
 		{
-			MethodInfo method = StubEngine.FindMethod(GetType(), methodName, value == null ? 0 : 1) ?? StubEngine.FindMethod(GetType(), methodName, 1);
+			MethodInfo method = StubEngine.FindMethod(GetType(), methodName, 0);
 			if (method == null)
 			{
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			object[] args = method.GetParameters().Length == 1 ? new[] { value } : null;
-			return startCoroutine((IEnumerator)method.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null), methodName);
+			return startCoroutine((IEnumerator)method.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null), methodName);
 		}
 		Coroutine startCoroutine(IEnumerator routine, string methodName)
 		{
@@ -66,7 +64,6 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(string methodName) { stopWhere(c => c.methodName == methodName); }
 		public void StopCoroutine(IEnumerator routine) { stopWhere(c => c.routine == routine); }
-		public void StopCoroutine(Coroutine routine) { stopWhere(c => c == routine); }
 		public void StopAllCoroutines() { stopWhere(c => true); }
 		void stopWhere(Func<Coroutine, bool> match)
 		{
@@ -74,19 +71,17 @@ namespace UnityEngine
 				if (c.owner == (object)this && match(c)) StubEngine.Finish(c);
 		}
 
-		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		public void Invoke(string methodName, float time)
 		{
 			if (StubEngine.FindMethod(GetType(), methodName, 0) == null)
 			{
 				Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + methodName + " couldn't be called.");
 				return;
 			}
-			StubEngine.invokes.Add(new StubEngine.Invocation { owner = this, methodName = methodName, time = Time.time + time, repeatRate = repeatRate });
+			StubEngine.invokes.Add(new StubEngine.Invocation { owner = this, methodName = methodName, time = Time.time + time });
 		}
 		public void CancelInvoke() { StubEngine.invokes.RemoveAll(i => i.owner == (object)this); }
 		public void CancelInvoke(string methodName) { StubEngine.invokes.RemoveAll(i => i.owner == (object)this && i.methodName == methodName); }
-		public bool IsInvoking(string methodName) { return StubEngine.invokes.Any(i => i.owner == (object)this && i.methodName == methodName); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}

@@ -23,7 +23,6 @@ namespace UnityEngine
 		public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
 
 		public WWW(string url) : this(url, null, null) { }
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			Interlocked.Increment(ref pending);
@@ -105,7 +104,6 @@ namespace UnityEngine
 	public sealed class Ping
 	{
 		volatile bool done;
-		public int time { get; private set; } = -1;
 
 		public Ping(string address)
 		{
@@ -113,11 +111,7 @@ namespace UnityEngine
 			Interlocked.Increment(ref WWW.pending);
 			new Thread(() =>
 			{
-				try
-				{
-					var reply = new System.Net.NetworkInformation.Ping().Send(ip, 2000);
-					if (reply.Status == System.Net.NetworkInformation.IPStatus.Success) time = (int)reply.RoundtripTime;
-				}
+				try { new System.Net.NetworkInformation.Ping().Send(ip, 2000); }
 				catch (Exception) { }
 				done = true;
 				Interlocked.Decrement(ref WWW.pending);

@@ -10,8 +10,7 @@ namespace UnityEngine
 	public class Object
 	{
 		internal bool destroyed;
-		string objectName = "";
-		public virtual string name { get { return objectName; } set { objectName = value; } }
+		public virtual string name { get; set; } = "";
 
 		public static bool operator ==(Object a, Object b)
 		{
@@ -41,16 +40,9 @@ namespace UnityEngine
 		}
 		public static void DontDestroyOnLoad(Object target) { }
 
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object FindObjectOfType(Type type)
+		public static T FindObjectOfType<T>() where T : Object
 		{
-			foreach (GameObject go in StubEngine.gameObjects.ToList())
-				if (go.activeInHierarchy)
-				{
-					Object found = type == typeof(GameObject) ? go : go.GetComponent(type);
-					if (found != null) return found;
-				}
-			return null;
+			return StubEngine.gameObjects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
 		}
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
@@ -70,10 +62,7 @@ namespace UnityEngine
 			copy.name = source.name + "(Clone)";
 			foreach (var pair in map)
 				if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
-			Transform sourceTransform = source.transform, copyTransform = copy.transform;
-			copyTransform.localPosition = sourceTransform.position;
-			copyTransform.localEulerAngles = sourceTransform.localEulerAngles;
-			copyTransform.localScale = sourceTransform.localScale;
+			copy.transform.localPosition = source.transform.position;
 			copy.activeSelfValue = false;
 			GameObject.ChangeActivation(copy, () => copy.activeSelfValue = source.activeSelf);
 			return original is Component c ? map[c] : copy;
@@ -86,18 +75,13 @@ namespace UnityEngine
 			copy.layer = source.layer;
 			map[source] = copy;
 			map[source.transform] = copy.transform;
-			RectTransform.CopyLayout(source.transform, copy.transform);
+			copy.transform.localPosition = source.transform.localPosition;
+			copy.transform.localEulerAngles = source.transform.localEulerAngles;
+			copy.transform.localScale = source.transform.localScale;
 			foreach (Component c in source.components)
 				if (!(c is Transform)) map[c] = copy.attach((Component)Activator.CreateInstance(c.GetType()), false);
 			foreach (Transform child in source.transform.children)
-			{
-				GameObject childCopy = CloneTree(child.gameObject, map);
-				Transform t = childCopy.transform;
-				t.localPosition = child.localPosition;
-				t.localEulerAngles = child.localEulerAngles;
-				t.localScale = child.localScale;
-				t.setParentRaw(copy.transform, false);
-			}
+				CloneTree(child.gameObject, map).transform.setParentRaw(copy.transform, false);
 			return copy;
 		}
 
@@ -127,29 +111,18 @@ namespace UnityEngine
 				return true;
 			}
 			if (value == null) return true;
-			if (type.IsArray)
+			bool array = type.IsArray;
+			if (array || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 			{
-				Type element = type.GetElementType();
-				var source = (Array)value;
-				Array copy = Array.CreateInstance(element, source.Length);
-				for (int i = 0; i < source.Length; i++)
+				Type element = array ? type.GetElementType() : type.GetGenericArguments()[0];
+				var source = (IList)value;
+				IList copy = array ? Array.CreateInstance(element, source.Count) : (IList)Activator.CreateInstance(type);
+				for (int i = 0; i < source.Count; i++)
 				{
-					object item = source.GetValue(i);
+					object item = source[i];
 					if (!CopyValue(element, ref item, map)) return false;
-					copy.SetValue(item, i);
-				}
-				value = copy;
-				return true;
-			}
-			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-			{
-				Type element = type.GetGenericArguments()[0];
-				var copy = (IList)Activator.CreateInstance(type);
-				foreach (object entry in (IList)value)
-				{
-					object item = entry;
-					if (!CopyValue(element, ref item, map)) return false;
-					copy.Add(item);
+					if (array) copy[i] = item;
+					else copy.Add(item);
 				}
 				value = copy;
 				return true;

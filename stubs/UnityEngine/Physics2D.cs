@@ -15,7 +15,7 @@ namespace UnityEngine
 
 	public class BoxCollider2D : Collider2D
 	{
-		public Vector2 size = Vector2.one;
+		public Vector2 size = new Vector2(1, 1);
 	}
 
 	public struct ContactPoint2D
@@ -56,11 +56,8 @@ namespace UnityEngine
 					float dx = previous.x - center.x, dy = previous.y - center.y;
 					Vector2 normal = Math.Abs(dx) - halfWidth > Math.Abs(dy) - halfHeight ? new Vector2(Math.Sign(dx), 0) : new Vector2(0, Math.Sign(dy));
 					var contacts = new[] { new ContactPoint2D { normal = normal } };
-					var bodyCollider = body.GetComponent<Collider2D>();
-					foreach (MonoBehaviour b in body.gameObject.GetComponents<MonoBehaviour>())
-						StubEngine.SendMessageToBehaviour(b, "OnCollisionEnter2D", new Collision2D { collider = box, contacts = contacts });
-					foreach (MonoBehaviour b in box.gameObject.GetComponents<MonoBehaviour>())
-						StubEngine.SendMessageToBehaviour(b, "OnCollisionEnter2D", new Collision2D { collider = bodyCollider, contacts = contacts });
+					body.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { collider = box, contacts = contacts }, SendMessageOptions.DontRequireReceiver);
+					box.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { collider = body.GetComponent<Collider2D>(), contacts = contacts }, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 		}

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public static class StubEngine
 	{
-		public const float FrameTime = 1f / 30f;
+		const float FrameTime = 1f / 30f;
 		public static bool quitRequested;
 
 		internal static readonly List<GameObject> gameObjects = new List<GameObject>();
@@ -26,7 +26,7 @@ namespace UnityEngine
 		{
 			public MonoBehaviour owner;
 			public string methodName;
-			public float time, repeatRate;
+			public float time;
 		}
 
 		public static void Post(Action action) { posted.Enqueue(action); }
@@ -40,7 +40,6 @@ namespace UnityEngine
 		{
 			System.Threading.SpinWait.SpinUntil(() => WWW.pending == 0, 5000);
 			Time.frameCount++;
-			Time.unscaledDeltaTime = FrameTime;
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.unscaledTime += FrameTime;
@@ -65,10 +64,7 @@ namespace UnityEngine
 			Message(running, "Update");
 			foreach (Invocation invocation in invokes.Where(i => i.time <= Time.time).ToList())
 			{
-				if (!invokes.Contains(invocation)) continue;
-				if (invocation.repeatRate > 0) invocation.time += invocation.repeatRate;
-				else invokes.Remove(invocation);
-				if (!invocation.owner.destroyed) SendMessageToBehaviour(invocation.owner, invocation.methodName);
+				if (invokes.Remove(invocation) && !invocation.owner.destroyed) SendMessageToBehaviour(invocation.owner, invocation.methodName);
 			}
 			foreach (Coroutine c in coroutines.ToList())
 				if (!c.done && !(c.waitingFor is WaitForEndOfFrame) && c.yieldFrame < Time.frameCount && ready(c)) Advance(c);
@@ -96,7 +92,7 @@ namespace UnityEngine
 			posted.Clear();
 			lock (pressedKeys) pressedKeys.Clear();
 			Input.keysDown.Clear();
-			Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0;
+			Time.time = Time.deltaTime = Time.unscaledTime = 0;
 			Time.frameCount = 0;
 			Time.timeScale = 1;
 			quitRequested = false;
@@ -114,7 +110,6 @@ namespace UnityEngine
 			{
 				case WaitForSeconds _: return Time.time >= c.resumeAt;
 				case WWW www: return www.isDone;
-				case Ping ping: return ping.isDone;
 				case Coroutine other: return other.done;
 				default: return true;
 			}
@@ -170,10 +165,10 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void SendMessageToBehaviour(MonoBehaviour target, string message, params object[] args)
+		internal static void SendMessageToBehaviour(MonoBehaviour target, string message)
 		{
-			MethodInfo method = FindMethod(target.GetType(), message, args.Length);
-			if (method != null) Call(target, method, args.Length == 0 ? null : args);
+			MethodInfo method = FindMethod(target.GetType(), message, 0);
+			if (method != null) Call(target, method, null);
 		}
 
 		// Calls a message method as the engine does: an exception is logged and the frame goes on; a routine is started.
@@ -228,10 +223,8 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
 		public static float unscaledTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
 		public static int frameCount { get; internal set; }
 		public static float timeScale = 1;
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 	}
 
 	public enum KeyCode { None, Escape }

@@ -23,51 +23,40 @@ namespace UnityEngine.UI
 
 	public abstract class Graphic : MonoBehaviour
 	{
-		Color colorValue = Color.white;
-		public virtual Color color { get { return colorValue; } set { colorValue = value; } }
+		public Color color { get; set; } = Color.white;
 	}
 
 	public class Text : Graphic
 	{
-		string textValue = "";
-		public virtual string text { get { return textValue; } set { textValue = value; } }
+		public string text { get; set; } = "";
 	}
 
 	public class Image : Graphic
 	{
-		Sprite spriteValue;
-		float fillAmountValue = 1;
-		public Sprite sprite { get { return spriteValue; } set { spriteValue = value; } }
-		public float fillAmount { get { return fillAmountValue; } set { fillAmountValue = Mathf.Clamp01(value); } }
+		public Sprite sprite { get; set; }
 	}
 
 	public class RawImage : Graphic
 	{
-		Texture textureValue;
-		Rect uvRectValue = new Rect(0, 0, 1, 1);
-		public Texture texture { get { return textureValue; } set { textureValue = value; } }
-		public Texture mainTexture { get { return textureValue; } }
-		public Rect uvRect { get { return uvRectValue; } set { uvRectValue = value; } }
+		public Texture texture { get; set; }
+		public Rect uvRect { get; set; } = new Rect(0, 0, 1, 1);
 	}
 
 	public class Selectable : MonoBehaviour
 	{
-		bool interactableValue = true;
-		public bool interactable { get { return interactableValue; } set { interactableValue = value; } }
+		public bool interactable { get; set; } = true;
 	}
 
 	public class Button : Selectable
 	{
 		public class ButtonClickedEvent : UnityEvent { }
-		ButtonClickedEvent onClickValue = new ButtonClickedEvent();
-		public ButtonClickedEvent onClick { get { return onClickValue; } set { onClickValue = value; } }
+		public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
 		void Press() { if (isActiveAndEnabled && interactable) onClick.Invoke(); }
 	}
 
 	public class Toggle : Selectable
 	{
-		bool isOnValue = true;
-		public bool isOn { get { return isOnValue; } set { isOnValue = value; } }
+		public bool isOn { get; set; } = true;
 	}
 
 	public class InputField : Selectable
@@ -84,24 +73,17 @@ namespace UnityEngine.UI
 
 	public class ScrollRect : MonoBehaviour
 	{
-		public RectTransform content;
-		Vector2 position = new Vector2(0, 1);
-		public Vector2 normalizedPosition { get { return position; } set { position = value; } }
-		public float horizontalNormalizedPosition { get { return position.x; } set { position.x = value; } }
-		public float verticalNormalizedPosition { get { return position.y; } set { position.y = value; } }
+		public float horizontalNormalizedPosition { get; set; }
 	}
 
 	public class LayoutElement : MonoBehaviour
 	{
-		float minWidthValue = -1;
-		public float minWidth { get { return minWidthValue; } set { minWidthValue = value; } }
+		public float minWidth { get; set; } = -1;
 	}
 
 	public class CanvasScaler : MonoBehaviour
 	{
-		Vector2 referenceResolutionValue = new Vector2(800, 600);
-		float matchWidthOrHeightValue;
-		public Vector2 referenceResolution { get { return referenceResolutionValue; } set { referenceResolutionValue = value; } }
-		public float matchWidthOrHeight { get { return matchWidthOrHeightValue; } set { matchWidthOrHeightValue = value; } }
+		public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
+		public float matchWidthOrHeight { get; set; }
 	}
 }
