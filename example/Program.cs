@@ -65,6 +65,8 @@ public class Program {
 		int number;
 		if (target == null) {
 			Console.WriteLine("no object " + words[1]);
+		} else if (words[2] == "onBoughtDiamond") {
+			Console.WriteLine("refused: onBoughtDiamond is called only when the billing library reports a paid purchase");
 		} else if (words.Length < 4) {
 			target.SendMessage(words[2]);
 		} else if (int.TryParse(argument, out number)) {

@@ -9,19 +9,10 @@ public class BuyDiamondMenu : Menu {
 	public Text titleText;
 	public Text[] packDiamondTexts;
 	public Text[] packPriceTexts;
-	public Text messageText;
 	public Text adsText;
 	public GameObject removeAdsButton;
 
 	private List<IAPConfig> iapConfigs;
-
-	/// <summary>
-	/// A purchase that is not paid comes back through the store's failed-purchase event.
-	/// </summary>
-	public override void init() {
-		base.init();
-		Unibiller.onPurchaseFailedEvent += onUnibillPurchaseFailed;
-	}
 
 	/// <summary>
 	/// One row a diamond pack of IAPCollection, in its order, with its diamonds and price.
@@ -32,7 +23,6 @@ public class BuyDiamondMenu : Menu {
 			packDiamondTexts[i].text = GameUtil.formatInteger(iapConfigs[i].diamondValue);
 			packPriceTexts[i].text = "$" + iapConfigs[i].usdPrice;
 		}
-		messageText.gameObject.SetActive(false);
 		updateAdsText();
 		base.showMenu();
 	}
@@ -42,13 +32,7 @@ public class BuyDiamondMenu : Menu {
 	/// onBoughtFunc).
 	/// </summary>
 	public void onBuyButtonClick(int index) {
-		messageText.gameObject.SetActive(false);
 		IAPManager.instance.buyItem(iapConfigs[index]);
-	}
-
-	private void onUnibillPurchaseFailed(PurchasableItem item) {
-		messageText.text = Language.Get("PURCHASE_NOT_COMPLETED");
-		messageText.gameObject.SetActive(true);
 	}
 
 	/// <summary>

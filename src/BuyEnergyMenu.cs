@@ -7,6 +7,17 @@ public class BuyEnergyMenu : Menu {
 	public Text buyButtonText;
 	public Text videoDescriptionText;
 	public Text videoButtonText;
+	public GameObject videoButton;
+
+	/// <summary>
+	/// The video is offered only while today's count is under the daily limit.
+	/// </summary>
+	public override void showMenu() {
+		bool offerVideo = GameState.instance.me.getTodayVideoForEnergyCount() < GameState.VIDEO_FOR_ENERGY_DAILY_LIMIT;
+		videoButton.SetActive(offerVideo);
+		videoDescriptionText.gameObject.SetActive(offerVideo);
+		base.showMenu();
+	}
 
 	/// <summary>
 	/// Five energy for diamonds; without enough diamonds the diamond store opens instead.

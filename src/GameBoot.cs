@@ -50,6 +50,7 @@ public class GameBoot {
 		menuManager.loadingMenu.gameObject.AddComponent<Animator>().entryEndMessage = "onAnimationEnded";
 		menuManager.buyCoinMenu.packNameTexts = row<Text>(menuManager.buyCoinMenu, "packNameText", 3);
 		menuManager.buyCoinMenu.packCostTexts = row<Text>(menuManager.buyCoinMenu, "packCostText", 3);
+		menuManager.buyEnergyMenu.videoButtonText.transform.SetParent(menuManager.buyEnergyMenu.videoButton.transform, false);
 		menuManager.buyDiamondMenu.packDiamondTexts = row<Text>(menuManager.buyDiamondMenu, "packDiamondText", 5);
 		menuManager.buyDiamondMenu.packPriceTexts = row<Text>(menuManager.buyDiamondMenu, "packPriceText", 5);
 		labels(menuManager.friendsMenu.friendPanelPrefab.AddComponent<FriendPanel>()).transform.SetParent(menuManager.friendsMenu.panelContainer.transform, false);
@@ -76,9 +77,9 @@ public class GameBoot {
 		GameObject canvas = calbevia.calbeviaCanvas;
 		canvas.AddComponent<CanvasScaler>();
 		calbevia.pnlMainPortrait = pnlMain(canvas, "PnlMainPortrait");
-		calbevia.pnlLoginPortrait = add<PnlLogin>(canvas, "PnlLoginPortrait");
+		calbevia.pnlLoginPortrait = pnlLogin(canvas, "PnlLoginPortrait");
 		calbevia.pnlMainLandscape = pnlMain(canvas, "PnlMainLandscape");
-		calbevia.pnlLoginLandscape = add<PnlLogin>(canvas, "PnlLoginLandscape");
+		calbevia.pnlLoginLandscape = pnlLogin(canvas, "PnlLoginLandscape");
 		calbevia.pnlMessage = add<PnlMessage>(canvas, "PnlMessage");
 		calbevia.pnlLoading = add<PnlLoading>(canvas, "PnlLoading");
 		calbevia.gameId = 104;
@@ -187,9 +188,11 @@ public class GameBoot {
 		part22.playButton = onClick(button(path(playMenu, "PlayButton")), mainScene.onPlayButtonClick);
 		part22.toDeactivateGO = new List<GameObject> { part22.playButton };
 		part22.allToTicksGo = new List<GameObject>();
+		// A power-up's tick starts hidden and shows when it is pressed, before page 22's own check.
 		foreach (Transform powerUp in row<Transform>(menuManager.playMenu, "PowerUp", 3)) {
-			path(powerUp.gameObject, "PowerTick");
-			part22.allToTicksGo.Add(button(powerUp.gameObject));
+			GameObject powerTick = path(powerUp.gameObject, "PowerTick");
+			powerTick.SetActive(false);
+			part22.allToTicksGo.Add(onClick(button(powerUp.gameObject), () => powerTick.SetActive(true)));
 		}
 		// Part2_02 waits for PlayMenu to open and lifts its first power-up; page 22 then asks for all of them.
 		part2_02.interactableGO = part22.allToTicksGo[0];
@@ -342,6 +345,19 @@ public class GameBoot {
 		path(box, "Plus/Content").AddComponent<Text>();
 		path(box, "Title/TitleImage").AddComponent<Image>();
 		return box.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// The sign-in panel with the scene's English texts, which the portal's translations replace
+	/// once they come.
+	/// </summary>
+	static PnlLogin pnlLogin(GameObject parent, string name) {
+		PnlLogin pnlLogin = add<PnlLogin>(parent, name);
+		pnlLogin.txtPlaceholderEmail.text = "Email";
+		pnlLogin.txtPlaceholderPassword.text = "Password";
+		pnlLogin.txtBtnLogin.text = "Log In";
+		pnlLogin.txtBtnFacebook.text = "Log in with Facebook";
+		return pnlLogin;
 	}
 
 	static PnlMain pnlMain(GameObject parent, string name) {

@@ -133,11 +133,6 @@ public class IAPManager : MonoBehaviour
 		{
 			onBoughtFunc(e.PurchasedItem.Id);
 		}
-		else
-		{
-			GameState.instance.me.setDiamond(GameState.instance.me.diamond + iapConfig.diamondValue);
-			GameState.instance.saveDataToServer(1, true);
-		}
 	}
 
 	public void saveTransaction(string orderId, string packageName, string productId, string purchaseState, string purchaseTime, string purchaseToken)

@@ -55,6 +55,10 @@ public class MainScene : Scene {
 				MenuManager.instance.askEnjoyingMenu.showMenu();
 			}
 			checkCalbeviaAchievement();
+			if (GameState.instance.eligibleToShowRemoveAdsMenu() && !GameState.instance.me.hasShownRemoveAdsMenu) {
+				GameState.instance.me.setHasShownRemoveAdsMenu(true);
+				MenuManager.instance.removeAdsMenu.showMenu();
+			}
 		}
 	}
 

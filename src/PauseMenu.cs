@@ -9,17 +9,19 @@ public class PauseMenu : Menu {
 	private float timeScaleBeforePause;
 
 	/// <summary>
-	/// The round stands still while the menu is open; resuming gives back the time scale it had, so
-	/// a round still behind its start splash stays stopped.
+	/// The round stands still while the menu is open (time and the board); resuming gives back the
+	/// time scale it had, so a round still behind its start splash stays stopped.
 	/// </summary>
 	public override void showMenu() {
 		timeScaleBeforePause = Time.timeScale;
 		Time.timeScale = 0;
+		JSFUtils.gm.isPauseGame = true;
 		base.showMenu();
 	}
 
 	public void onResumeButtonClick() {
 		Time.timeScale = timeScaleBeforePause;
+		JSFUtils.gm.isPauseGame = false;
 		closeMenu("MenuHideAnimation");
 	}
 
@@ -28,6 +30,7 @@ public class PauseMenu : Menu {
 	/// </summary>
 	public void onLeaveButtonClick() {
 		Time.timeScale = 1;
+		JSFUtils.gm.isPauseGame = false;
 		closeMenu("MenuHideAnimation");
 		GameState.instance.gameScene.gamePlaySceneManager.leaveGameScene();
 	}

@@ -23,7 +23,10 @@ public class PlayerData {
 	public bool hasDataToSave;
 	public bool hasMadePurchase;
 	public bool hasRemovedAds;
+	public bool hasShownRemoveAdsMenu;
 	public bool hasLoginToGoogle;
+	public int videoForEnergyCount;
+	public int videoForEnergyTimestamp;
 
 	public Dictionary<int, MessageData> messageDatas;
 
@@ -71,7 +74,10 @@ public class PlayerData {
 		hasDataToSave = saveManager.getHasDataToSave(localSaveId);
 		hasMadePurchase = saveManager.getHasMadePurchase(localSaveId);
 		hasRemovedAds = saveManager.getHasRemovedAds(localSaveId);
+		hasShownRemoveAdsMenu = saveManager.getHasShownRemoveAdsMenu(localSaveId);
 		hasLoginToGoogle = saveManager.getHasLoginToGoogle(localSaveId);
+		videoForEnergyCount = saveManager.getVideoForEnergyCount(localSaveId);
+		videoForEnergyTimestamp = saveManager.getVideoForEnergyTimestamp(localSaveId);
 		gachas = saveManager.getGachas(localSaveId);
 		achievements = saveManager.getAchievements(localSaveId);
 		invitedFriends = saveManager.getInvitedFriends(localSaveId);
@@ -193,9 +199,35 @@ public class PlayerData {
 		saveManager.setHasRemovedAds(localSaveId, hasRemovedAds);
 	}
 
+	public void setHasShownRemoveAdsMenu(bool hasShownRemoveAdsMenu) {
+		this.hasShownRemoveAdsMenu = hasShownRemoveAdsMenu;
+		saveManager.setHasShownRemoveAdsMenu(localSaveId, hasShownRemoveAdsMenu);
+	}
+
 	public void setHasLoginToGoogle(bool hasLoginToGoogle) {
 		this.hasLoginToGoogle = hasLoginToGoogle;
 		saveManager.setHasLoginToGoogle(localSaveId, hasLoginToGoogle);
+	}
+
+	public void setVideoForEnergyCount(int videoForEnergyCount) {
+		this.videoForEnergyCount = videoForEnergyCount;
+		saveManager.setVideoForEnergyCount(localSaveId, videoForEnergyCount);
+	}
+
+	public void setVideoForEnergyTimestamp(int videoForEnergyTimestamp) {
+		this.videoForEnergyTimestamp = videoForEnergyTimestamp;
+		saveManager.setVideoForEnergyTimestamp(localSaveId, videoForEnergyTimestamp);
+	}
+
+	/// <summary>
+	/// The videos for energy claimed today (UTC day of GameUtil's timestamps); a count stored on an
+	/// earlier day counts as none.
+	/// </summary>
+	public int getTodayVideoForEnergyCount() {
+		if (videoForEnergyTimestamp / 86400 != GameUtil.currentTimestamp() / 86400) {
+			return 0;
+		}
+		return videoForEnergyCount;
 	}
 
 	//gacha

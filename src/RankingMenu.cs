@@ -19,7 +19,6 @@ public class RankingMenu : Menu {
 	public override void init() {
 		isInit = true;
 		connectButton.SetActive(GameState.instance.fbState != FacebookState.LoadedFbData);
-		refreshUniqueCustsDetails();
 		updateLocale();
 	}
 
@@ -47,6 +46,7 @@ public class RankingMenu : Menu {
 	public override void updateLocale() {
 		titleText.text = Language.Get("RANKING");
 		connectButtonText.text = Language.Get("LOGIN_WITH_FACEBOOK");
+		refreshUniqueCustsDetails();
 
 		PlayerData me = GameState.instance.me;
 		me.sortRanking();

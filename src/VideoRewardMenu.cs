@@ -27,6 +27,8 @@ public class VideoRewardMenu : Menu {
 		closeMenu("MenuHideAnimation");
 		if (videoRewardType == VideoRewardType.OneEnergyPowerup) {
 			GameState.instance.me.setEnergy(GameState.instance.me.energy + 1);
+			GameState.instance.me.setVideoForEnergyCount(GameState.instance.me.getTodayVideoForEnergyCount() + 1);
+			GameState.instance.me.setVideoForEnergyTimestamp(GameUtil.currentTimestamp());
 			GameState.instance.saveDataToServer(0, true);
 		} else if (claimVideoAdGetGachaFunc != null) {
 			claimVideoAdGetGachaFunc();

@@ -17,6 +17,7 @@ public class LanguageTest {
 		Play.tap(menus + "SettingsMenu", "onLanguageButtonClick");
 		Play.tap(menus + "LanguageMenu", "JPBtn");
 		Assert.Contains("playButtonText: プレイ", Play.show("MainScene"));
+		Assert.Contains("uniqueCustsText: お客さん 10/50", Play.show("MainScene"));
 		Assert.Contains("titleText: 設定", Play.show(menus + "SettingsMenu"));
 		Assert.Equal("残り手数", LocalizationManager.instance.uiTopMoveText.text);
 		Assert.Equal("お腹すいた！", LocalizationManager.instance.custDialogue_0.randomSeatString[0]);

@@ -27,6 +27,8 @@ public class PortalTest {
 	public void signsInAndShowsTheDataAndTheLoginRewards() {
 		boot();
 		Play.tap("MainScene", "onCalbeviaButtonClick");
+		Assert.Contains("txtPlaceholderEmail: Email", Play.show(Login));
+		Assert.Contains("txtBtnFacebook: Log in with Facebook", Play.show(Login));
 		Play.tap(Login + "/inputEmail", "set_text", "mika@mail.example");
 		Play.tap(Login, "Login");
 		Assert.Contains("txtError: " + GnLanguage.Get("PLEASE_FILL_IN_ALL_FIELDS"), Play.show(Login));

@@ -111,9 +111,6 @@ public class RoundTest {
 
 		Play.tap(GPSM + "/chainBox", "chainShow");
 		Assert.Equal(score + 23, gpsm.score);
-		gm.isPauseGame = true;
-		Play.tap(GPSM + "/chainBox", "chainShow");
-		Assert.Equal(score + 23, gpsm.score);
 	}
 
 	[Fact]
@@ -125,8 +122,15 @@ public class RoundTest {
 		Play.tap(GPSM, "continueFromNoMoveSplash");
 		Play.tap(GPSM, "pauseGame");
 		Assert.True(MenuManager.instance.pauseMenu.gameObject.activeSelf && Time.timeScale == 0);
+		// Paused, the board takes no swipe and a chain scores nothing; resumed, they score.
+		Play.tap("GameScene/JSFGameManager", "swipeOf", 4);
+		Play.tap(GPSM + "/chainBox", "chainShow");
+		Assert.Equal(0, gpsm.score);
 		Play.tap(menus + "PauseMenu", "onResumeButtonClick");
 		Assert.Equal(1, Time.timeScale);
+		Play.tap("GameScene/JSFGameManager", "swipeOf", 4);
+		Play.tap(GPSM + "/chainBox", "chainShow");
+		Assert.Equal(4, gpsm.score);
 
 		Play.tap(GPSM, "pauseGame");
 		Play.tap(menus + "PauseMenu", "onLeaveButtonClick");

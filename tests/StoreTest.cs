@@ -1,4 +1,5 @@
 using System;
+using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
 using static Support;
@@ -17,12 +18,10 @@ public class StoreTest {
 		Assert.Contains("packDiamondText1: 350", store);
 		Assert.Contains("packDiamondText4: 10,000", store);
 		Assert.Contains("packPriceText4: $49.99", store);
-		Assert.DoesNotContain("messageText", store);
 
 		Play.tap(menus + "BuyDiamondMenu", "onBuyButtonClick", 1);
 		StubEngine.Run(1f);
 		Assert.Equal(10, GameState.instance.me.diamond);
-		Assert.Contains("messageText: The purchase was not completed.", Play.show(menus + "BuyDiamondMenu"));
 		Assert.False(GameState.instance.me.hasMadePurchase);
 	}
 
@@ -41,22 +40,45 @@ public class StoreTest {
 		StubEngine.Run(2f);
 		Unibiller.CompletePurchaseForTest(pack350);
 		Assert.Equal(("Game", 710), (GameState.instance.currentScene.sceneName, GameState.instance.me.diamond));
-
-		// Outside a scene with a handler (the start splash sets none) the diamonds are still added.
-		IAPManager.instance.onBoughtFunc = null;
-		Unibiller.CompletePurchaseForTest(pack350);
-		Assert.Equal(1060, GameState.instance.me.diamond);
 	}
 
 	[Fact]
-	public void watchingAVideoForEnergyAddsOne() {
-		boot(",\"energy\":0");
+	public void aVideoAddsOneEnergyFiveTimesADay() {
+		PlayerData me = boot(",\"energy\":0");
+		BuyEnergyMenu menu = MenuManager.instance.buyEnergyMenu;
+		for (int i = 0; i < 5; i++) {
+			menu.showMenu();
+			Assert.Contains("videoButtonText", Play.show(menus + "BuyEnergyMenu"));
+			Play.tap(menus + "BuyEnergyMenu", "onVideoButtonClick");
+			StubEngine.Run(16f);
+			Assert.Equal(i, me.energy);
+			Play.tap(menus + "VideoRewardMenu", "onClaimButtonClick");
+		}
+		Assert.Equal(5, me.energy);
+		menu.showMenu();
+		Assert.DoesNotContain("video", Play.show(menus + "BuyEnergyMenu"));
+
+		// A full count from an earlier day counts as none.
+		restart(",\"energy\":0,\"videoForEnergyCount\":5,\"videoForEnergyTimestamp\":" + (GameUtil.currentTimestamp() - 86400));
 		Play.tap("MainScene", "onPlayButtonClick");
-		Play.tap(menus + "BuyEnergyMenu", "onVideoButtonClick");
-		StubEngine.Run(16f);
-		Assert.Equal(0, GameState.instance.me.energy);
-		Play.tap(menus + "VideoRewardMenu", "onClaimButtonClick");
-		Assert.Equal(1, GameState.instance.me.energy);
+		Assert.Contains("videoButtonText", Play.show(menus + "BuyEnergyMenu"));
+	}
+
+	[Fact]
+	public void removeAdsPromptShowsOnceAfterSevenGamesUntilAdsAreRemoved() {
+		boot(",\"playCount\":7");
+		StubEngine.Run(2f);
+		Assert.Empty(Play.show(menus + "RemoveAdsMenu"));
+		restart(",\"playCount\":8,\"removedAds\":true");
+		StubEngine.Run(2f);
+		Assert.Empty(Play.show(menus + "RemoveAdsMenu"));
+		restart(",\"playCount\":8");
+		StubEngine.Run(2f);
+		Assert.Contains("titleText: Remove Ads", Play.show(menus + "RemoveAdsMenu"));
+		ObscuredPrefs.Save();
+		Play.boot(false);
+		StubEngine.Run(2f);
+		Assert.Empty(Play.show(menus + "RemoveAdsMenu"));
 	}
 
 	// Plays one round from the main scene and back; returns what the ads printed.

@@ -89,6 +89,8 @@ public class TutorialTest {
 		// Play stays off until every power-up is ticked; the last page's Play ends the tutorial and starts the round.
 		press("22", menus + "PlayMenu/PlayButton", 0.1f, "22");
 		press("22", menus + "PlayMenu/PowerUp1", 0.1f, "22");
+		press("22", menus + "PlayMenu/PlayButton", 0.1f, "22");
+		press("22", menus + "PlayMenu/PowerUp2", 0.1f, "22");
 		press("22", menus + "PlayMenu/PlayButton", 0.1f, "");
 		Assert.False(TutorialManager.instance.tutorialActive);
 		Assert.Equal("Game", GameState.instance.currentScene.sceneName);

@@ -1,6 +1,6 @@
 // Stand-in for the Unibill billing plug-in (Unibiller, UnibillState, PurchasableItem, Unibill.PurchaseEvent), written for this
-// project from src/IAPManager.cs: it is ready at once, and every purchase answers unpaid (onPurchaseFailedEvent, never the purchased
-// event; purchase count stays 0). Only a test's own call to Unibiller.CompletePurchaseForTest completes a purchase.
+// project from src/IAPManager.cs: it is ready at once, and every purchase answers unpaid (it prints one line and nothing else
+// happens; purchase count stays 0). Only a test's own call to Unibiller.CompletePurchaseForTest completes a purchase.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -30,7 +30,6 @@ public static class Unibiller
 	static Dictionary<string, int> purchaseCounts = new Dictionary<string, int>();
 	public static event Action<UnibillState> onBillerReady;
 	public static event Action<Unibill.PurchaseEvent> onPurchaseCompleteEvent;
-	public static event Action<PurchasableItem> onPurchaseFailedEvent;
 
 	/// False again once the engine stand-in is reset (a fresh game); the handlers of the earlier game are dropped then.
 	public static bool Initialised
@@ -41,7 +40,6 @@ public static class Unibiller
 			{
 				onBillerReady = null;
 				onPurchaseCompleteEvent = null;
-				onPurchaseFailedEvent = null;
 				purchaseCounts.Clear();
 			}
 			return session != null;
@@ -57,7 +55,6 @@ public static class Unibiller
 	public static void initiatePurchase(string productId, string developerPayload)
 	{
 		Console.WriteLine("Purchase not paid: " + productId);
-		StubEngine.Post(() => { if (onPurchaseFailedEvent != null) onPurchaseFailedEvent(new PurchasableItem(productId)); });
 	}
 
 	public static int GetPurchaseCount(string productId)

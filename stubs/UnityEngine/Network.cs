@@ -65,7 +65,9 @@ namespace UnityEngine
 			Interlocked.Decrement(ref WWW.pending);
 		}
 
-		public bool isDone { get { return done; } }
+		// As in Unity, a request is never seen done in the frame that started it.
+		readonly int startFrame = Time.frameCount;
+		public bool isDone { get { return done && Time.frameCount > startFrame; } }
 		public byte[] bytes { get { return data; } }
 		public int size { get { return data.Length; } }
 		public string text { get { return Encoding.UTF8.GetString(data); } }
@@ -104,6 +106,7 @@ namespace UnityEngine
 	public sealed class Ping
 	{
 		volatile bool done;
+		readonly int startFrame = Time.frameCount;
 
 		public Ping(string address)
 		{
@@ -117,6 +120,6 @@ namespace UnityEngine
 				Interlocked.Decrement(ref WWW.pending);
 			}) { IsBackground = true }.Start();
 		}
-		public bool isDone { get { return done; } }
+		public bool isDone { get { return done && Time.frameCount > startFrame; } }
 	}
 }
