@@ -134,9 +134,9 @@ public class AudioManager : MonoBehaviour
 		tempSfx.volume = sfxVolume * 0.2f;
 		if(!loop) {
 			tempSfx.PlayOneShot(tempSfx.clip);
-			// One-shot holders destroy themselves after the clip length; looping ones are not
-			// destroyed here.
-			Destroy (tempAudioHolder, tempSfx.clip.length);
+			// One-shot holders destroy themselves after the clip length (at once without a clip);
+			// looping ones are not destroyed here.
+			Destroy (tempAudioHolder, tempSfx.clip != null ? tempSfx.clip.length : 0f);
 		}
 		else {
 			tempSfx.Play();
@@ -177,7 +177,7 @@ public class AudioManager : MonoBehaviour
 			currentBgmSource.PlayOneShot(currentBgmSource.clip);
 			// Once this holder is destroyed Unity reports currentBgmSource as null, so the next
 			// PlayBgm creates a fresh one.
-			Destroy (currentBgmGameObject, currentBgmSource.clip.length);
+			Destroy (currentBgmGameObject, currentBgmSource.clip != null ? currentBgmSource.clip.length : 0f);
 		}
 		else {
 			currentBgmSource.loop = true;
@@ -209,6 +209,8 @@ public class AudioManager : MonoBehaviour
 	}
 
 	public void FadeOutBgm(){
+		// A faded-out track counts as stopped, so fading the same track in plays it again.
+		currentBgm = null;
 		StartCoroutine (fadeOutBgm ());
 	}
 

@@ -891,6 +891,7 @@ public class Calbevia : MonoBehaviour
     /// </summary>
     private void HandleUserRewardJson(JSONNode jsonMeUserRewardContainer)
     {
+        int firstNewReward = userRewards.Count;
         double resCurrentTime = jsonMeUserRewardContainer["CurrentTime"].AsDouble;
         double resNextReward = jsonMeUserRewardContainer["NextRewardTime"].AsDouble;
 
@@ -904,7 +905,7 @@ public class Calbevia : MonoBehaviour
         }
         // Amounts are applied to the local user before the countdown and the messages, so
         // RefreshUserUI already shows the new balance while the messages play.
-        GiveUserReward();
+        GiveUserReward(firstNewReward);
 
         // Both times come from the server, so the countdown does not depend on the device clock.
         // Example: NextRewardTime 1000 and CurrentTime 400 give 600 seconds, shown as "(10:00)".
@@ -920,12 +921,12 @@ public class Calbevia : MonoBehaviour
         }
     }
 
-    private void GiveUserReward()
+    private void GiveUserReward(int firstNewReward)
     {
         int gcoin_reward_interval_index = -1;
         int daily_xp_reward_index = -1;
         bool hasLevelUp = false;
-        for (int i = 0; i < userRewards.Count; i++)
+        for (int i = firstNewReward; i < userRewards.Count; i++)
         {
             switch (userRewards[i].id)
             {
@@ -961,9 +962,11 @@ public class Calbevia : MonoBehaviour
         if (gcoin_reward_interval_index > -1 && daily_xp_reward_index > -1)
         {
             userRewards[gcoin_reward_interval_index].info = userRewards[daily_xp_reward_index].amount.ToString("N0");
-            // Removing the XP entry can shift the coin entry's index down by one if the XP entry
-            // came first. The insert below uses the index recorded before the removal.
+            // Removing the XP entry shifts the coin entry's index down by one if the XP entry came
+            // first.
             userRewards.RemoveAt(daily_xp_reward_index);
+            if (daily_xp_reward_index < gcoin_reward_interval_index)
+                gcoin_reward_interval_index--;
             
             if (hasLevelUp)
             {
@@ -1307,10 +1310,15 @@ public class Calbevia : MonoBehaviour
         }
         WWW www = new WWW(url);
         yield return www;
+        // A failed download is not cached, so a later call tries again. The size is taken from
+        // the texture already on the image.
+        if (www.error != null || image == null || image.texture == null)
+        {
+            www.Dispose();
+            yield break;
+        }
 
         Texture2D texture = null;
-        // Size is taken from the texture already on the image, so image and its texture must be
-        // set at this point even though the null check comes later.
         texture = new Texture2D(image.texture.width, image.texture.height, TextureFormat.ETC_RGB4, false);
         www.LoadImageIntoTexture(texture);
 

@@ -50,6 +50,7 @@ public class CalbeviaRewardMenu : Menu {
 				}
 			} else {
 				continueButton.SetActive (true);
+				redeemButton.SetActive (false);
 				loginButton.SetActive (false);
 				closeButton.SetActive (false);
 			}

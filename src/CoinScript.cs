@@ -56,9 +56,9 @@ public class CoinScript : MonoBehaviour {
 			
 			Vector3 newVec = Vector3.Reflect(incidentVec, reflected).normalized;
 			// Each bounce leaves at double speed times the remaining energy, which drops by 0.2
-			// per hit: 2x, 1.6x, 1.2x, and so on.
+			// per hit down to 0: 2x, 1.6x, 1.2x, and so on.
 			GetComponent<Rigidbody2D>().velocity = new Vector2 (newVec.x, newVec.y) * speed *2f * kinEnergy;
-			kinEnergy -= 0.2f;
+			kinEnergy = Mathf.Clamp01(kinEnergy - 0.2f);
 		}
 	}
 }

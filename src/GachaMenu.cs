@@ -238,9 +238,9 @@ public class GachaMenu : Menu {
 				GameState.instance.me.setDiamond (GameState.instance.me.diamond - 200);
 			}
 			this.stateLevelCheck = GameState.instance.me.unlockGacha(sampledGacha);
-			// A result state of 1 refunds 100 diamonds, half the 200 cost. This also applies
-			// during the tutorial, when nothing was charged.
-			if(this.stateLevelCheck == 1){GameState.instance.me.setDiamond(GameState.instance.me.diamond + 100);}
+			// A result state of 1 refunds 100 diamonds, half the 200 cost, unless nothing was
+			// charged (the tutorial).
+			if(this.stateLevelCheck == 1 && !TutorialManager.instance.tutorialActive){GameState.instance.me.setDiamond(GameState.instance.me.diamond + 100);}
 			// Passing this method as the retry callback lets the result menu draw again with the
 			// same price check.
 			MenuManager.instance.gachaResultMenu.showMenu (sampledGacha, true, onHireGacha, onDiamondSpinButtonPress,true, this.stateLevelCheck);

@@ -868,7 +868,7 @@ public class GameState : MonoBehaviour {
 		}
 		var www = new WWW(url);
 		yield return www;
-		if(www.size > 0) {
+		if(www.size > 0 && image != null && image.texture != null) {
 			Texture2D texture = null;
 			texture = new Texture2D(image.texture.width, image.texture.height, TextureFormat.ETC_RGB4, false);
 			www.LoadImageIntoTexture(texture);

@@ -37,6 +37,7 @@ public class GnGameItem : MonoBehaviour {
       }
 
       // check game platform
+      gamePlatform = null;
       for (int i = 0; i < game.platforms.Count; i++) {
          GnPlatform platform = game.platforms[i];
          if (platform.platform == Calbevia.Instance.platform) {
@@ -45,10 +46,10 @@ public class GnGameItem : MonoBehaviour {
          }
       }
 
-      // A game already played on this platform shows Play even if no platform entry matched, in
-      // which case gamePlatform is null when ClickPlay runs.
+      // A game already played on this platform shows Play only if a platform entry matched, since
+      // ClickPlay opens its URL.
       if (game.playedPlatform.ContainsKey(Calbevia.Instance.platform)) {
-         btnPlay.gameObject.SetActive(true);
+         btnPlay.gameObject.SetActive(gamePlatform != null);
          btnInstall.gameObject.SetActive(false);
       } else {
          // Without an entry for this platform there is no URL to open or install, so both buttons

@@ -45,6 +45,7 @@ public class MessageMenu : Menu {
 	/// </summary>
 	public void onRetrieveMessageError(){		
 		if (messagePanelList != null) {
+			scrollRect.enabled = true;
 			MenuManager.instance.errorMenu.showMenu(ErrorMsgType.ConnectionTimeout);
 		} else {
 			messageText.text = Language.Get("CONNECTION_TIMEOUT_MSG");

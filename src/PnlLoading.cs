@@ -23,12 +23,13 @@ public class PnlLoading : MonoBehaviour {
 			// became visible.
 			if(gameObject.activeSelf)
 			{
-				StartCoroutine(animateLoadingText());
+				StopCoroutine("animateLoadingText");
+				StartCoroutine("animateLoadingText");
 			}
 		}
 		else
 		{
-			StopCoroutine(animateLoadingText());
+			StopCoroutine("animateLoadingText");
 		}
 	}
 

@@ -558,12 +558,11 @@ public class SaveManager {
 	}
 
 	/// <summary>
-	/// Reports 1 whenever the key exists, whatever value was stored, and 0 otherwise. The stored
-	/// int itself is only carried through the JSON backup.
+	/// Reports the stored value, and 0 when nothing is stored.
 	/// </summary>
 	public int getTutorialVal(string localSaveId) {
 		if (ObscuredPrefs.HasKey(localSaveId + KEY_TUTORIAL)) {
-			return 1;
+			return ObscuredPrefs.GetInt(localSaveId + KEY_TUTORIAL);
 		}
 		return 0;
 	}

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 using static Support;
@@ -7,24 +6,6 @@ using static Support;
 // The menus through the start: blocker, back key, announcements, update and exit prompts, rating, inbox, errors (customer info: RoundTest).
 public class MenuTest : IDisposable {
 	static MenuManager manager { get { return MenuManager.instance; } }
-
-	// A returning player's save, and a copy of the servers' data with one file replaced (removed when text is null).
-	static void boot(string prefs, string dataFile = null, string text = null) {
-		Environment.SetEnvironmentVariable("STUB_SERVER_DATA", null);
-		if (dataFile != null) {
-			string folder = Path.Combine(Path.GetTempPath(), "sushi-data-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Server", "data"))) {
-				File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
-			}
-			File.Delete(Path.Combine(folder, dataFile));
-			if (text != null) {
-				File.WriteAllText(Path.Combine(folder, dataFile), text);
-			}
-			Environment.SetEnvironmentVariable("STUB_SERVER_DATA", folder);
-		}
-		Support.boot(prefs);
-	}
 
 	static bool shown(Component menu) {
 		return menu.gameObject.activeSelf;
@@ -172,6 +153,7 @@ public class MenuTest : IDisposable {
 		Environment.SetEnvironmentVariable("STUB_OFFLINE", "1");
 		Play.tap(menus + "MessageMenu", "onRefreshButtonClick");
 		Assert.Contains("messageText: Connection timed out. Please try again.", Play.show(menus + "ErrorMenu"));
+		Assert.True(manager.messageMenu.scrollRect.enabled);
 		// A server's own message shows as it is.
 		manager.errorMenu.showMenu(ErrorMsgType.ServerError, "Inbox closed");
 		Assert.Contains("messageText: Inbox closed", Play.show(menus + "ErrorMenu"));

@@ -1,9 +1,10 @@
+using System;
 using UnityEngine;
 using Xunit;
 using static Support;
 
 // The portal overlay (Calbevia) through the start: sign-in, its data, the tabs and the daily reward messages.
-public class PortalTest {
+public class PortalTest : IDisposable {
 	const string C = "Calbevia/calbeviaCanvas";
 	const string Login = C + "/PnlLoginPortrait";
 	const string Main = C + "/PnlMainPortrait";
@@ -21,6 +22,10 @@ public class PortalTest {
 			Play.key();
 		}
 		Assert.True(Calbevia.Instance.isOpen);
+	}
+
+	public void Dispose() {
+		Environment.SetEnvironmentVariable("STUB_SERVER_DATA", null);
 	}
 
 	[Fact]
@@ -51,6 +56,15 @@ public class PortalTest {
 		Assert.True(Calbevia.Instance.isOpen);
 		Play.key();
 		Assert.False(Calbevia.Instance.isOpen);
+	}
+
+	[Fact]
+	public void xpListedBeforeTheCoinsStillMergesIntoTheLoginRewardThenTheLevelUp() {
+		boot(signedIn, "daily_reward.json", "{\"Xp\": 20, \"Gcoin\": 100}");
+		Play.tap("MainScene", "onCalbeviaButtonClick");
+		untilMessage(string.Format(GnLanguage.Get("LOGIN_REWARD"), "100") + "\n" + string.Format(GnLanguage.Get("LOGIN_REWARD_XP"), "20"));
+		Play.key();
+		Assert.Contains(string.Format(GnLanguage.Get("LEVEL_UP"), "3"), Play.show(Message));
 	}
 
 	[Fact]
@@ -134,5 +148,13 @@ public class PortalTest {
 		Play.key();
 		Play.tap(Main + "/PnlMainHelp", "SendHelp");
 		Assert.Contains(GnLanguage.Get("PLEASE_FILL_IN_ALL_FIELDS"), Play.show(Message));
+	}
+
+	[Fact]
+	public void aPlayedGameWithNoEntryForThisPlatformHasNoPlayButton() {
+		boot(signedIn, "platforms.json", "[{\"Id\": 3, \"GameId\": 202, \"Platform\": \"android\", \"Url\": \"https://store.example/apps/lantern-puzzle\"}]");
+		open();
+		Play.tap(Main, "DisplayGames");
+		Assert.Contains("txtGenre: Sports\ntxtInstallGcoin: \n", Play.show(Main + "/PnlMainGames"));
 	}
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Text.RegularExpressions;
 using Xunit;
 using static Support;
 
@@ -34,7 +36,6 @@ public class SaveTest {
 		Assert.Contains("coinsText: 50,000", Play.show("MenuManager/CoinPanel"));
 		Assert.Contains("diamondText: 200", Play.show("MenuManager/DiamondPanel"));
 
-		// The game's timestamps count from 08:00 UTC on 1 January 1970 (GameUtil).
 		restart(",\"energy\":1,\"regenStartTime\":" + (GameUtil.currentTimestamp() - 3600));
 		string panel = Play.show("MenuManager/EnergyPanel");
 		Assert.Contains("energyText: 3/5", panel);
@@ -56,6 +57,9 @@ public class SaveTest {
 
 	[Fact]
 	public void eitherChoiceOfTheSaveMenuLeavesTheSameDataOnBothSides() {
+		// The save times show in UTC on a device in another time zone.
+		Environment.SetEnvironmentVariable("TZ", "Asia/Manila");
+		TimeZoneInfo.ClearCachedData();
 		boot(signedIn + ",\"playCount\":1,\"coins\":111,\"diamond\":22");
 		GameState.instance.saveDataToServer(1, false);
 		saved();
@@ -68,6 +72,10 @@ public class SaveTest {
 		Assert.Contains("diamondText: 22", Play.show("MenuManager/DiamondPanel"));
 		saved();
 		loadData("111", "111");
+		string shown = Regex.Match(Play.show(SaveMenu), "serverSaveTimeText: (.*)").Groups[1].Value;
+		Assert.InRange((DateTime.UtcNow - DateTime.ParseExact(shown, "d/M/yyyy h:mm:sstt", CultureInfo.InvariantCulture)).TotalSeconds, 0, 60);
+		Environment.SetEnvironmentVariable("TZ", null);
+		TimeZoneInfo.ClearCachedData();
 
 		restart(signedIn + ",\"playCount\":1,\"coins\":9");
 		loadData("111", "9");

@@ -10,8 +10,22 @@ public static class Support {
 	public const string GPSM = "GameScene/uiPanel/GamePlaySceneManager";
 	public const string signedIn = ",\"calbeviaAccessToken\":\"token-mika\"";
 
-	// A returning player (tutorial done) with more save values, e.g. ",\"coins\":5", in a new save file; a fresh servers' stand-in.
-	public static PlayerData boot(string prefs = "") {
+	// A returning player (tutorial done) with more save values, e.g. ",\"coins\":5", in a new save file; a fresh servers' stand-in,
+	// with a copy of its data where one file is replaced (removed when text is null).
+	public static PlayerData boot(string prefs = "", string dataFile = null, string text = null) {
+		Environment.SetEnvironmentVariable("STUB_SERVER_DATA", null);
+		if (dataFile != null) {
+			string folder = Path.Combine(Path.GetTempPath(), "sushi-data-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Server", "data"))) {
+				File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+			}
+			File.Delete(Path.Combine(folder, dataFile));
+			if (text != null) {
+				File.WriteAllText(Path.Combine(folder, dataFile), text);
+			}
+			Environment.SetEnvironmentVariable("STUB_SERVER_DATA", folder);
+		}
 		Play.prefsFile = Path.GetTempFileName();
 		Server.StandInServer.Reset();
 		return restart(prefs);

@@ -107,6 +107,11 @@ public class TutorialTest {
 		press("", "MainScene/uiPanel/PlayButton", 0.1f, "");
 		press("", menus + "PlayMenu/PlayButton", 1f, "");
 		Assert.Equal("Game", GameState.instance.currentScene.sceneName);
+
+		// A save whose tutorial value is 0 has not finished it.
+		File.WriteAllText(Play.prefsFile, "{\"tutorialVal\":0}");
+		Play.boot(false);
+		Assert.True(TutorialManager.instance.tutorialActive);
 	}
 
 	[Fact]

@@ -295,8 +295,11 @@ namespace Server
 				lastRewards[token] = (DateTime.UtcNow, gcoin, xp, levels);
 				next = now + RewardInterval;
 				nextRewardTimes[token] = next;
-				events.Add(new JsonObject { ["Id"] = "gcoin_reward_interval", ["Amount"] = gcoin });
-				events.Add(new JsonObject { ["Id"] = "daily_xp_reward", ["Amount"] = xp });
+				// The events come in the order of daily_reward.json's keys.
+				foreach (var field in reward.AsObject())
+				{
+					events.Add(new JsonObject { ["Id"] = field.Key == "Gcoin" ? "gcoin_reward_interval" : "daily_xp_reward", ["Amount"] = number(field.Value) });
+				}
 			}
 			return new JsonObject { ["CurrentTime"] = now, ["NextRewardTime"] = next, ["RewardEvents"] = events }.ToJsonString();
 		}
