@@ -15,7 +15,7 @@ public class AskRatingMenu : Menu {
     /// </summary>
     public void onRateButtonClick() {
         GameState.instance.me.setIsAskRating(1);
-        GameState.instance.me.setDiamond(GameState.instance.me.diamond + 200);
+        GameState.instance.me.setDiamond(GameState.instance.me.diamond + GameState.GIVE_RATING_DIAMOND_REWARD);
         GameState.instance.me.setEnergy(GameState.instance.me.energyCapacity);
         closeMenu("MenuHideAnimation");
 		GameState.instance.askedToOverwriteData = false;
@@ -23,7 +23,7 @@ public class AskRatingMenu : Menu {
         GameState.instance.saveDataToServer(1, true);
         Application.OpenURL("market://details?id=com.example.game");
 		GameState.instance.me.setShowRewardMsgForRating(2);
-		MenuManager.instance.thanksMenu.showMenu(ThanksEnum.GiveRatingDiamonds, 200);
+		MenuManager.instance.thanksMenu.showMenu(ThanksEnum.GiveRatingDiamonds, GameState.GIVE_RATING_DIAMOND_REWARD);
     }
 
     public void onNoThanksButtonClick() {

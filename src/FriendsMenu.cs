@@ -96,7 +96,7 @@ public class FriendsMenu : Menu {
 
 			// At 100 or more invites the reward limit is already reached. This keeps
 			// onInvitedFriend from refreshing the buttons again.
-			if (GameState.instance.me.getInvitedFriendsCount() >= 100) {
+			if (GameState.instance.me.getInvitedFriendsCount() >= GameState.INVITE_FRIEND_REWARD_LIMIT) {
 				this.reachedRewardLimit = true;
 			}
 
@@ -122,17 +122,17 @@ public class FriendsMenu : Menu {
 		int count = GameState.instance.me.getInvitedFriendsCount();
 		// The shown count is capped at the 100-invite reward limit, for example "(100/100)" even
 		// at 130.
-		if (count > 100) {
-			count = 100;
+		if (count > GameState.INVITE_FRIEND_REWARD_LIMIT) {
+			count = GameState.INVITE_FRIEND_REWARD_LIMIT;
 		}
-		this.invitedCountText.text = Language.Get("INVITE_FRIENDS") + " (" + count + "/" + 100 + ")";
+		this.invitedCountText.text = Language.Get("INVITE_FRIENDS") + " (" + count + "/" + GameState.INVITE_FRIEND_REWARD_LIMIT + ")";
 	}
 
 	public void onInvitedFriend( string friendId) {
 		this.updateFriendsCount();
 
 		// The invite buttons are refreshed only once, when the count first reaches 100.
-		if (this.reachedRewardLimit == false && GameState.instance.me.getInvitedFriendsCount() >= 100) {
+		if (this.reachedRewardLimit == false && GameState.instance.me.getInvitedFriendsCount() >= GameState.INVITE_FRIEND_REWARD_LIMIT) {
 			var count = this.friendPanelList.Count;
 			for (var idx = 0; idx < count; idx++ ) {
 				this.friendPanelList[idx].updateInviteButton();

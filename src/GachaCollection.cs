@@ -107,7 +107,7 @@ public class GachaCollection : MonoBehaviour {
 	public static float getLife(GachaConfig gachaConfig, int level) {
 		// The result is truncated to a whole number, e.g. a base of 3 at level 4 gives 3.8, stored
 		// as 3.
-		return (int) (gachaConfig.baseLife + (0.2f * level));
+		return (int) (gachaConfig.baseLife + (GameState.APPETITE_INCREMENT_PER_LEVEL * level));
 	}
 	
 	public static int getBill(GachaConfig gachaConfig, int level) {

@@ -187,8 +187,8 @@ public class GachaMenu : Menu {
 	/// Costs 5000 coins. A result state of 1 gives back 2500 after the draw, half the price.
 	/// </summary>
 	public void onSpinButtonPress(){
-		if (GameState.instance.me.coins >= 5000) {
-			GameState.instance.me.setCoins(GameState.instance.me.coins - 5000);
+		if (GameState.instance.me.coins >= GameState.REGULAR_GACHA_COIN_COST) {
+			GameState.instance.me.setCoins(GameState.instance.me.coins - GameState.REGULAR_GACHA_COIN_COST);
 			this.doSpinButton();
 			// stateLevelCheck is only set inside doSpinButton, so this check must come after it.
 			if (stateLevelCheck == 1) {
@@ -206,7 +206,7 @@ public class GachaMenu : Menu {
 	/// </summary>
 	public void doVidAdSpinButton(){
 		
-		List<string> gachaRatio = this.gachaListRandomizer (1,3,13,50,200,200);
+		List<string> gachaRatio = this.gachaListRandomizer (GachaCollection.COIN_GACHA_FIVE_CHANCE, GachaCollection.COIN_GACHA_FOUR_CHANCE, GachaCollection.COIN_GACHA_THREE_CHANCE, GachaCollection.COIN_GACHA_TWO_CHANCE, GachaCollection.COIN_GACHA_ONE_CHANCE, GachaCollection.COIN_GACHA_TOTAL);
 		string sampledGacha = gachaRatio [Random.Range (0, gachaRatio.Count)];
 		this.stateLevelCheck = GameState.instance.me.unlockGacha(sampledGacha);
 	
@@ -220,7 +220,7 @@ public class GachaMenu : Menu {
 	/// </summary>
 	public void doSpinButton(){
 		
-		List<string> gachaRatio = this.gachaListRandomizer (1,3,13,50,200,200);
+		List<string> gachaRatio = this.gachaListRandomizer (GachaCollection.COIN_GACHA_FIVE_CHANCE, GachaCollection.COIN_GACHA_FOUR_CHANCE, GachaCollection.COIN_GACHA_THREE_CHANCE, GachaCollection.COIN_GACHA_TWO_CHANCE, GachaCollection.COIN_GACHA_ONE_CHANCE, GachaCollection.COIN_GACHA_TOTAL);
 		string sampledGacha = gachaRatio [Random.Range (0, gachaRatio.Count)];
 		this.stateLevelCheck = GameState.instance.me.unlockGacha(sampledGacha);
 	
@@ -231,11 +231,11 @@ public class GachaMenu : Menu {
 	/// During the tutorial the draw skips both the diamond check and the charge.
 	/// </summary>
 	public void onDiamondSpinButtonPress(){
-		if (GameState.instance.me.diamond >= 200 || TutorialManager.instance.tutorialActive) {
-			List<string> gachaRatio = this.gachaListRandomizer (20,70,180,200,0,200);
+		if (GameState.instance.me.diamond >= GameState.SPECIAL_GACHA_DIAMOND_COST || TutorialManager.instance.tutorialActive) {
+			List<string> gachaRatio = this.gachaListRandomizer (GachaCollection.DIAMOND_GACHA_FIVE_CHANCE, GachaCollection.DIAMOND_GACHA_FOUR_CHANCE, GachaCollection.DIAMOND_GACHA_THREE_CHANCE, GachaCollection.DIAMOND_GACHA_TWO_CHANCE, GachaCollection.DIAMOND_GACHA_ONE_CHANCE, GachaCollection.DIAMOND_GACHA_TOTAL);
 			string sampledGacha = gachaRatio [Random.Range (0, gachaRatio.Count)];
 			if (!TutorialManager.instance.tutorialActive) {
-				GameState.instance.me.setDiamond (GameState.instance.me.diamond - 200);
+				GameState.instance.me.setDiamond (GameState.instance.me.diamond - GameState.SPECIAL_GACHA_DIAMOND_COST);
 			}
 			this.stateLevelCheck = GameState.instance.me.unlockGacha(sampledGacha);
 			// A result state of 1 refunds 100 diamonds, half the 200 cost, unless nothing was
@@ -329,7 +329,7 @@ public class GachaMenu : Menu {
 
 		// The main-scene check runs only when at least one achievement was newly granted and the
 		// Main scene is active.
-		if (hasNewAchievement == true && GameState.instance.currentScene.sceneName == "Main") {
+		if (hasNewAchievement == true && GameState.instance.currentScene.sceneName == MainScene.SCENE_NAME) {
 			GameState.instance.mainScene.checkCalbeviaAchievement();
 		}
 	}

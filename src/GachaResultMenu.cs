@@ -74,10 +74,10 @@ public class GachaResultMenu : Menu {
 	/// </summary>
 	public void showMenu(string gachaConfigId,bool isByGachaMenu,OnUnlockGachaDelegate onUnlockGachaDelegate,OnUnlockTypeGachaDelegate onUnlockTypeGachaDelegate,bool diamondSpin,int levelStatusCheck){
 		if(diamondSpin){
-			transform.Find ("ReSpinButton/Text").GetComponent<Text>().text=GameUtil.formatInteger(200);
+			transform.Find ("ReSpinButton/Text").GetComponent<Text>().text=GameUtil.formatInteger(GameState.SPECIAL_GACHA_DIAMOND_COST);
 			transform.Find ("ReSpinButton/Image").GetComponent<Image>().sprite=diamondImage;
 		}else{
-			transform.Find ("ReSpinButton/Text").GetComponent<Text>().text=GameUtil.formatInteger(5000);
+			transform.Find ("ReSpinButton/Text").GetComponent<Text>().text=GameUtil.formatInteger(GameState.REGULAR_GACHA_COIN_COST);
 			transform.Find ("ReSpinButton/Image").GetComponent<Image>().sprite=coinImage;
 		}
 		this.gachaConfigId=gachaConfigId;
@@ -165,7 +165,7 @@ public class GachaResultMenu : Menu {
 			Col2=new Color(100f,100f,100f,0.7f);
 			spinAgainButton.GetComponent<Image>().color=Col2;
 
-			transform.Find ("ReSpinButton/Text").GetComponent<Text>().text=GameUtil.formatInteger(5000);
+			transform.Find ("ReSpinButton/Text").GetComponent<Text>().text=GameUtil.formatInteger(GameState.REGULAR_GACHA_COIN_COST);
 			transform.Find ("ReSpinButton/Image").GetComponent<Image>().sprite=coinImage;
 		} else {
 
@@ -268,7 +268,7 @@ public class GachaResultMenu : Menu {
 		}
 		
 		if(_isForceToUpdateUI){
-			if(GameState.instance.currentScene.sceneName=="Main")
+			if(GameState.instance.currentScene.sceneName==MainScene.SCENE_NAME)
 				GameState.instance.mainScene.checkCalbeviaAchievement();
 		}
 

@@ -290,7 +290,7 @@ public class GamePlaySceneManager : MonoBehaviour
 			GameState.instance.me.setPlayCount(GameState.instance.me.playCount + 1);
 			// -1 marks a player who has not yet been asked for a rating. Changing it to 0 from the
 			// fourth counted play on sets up the prompt.
-			if (GameState.instance.me.isAskRating == -1 && GameState.instance.me.playCount >= 4)
+			if (GameState.instance.me.isAskRating == -1 && GameState.instance.me.playCount >= GameState.PLAY_COUNT_BEFORE_ASK_RATING)
             {
                 GameState.instance.me.setIsAskRating(0);
             }

@@ -294,7 +294,7 @@ public class GameState : MonoBehaviour {
 
 
 	public void goToScene(Scene scene) {
-		if(currentScene == null || currentScene.sceneName == "Start" || TutorialManager.instance.tutorialActive) {
+		if(currentScene == null || currentScene.sceneName == StartSplashScene.SCENE_NAME || TutorialManager.instance.tutorialActive) {
 			doGoToScene(scene);
 		} else {
 			MenuManager.instance.loadingMenu.showMenu(scene);
@@ -335,7 +335,7 @@ public class GameState : MonoBehaviour {
 			}
             if (announcementConfigs.Count > 0 || MenuManager.instance.announcementMenu.enabled)
             {
-                if (GameState.instance.currentScene.sceneName == "Main")
+                if (GameState.instance.currentScene.sceneName == MainScene.SCENE_NAME)
                 {
                     MenuManager.instance.blockerHideAll(false, true);
                     MenuManager.instance.announcementMenu.showMenu();
@@ -383,7 +383,7 @@ public class GameState : MonoBehaviour {
 
 	public void CheckShowAskUpdateMenu () {
 		if ((instance.askUpdateEnum != AskUpdateEnum.None) && 
-		    (instance.currentScene.sceneName == "Main") && 
+		    (instance.currentScene.sceneName == MainScene.SCENE_NAME) && 
 		    !TutorialManager.instance.isActiveAndEnabled) {
 			MenuManager.instance.askUpdateMenu.showMenu();
 		}
@@ -392,7 +392,7 @@ public class GameState : MonoBehaviour {
 	public void checkShowAnnouncement () {
         if (announcementConfigs.Count > 0 || MenuManager.instance.announcementMenu.enabled)
         {
-            if (!instance.isShownAnnouncement && retrieveAnnouncementEnum == RetrieveAnnouncementEnum.Retrieved && instance.currentScene.sceneName == "Main")
+            if (!instance.isShownAnnouncement && retrieveAnnouncementEnum == RetrieveAnnouncementEnum.Retrieved && instance.currentScene.sceneName == MainScene.SCENE_NAME)
             {
                 MenuManager.instance.blockerHideAll(false, true);
                 MenuManager.instance.announcementMenu.showMenu();
@@ -955,7 +955,7 @@ public class GameState : MonoBehaviour {
 			} else {
 				tempServerData = data;
 				if (instance.me.serverSaveId != lastSaveId) {
-					if(!askedToOverwriteData && instance.currentScene.sceneName != "Game") {
+					if(!askedToOverwriteData && instance.currentScene.sceneName != GameScene.SCENE_NAME) {
 						askedToOverwriteData = true;
 						MenuManager.instance.saveDataMenu.showMenu(data);
 					}
@@ -1122,7 +1122,7 @@ public class GameState : MonoBehaviour {
 			if (saved == 0) {
 				tempServerData = n["Data"];
 				if (!isAutoSave || (isAutoSave && !askedToOverwriteData) ) {
-					if (instance.currentScene.sceneName != "Game") {
+					if (instance.currentScene.sceneName != GameScene.SCENE_NAME) {
 						if (isAutoSave) {
 							askedToOverwriteData = true;
 						}

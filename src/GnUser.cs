@@ -96,7 +96,7 @@ public class GnUser
 			this.lastGcoinRewardTime = Calbevia.DateTimeToUnixTimestamp(lastRewardDate);
 			// The next reward opens 79200 seconds (22 hours) after the last one, e.g. last 1000000
 			// gives 1079200.
-			this.nextGcoinRewardTime = this.lastGcoinRewardTime + 79200;
+			this.nextGcoinRewardTime = this.lastGcoinRewardTime + Calbevia.GCOINS_REWARD_INTERVAL;
 		}
 
 		if(json["WatchedToday"]!=null)

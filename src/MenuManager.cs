@@ -221,7 +221,7 @@ public class MenuManager : MonoBehaviour {
 	private void blockerShowMenu(GameObject menu) {
 		isHidingAll = false;
 
-		if (GameState.instance.currentScene.sceneName == "Game" && menu != instance.characterInfoMenu.gameObject) {
+		if (GameState.instance.currentScene.sceneName == GameScene.SCENE_NAME && menu != instance.characterInfoMenu.gameObject) {
 			instance.showResourcePanel(true);
 		}
 		// When the resource panels share menuPanel, ordinary menus are placed just before
@@ -298,7 +298,7 @@ public class MenuManager : MonoBehaviour {
 		// Pending ranking scores, exit banner data and version data are retried each time a menu
 		// opens outside the game scene, which makes menu opening the retry point for these
 		// requests.
-		if (GameState.instance.me.hasUnsavedRankingScore && GameState.instance.currentScene.sceneName != "Game" && GameState.instance.me.rankingPortalId != "201") {
+		if (GameState.instance.me.hasUnsavedRankingScore && GameState.instance.currentScene.sceneName != GameScene.SCENE_NAME && GameState.instance.me.rankingPortalId != GameState.TEMP_RANKING_PORTAL_ID) {
 			RankingManager.instance.saveRankingScore(GameState.instance.me.rankingScore);
 		}
 
@@ -338,7 +338,7 @@ public class MenuManager : MonoBehaviour {
 		if (showingMenus.Count == 0) {
 			isShowingMenu = false;
 			isHidingAll = false;
-			if (GameState.instance.currentScene.sceneName == "Game") {
+			if (GameState.instance.currentScene.sceneName == GameScene.SCENE_NAME) {
 				instance.showResourcePanel(false);
 			}
 			blocker.hideMenu();

@@ -305,7 +305,7 @@ public class SaveManager {
 	/// </summary>
 	public string getRankingPortalId(string localSaveId) {
 		if (!ObscuredPrefs.HasKey(localSaveId + KEY_RANKING_PORTAL_ID)) {
-			return "201"; 
+			return GameState.TEMP_RANKING_PORTAL_ID; 
 		}
 		return ObscuredPrefs.GetString(localSaveId + KEY_RANKING_PORTAL_ID);
 	}
@@ -600,7 +600,7 @@ public class SaveManager {
 		if (ObscuredPrefs.HasKey(localSaveId + KEY_COINS)) {
 			return ObscuredPrefs.GetInt(localSaveId + KEY_COINS);
 		}
-		return 0;
+		return GameState.DEFAULT_COINS;
 	}
 
 	public void setCoin(string localSaveId, int totalCoins) {
@@ -611,7 +611,7 @@ public class SaveManager {
 		if (ObscuredPrefs.HasKey(localSaveId + KEY_DIAMOND)) {
 			return ObscuredPrefs.GetInt(localSaveId + KEY_DIAMOND);
 		}
-		return 0;
+		return GameState.DEFAULT_DIAMONDS;
 	}
 
 	public void setDiamond(string localSaveId, int diamond) {
@@ -654,7 +654,7 @@ public class SaveManager {
 		if (ObscuredPrefs.HasKey(localSaveId + KEY_ENERGY_CAPACITY)) {
 			return ObscuredPrefs.GetInt(localSaveId + KEY_ENERGY_CAPACITY);
 		}
-		return 5;
+		return GameState.DEFAULT_ENERGY_CAPACITY;
 	}
 
 	public void setEnergyCapacity(string localSaveId, int energyCapacity) {
