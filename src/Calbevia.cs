@@ -1103,8 +1103,7 @@ public class Calbevia : MonoBehaviour
             user.gcoin += resGcoin;
             pnlMessage.DisplayReceiveGcoinMessage(resGcoin);
 
-            int resWatchedToday = jsonRes["WatchedToday"].AsInt;
-            user.watchedToday = resWatchedToday;
+            user.watchedToday = jsonRes["WatchedToday"].AsInt;
 
             pnlMain.RefreshUserUI();
         }
@@ -1318,8 +1317,7 @@ public class Calbevia : MonoBehaviour
             yield break;
         }
 
-        Texture2D texture = null;
-        texture = new Texture2D(image.texture.width, image.texture.height, TextureFormat.ETC_RGB4, false);
+        Texture2D texture = new Texture2D(image.texture.width, image.texture.height, TextureFormat.ETC_RGB4, false);
         www.LoadImageIntoTexture(texture);
 
         if (!textures.ContainsKey(url))

@@ -120,8 +120,6 @@ public class ComboPopUp : MonoBehaviour
             //Find out a board where its not a special board
             var selected = gm.GetComponent<JSFWinningConditions>().getRandomBoard();
 
-            var pw = gm.pieceManager;
-
             // A power piece is only made once the last shown combo reached 2 or more.
             if (theLastComboRecieved >= 2)
             {

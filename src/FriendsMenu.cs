@@ -80,7 +80,7 @@ public class FriendsMenu : Menu {
 					panel = this.friendPanelPrefab.GetComponent<FriendPanel>();
 				}
 				else {
-					GameObject panelObj = Instantiate(this.friendPanelPrefab) as GameObject;
+					GameObject panelObj = Instantiate(this.friendPanelPrefab);
 					panelObj.transform.SetParent(this.panelContainer.transform);
 					panelObj.transform.localScale = new Vector3(1f, 1f, 1f);
 					panel = panelObj.GetComponent<FriendPanel>();

@@ -70,7 +70,7 @@ public class GachaMenu : Menu {
 					gachaPanel = this.gachaPanelPrefab;
 				}
 				else {
-					GameObject obj = Instantiate(this.gachaPanelPrefab.gameObject) as GameObject;
+					GameObject obj = Instantiate(this.gachaPanelPrefab.gameObject);
 					gachaPanel = obj.GetComponent<GachaPanel>();
 					gachaPanel.transform.SetParent(this.gachaPanelContainer, false);
 				}

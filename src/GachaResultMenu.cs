@@ -155,15 +155,11 @@ public class GachaResultMenu : Menu {
 
 			shareButton.SetActive(true);			
 			shareButton.GetComponent<Button>().interactable=true;			
-			Color Col=shareButton.GetComponent<Image>().color;
-			Col=new Color(100f,100f,100f,1f);			
-			shareButton.GetComponent<Image>().color=Col;
+			shareButton.GetComponent<Image>().color=new Color(100f,100f,100f,1f);
 
 			spinAgainButton.SetActive (true);
 			spinAgainButton.GetComponent<Button>().interactable=false;			
-			Color Col2=spinAgainButton.GetComponent<Image>().color;
-			Col2=new Color(100f,100f,100f,0.7f);
-			spinAgainButton.GetComponent<Image>().color=Col2;
+			spinAgainButton.GetComponent<Image>().color=new Color(100f,100f,100f,0.7f);
 
 			transform.Find ("ReSpinButton/Text").GetComponent<Text>().text=GameUtil.formatInteger(GameState.REGULAR_GACHA_COIN_COST);
 			transform.Find ("ReSpinButton/Image").GetComponent<Image>().sprite=coinImage;
@@ -171,15 +167,11 @@ public class GachaResultMenu : Menu {
 
 			shareButton.SetActive(true);
 			shareButton.GetComponent<Button>().interactable=true;
-			Color Col=shareButton.GetComponent<Image>().color;
-			Col=new Color(255f,255f,255f,1f);
-			shareButton.GetComponent<Image>().color=Col;
+			shareButton.GetComponent<Image>().color=new Color(255f,255f,255f,1f);
 
 			spinAgainButton.SetActive (true);
 			spinAgainButton.GetComponent<Button>().interactable=true;
-			Color Col3=spinAgainButton.GetComponent<Image>().color;
-			Col3=new Color(255f,255f,255f,1f);
-			spinAgainButton.GetComponent<Image>().color=Col3;
+			spinAgainButton.GetComponent<Image>().color=new Color(255f,255f,255f,1f);
 		}
 
 		// This runs after the branches above, so during the tutorial both buttons always end up
@@ -187,15 +179,11 @@ public class GachaResultMenu : Menu {
 		if (TutorialManager.instance.tutorialActive){
 			shareButton.SetActive(true);
 			shareButton.GetComponent<Button>().interactable=false;			
-			Color Col=shareButton.GetComponent<Image>().color;
-			Col=new Color(100f,100f,100f,0.7f);
-			shareButton.GetComponent<Image>().color=Col;	
+			shareButton.GetComponent<Image>().color=new Color(100f,100f,100f,0.7f);	
 			
 			spinAgainButton.SetActive (true);
 			spinAgainButton.GetComponent<Button>().interactable=false;			
-			Color Col2=spinAgainButton.GetComponent<Image>().color;
-			Col2=new Color(100f,100f,100f,0.7f);
-			spinAgainButton.GetComponent<Image>().color=Col2;
+			spinAgainButton.GetComponent<Image>().color=new Color(100f,100f,100f,0.7f);
 		}
 
 	}

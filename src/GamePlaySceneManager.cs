@@ -126,7 +126,7 @@ public class GamePlaySceneManager : MonoBehaviour
 			splashStart.SetActive(true);
 			pauseMenuBTint.SetActive(true);
 			comboCount = 0;
-			tempCoinsContainer = Instantiate(coinsContainer) as GameObject;
+			tempCoinsContainer = Instantiate(coinsContainer);
 			tempCoinsContainer.gameObject.transform.SetParent(gameObject.transform);
 			score = 0;
 			animScore = 0;
@@ -254,7 +254,7 @@ public class GamePlaySceneManager : MonoBehaviour
 		// created.
 		if (tempCoinsContainer != null)
 		{
-			GameObject instantiated = Instantiate(cSprite) as GameObject;
+			GameObject instantiated = Instantiate(cSprite);
 			instantiated.transform.parent = tempCoinsContainer.gameObject.transform;
 			instantiated.transform.position = fullCustomerVect;
 		}
@@ -337,7 +337,7 @@ public class GamePlaySceneManager : MonoBehaviour
 		}
 
 		int level = GameState.instance.me.getGachaLevel(config.id);
-		GameObject newCust = Instantiate(tempCustPlaceHolder) as GameObject;
+		GameObject newCust = Instantiate(tempCustPlaceHolder);
 
 		CCommon newCust_CCommon = newCust.transform.GetComponent<CCommon>();
 		newCust_CCommon.id = config.id;

@@ -869,8 +869,7 @@ public class GameState : MonoBehaviour {
 		var www = new WWW(url);
 		yield return www;
 		if(www.size > 0 && image != null && image.texture != null) {
-			Texture2D texture = null;
-			texture = new Texture2D(image.texture.width, image.texture.height, TextureFormat.ETC_RGB4, false);
+			Texture2D texture = new Texture2D(image.texture.width, image.texture.height, TextureFormat.ETC_RGB4, false);
 			www.LoadImageIntoTexture(texture);
 			if(!textures.ContainsKey(url)) {
 				textures.Add(url, texture);

@@ -109,7 +109,7 @@ public class IAPManager : MonoBehaviour
 			JSONNode pObjResponseData = JSON.Parse((string)receiptContent["json"]);
 			string orderId = (string) pObjResponseData["orderId"];
 			string packageName = (string) pObjResponseData["packageName"];
-			string productId = (string) e.PurchasedItem.Id;
+			string productId = e.PurchasedItem.Id;
 			string purchaseState = (string) pObjResponseData["purchaseState"];
 			string purchaseTime = (string) pObjResponseData["purchaseTime"];
 			string purchaseToken = (string) pObjResponseData["purchaseToken"];

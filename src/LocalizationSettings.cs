@@ -15,7 +15,7 @@ public class LocalizationSettings : ScriptableObject
         langCode = langCode.ToUpper();
         foreach (LanguageCode value in Enum.GetValues(typeof(LanguageCode)))
 			{
-                if ((value.ToString() + string.Empty) == langCode)
+                if (value.ToString() == langCode)
 				{
 					return value;
                 }

@@ -54,7 +54,7 @@ public class PnlMainFreeGcoins : MonoBehaviour {
 				else {
 					// Clones are parented to the panel and their scale reset to 1, so a parent
 					// scale does not distort them.
-					GameObject newPnlItem = (GameObject)Instantiate(panelRewardItem);
+					GameObject newPnlItem = Instantiate(panelRewardItem);
 					newPnlItem.transform.SetParent(panel.transform);
 					newPnlItem.transform.localScale = new Vector3(1, 1, 1);
 					itemToUse = newPnlItem.GetComponent<GnRewardItem>();

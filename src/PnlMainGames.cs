@@ -29,7 +29,7 @@ public class PnlMainGames : MonoBehaviour {
 				gnGameItem = Calbevia.Instance.pnlMain.pnlMainGames.panelGameItem.GetComponent<GnGameItem>();
 			}
 			else {
-				GameObject newPnlItem = (GameObject)Instantiate(Calbevia.Instance.pnlMain.pnlMainGames.panelGameItem); 
+				GameObject newPnlItem = Instantiate(Calbevia.Instance.pnlMain.pnlMainGames.panelGameItem); 
 				newPnlItem.transform.SetParent(panel.transform);
 				newPnlItem.transform.localScale = new Vector3(1, 1, 1);
 				gnGameItem = newPnlItem.GetComponent<GnGameItem>();

@@ -59,7 +59,7 @@ public class PnlMainOffers : MonoBehaviour {
 					offerItem = panelOfferItem.GetComponent<GnOfferItem>();
 				}
 				else {
-					GameObject newPnlItem = (GameObject)Instantiate(panelOfferItem); 
+					GameObject newPnlItem = Instantiate(panelOfferItem); 
 					newPnlItem.transform.SetParent(panel.transform);
 					newPnlItem.transform.localScale = new Vector3(1, 1, 1);
 					offerItem = newPnlItem.GetComponent<GnOfferItem>();

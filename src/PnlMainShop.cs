@@ -38,7 +38,7 @@ public class PnlMainShop : MonoBehaviour {
 					shopItem = panelShopItem.GetComponent<GnShopItem>();
 				}
 				else {
-					GameObject newPnlItem = (GameObject)Instantiate(panelShopItem); 
+					GameObject newPnlItem = Instantiate(panelShopItem); 
 					newPnlItem.transform.SetParent(panel.transform);
 					newPnlItem.transform.localScale = new Vector3(1, 1, 1);
 					shopItem = newPnlItem.GetComponent<GnShopItem>();

@@ -200,8 +200,7 @@ public class SaveManager {
 		}
 
 		if (data[KEY_ENERGY] != null) {
-			int energyVal = data[KEY_ENERGY].AsInt;
-			ObscuredPrefs.SetInt(localSaveId + SaveManager.KEY_ENERGY, energyVal);
+			ObscuredPrefs.SetInt(localSaveId + SaveManager.KEY_ENERGY, data[KEY_ENERGY].AsInt);
 		}
 
 		if (data[KEY_ENERGY_CAPACITY] != null) {
@@ -750,10 +749,7 @@ public class SaveManager {
 	public void setInvitedFriends(string localSaveId, Dictionary<string, bool> invitedFriends) {
 		SimpleJSON.JSONArray invitedFriendsJson = new SimpleJSON.JSONArray();
 		foreach (KeyValuePair<string, bool> entry in invitedFriends) {
-			JSONNode invitedFriendIdNode = new JSONNode();
-			invitedFriendIdNode = (JSONNode) entry.Key;
-
-			invitedFriendsJson.Add(invitedFriendIdNode);
+			invitedFriendsJson.Add(entry.Key);
 		}
 
 		string jsonData = invitedFriendsJson.ToString();
