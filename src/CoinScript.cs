@@ -51,10 +51,10 @@ public class CoinScript : MonoBehaviour {
 			GameState.instance.gameScene.scoreIndicator.text = ""+GPSManager.gameObject.GetComponent<GamePlaySceneManager>().animScore;
 			Destroy(gameObject);
 		}else {
-			Vector3 reflected = col.contacts[0].normal;    
+			Vector3 contactNormal = col.contacts[0].normal;    
 			Vector3 incidentVec = velocity.normalized;
 			
-			Vector3 newVec = Vector3.Reflect(incidentVec, reflected).normalized;
+			Vector3 newVec = Vector3.Reflect(incidentVec, contactNormal).normalized;
 			// Each bounce leaves at double speed times the remaining energy, which drops by 0.2
 			// per hit down to 0: 2x, 1.6x, 1.2x, and so on.
 			GetComponent<Rigidbody2D>().velocity = new Vector2 (newVec.x, newVec.y) * speed *2f * kinEnergy;

@@ -257,23 +257,23 @@ public class GachaMenu : Menu {
 	/// </summary>
 	public List<string> gachaListRandomizer(int chance_5, int chance_4, int chance_3, int chance_2, int chance_1,int gachaTotal){
 		int idx = Random.Range (0, gachaTotal);
-		List<string> cachaPoolList = null;
+		List<string> gachaPoolList = null;
 		if (idx < chance_5) {
 			// rarityGachaConfigIds is indexed by rarity minus one, so index 4 holds the 5-star
 			// ids.
-			cachaPoolList = GachaCollection.rarityGachaConfigIds [4];
+			gachaPoolList = GachaCollection.rarityGachaConfigIds [4];
 		} else if (idx < chance_4) {
-			cachaPoolList = GachaCollection.rarityGachaConfigIds [3];
+			gachaPoolList = GachaCollection.rarityGachaConfigIds [3];
 		} else if (idx < chance_3) {
-			cachaPoolList = GachaCollection.rarityGachaConfigIds [2];
+			gachaPoolList = GachaCollection.rarityGachaConfigIds [2];
 		} else if (idx < chance_2) {
-			cachaPoolList = GachaCollection.rarityGachaConfigIds [1];
+			gachaPoolList = GachaCollection.rarityGachaConfigIds [1];
 		} else {
-			cachaPoolList = GachaCollection.rarityGachaConfigIds [0];
+			gachaPoolList = GachaCollection.rarityGachaConfigIds [0];
 		}
 		// Returns the shared rarity list itself, so callers must only read from it. An empty pool
 		// makes the caller's Random.Range(0, 0) return 0 and the index throw.
-		return cachaPoolList;
+		return gachaPoolList;
 	}
 
 
@@ -295,8 +295,8 @@ public class GachaMenu : Menu {
 		}
 
 		// check whether unlocking all gachas achievement is unlocked
-		var gachaAchievementCount = AchievementCollection.googleAchievements.Count;
-		for (var idx = 0; idx < gachaAchievementCount; idx++) {
+		var googleAchievementCount = AchievementCollection.googleAchievements.Count;
+		for (var idx = 0; idx < googleAchievementCount; idx++) {
 			AchievementConfigId achievementConfigId = AchievementCollection.googleAchievements[idx];
 			AchievementConfig achievementConfig = AchievementCollection.achievementConfigs[achievementConfigId];
 			if (achievementConfig.requireKey == AchievementRequireKey.GACHA

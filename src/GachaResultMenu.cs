@@ -219,8 +219,8 @@ public class GachaResultMenu : Menu {
 			Destroy (tempRay);
 		}
 
-		int _googleLength=AchievementCollection.googleAchievements.Count;
-		for (int i = 0;i<_googleLength;i++){
+		int _achievementCount=AchievementCollection.googleAchievements.Count;
+		for (int i = 0;i<_achievementCount;i++){
 			AchievementConfigId _acId=AchievementCollection.googleAchievements[i];
 			AchievementConfig _ac=AchievementCollection.achievementConfigs[_acId];
 			// An achievement is granted once, when the unlocked prize count reaches its
@@ -238,12 +238,12 @@ public class GachaResultMenu : Menu {
 			}
 		}
 		
-		// The second loop reuses _googleLength as the count of this list. These entries also have
+		// The second loop reuses _achievementCount as the count of this list. These entries also have
 		// to pass the platform check, and the main scene is asked to refresh only if at least one
 		// of them was newly granted.
 		bool _isForceToUpdateUI=false;
-		_googleLength=AchievementCollection.calbeviaAchievements.Count;
-		for (int i = 0;i<_googleLength;i++){
+		_achievementCount=AchievementCollection.calbeviaAchievements.Count;
+		for (int i = 0;i<_achievementCount;i++){
 			AchievementConfigId _acId=AchievementCollection.calbeviaAchievements[i];
 			AchievementConfig _ac=AchievementCollection.achievementConfigs[_acId];
 			if(_ac.requireKey==AchievementRequireKey.GACHA && AchievementCollection.canClaimOnThisPlatform(_acId) && GameState.instance.me.getGachaUnlockedCount()>=_ac.requireValue){

@@ -107,9 +107,9 @@ public class GamePlaySceneManager : MonoBehaviour
 			}
 			if (GameObject.FindGameObjectsWithTag("FlyingSushi").Length > 0)
 			{
-				foreach (GameObject coin in GameObject.FindGameObjectsWithTag("FlyingSushi"))
+				foreach (GameObject sushi in GameObject.FindGameObjectsWithTag("FlyingSushi"))
 				{
-					Destroy(coin);
+					Destroy(sushi);
 				}
 			}
 

@@ -888,7 +888,7 @@ public class GameState : MonoBehaviour {
 		if(result.IsSuccess && initialConnectToGooglePlay) {
 			me.setHasLoginToGoogle(true);
 			GooglePlayManager.instance.ShowAchievementsUI ();
-			for (int i = 0, titleCount = AchievementCollection.googleAchievements.Count; i < titleCount; i++) {
+			for (int i = 0, achievementCount = AchievementCollection.googleAchievements.Count; i < achievementCount; i++) {
 				AchievementConfigId achievementId = AchievementCollection.googleAchievements[i];
 				if (instance.me.hasAchievement(achievementId) && !instance.me.getAchievementStatus(achievementId)) {
 					GooglePlayManager.instance.UnlockAchievementById(AchievementCollection.achievementConfigs[achievementId].achievementKey);
@@ -903,7 +903,7 @@ public class GameState : MonoBehaviour {
 		string response = result.response.ToString ();
 		string achievementId = result.achievementId;
 		if (response == "STATUS_OK") {
-			for (int i = 0, titleCount = AchievementCollection.googleAchievements.Count; i < titleCount; i++) {
+			for (int i = 0, achievementCount = AchievementCollection.googleAchievements.Count; i < achievementCount; i++) {
 				AchievementConfigId achievementEnum = AchievementCollection.googleAchievements [i];
 				if (AchievementCollection.achievementConfigs [achievementEnum].achievementKey == achievementId) {
 					me.setAchievement (achievementEnum, true);
@@ -1004,7 +1004,7 @@ public class GameState : MonoBehaviour {
 	}
 
 	private void onClaimCalbeviaAchievement(int rewardId) {
-		for (int i = 0, titleCount = AchievementCollection.calbeviaAchievements.Count; i < titleCount; i++) {
+		for (int i = 0, achievementCount = AchievementCollection.calbeviaAchievements.Count; i < achievementCount; i++) {
 			AchievementConfigId achievementEnum = AchievementCollection.calbeviaAchievements[i];
 			AchievementConfig achievementConfig = AchievementCollection.achievementConfigs[achievementEnum];
 			if (achievementConfig.achievementId == rewardId) {

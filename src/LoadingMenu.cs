@@ -33,8 +33,8 @@ public class LoadingMenu : Menu {
 		this.sceneToLoad = sceneToLoad;
 		// The upper bound of the int overload of Random.Range is exclusive, so every index is
 		// valid. An empty list would make the indexer throw.
-		int _levelNo = UnityEngine.Random.Range (0, loadingTips.Count);
-		tipText.text = Language.Get (loadingTips [_levelNo]).Replace ("&#39;", "'");
+		int tipIndex = UnityEngine.Random.Range (0, loadingTips.Count);
+		tipText.text = Language.Get (loadingTips [tipIndex]).Replace ("&#39;", "'");
 		base.showMenu ();
 	}
 

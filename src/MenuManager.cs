@@ -197,8 +197,8 @@ public class MenuManager : MonoBehaviour {
 	/// True covers everything with the blocker. False restores the blocker under the top menu, or
 	/// removes it when no menu is open.
 	/// </summary>
-	public void blockerHideAll(bool isTrue, bool showLoadingText = true) {
-		if (isTrue) {
+	public void blockerHideAll(bool hideAll, bool showLoadingText = true) {
+		if (hideAll) {
 			isHidingAll = true;
 			blocker.hideAll(showLoadingText);
 		} else {

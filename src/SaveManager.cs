@@ -481,8 +481,8 @@ public class SaveManager {
 	}
 
 
-	public void setRankingReceivedTime(string localSaveId, int rankingTimeLeft) {
-		ObscuredPrefs.SetInt(localSaveId + KEY_RANKING_RECEIVED_TIME, rankingTimeLeft);
+	public void setRankingReceivedTime(string localSaveId, int rankingReceivedTime) {
+		ObscuredPrefs.SetInt(localSaveId + KEY_RANKING_RECEIVED_TIME, rankingReceivedTime);
 	}
 
 
