@@ -123,9 +123,6 @@ public class Calbevia : MonoBehaviour
     public static int videoGcoinReward = -1;
     public static int videoDailyLimit = -1;
 
-    static Dictionary<string, int> afx = null;
-    static Dictionary<string, int> afy = null;
-
     private void Awake()
     {
         // Only the first instance survives scene loads. A duplicate destroys its own GameObject,

@@ -28,8 +28,7 @@ public class GachaCollection : MonoBehaviour {
 	public static Dictionary<string, GachaConfig> gachaConfigs;
 	public static List<string> gachaConfigIds;
 	public static List<List<string>> rarityGachaConfigIds;
-	
-	private static Dictionary<string, int> aup;
+
 	void Awake() {
 		gachaConfigs = new Dictionary<string, GachaConfig>();
 		gachaConfigIds = new List<string>();
